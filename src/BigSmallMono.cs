@@ -1,0 +1,25 @@
+/*
+ * While enabled, scales from min to max over speed seconds and back, looping forever; disabling
+ * kills the tweens on the transform.
+ */
+using UnityEngine;
+using DG.Tweening;
+
+public class BigSmallMono : MonoBehaviour {
+
+    public float max;
+    public float min;
+    public float speed;
+    public Tweener t;
+
+    void OnEnable()
+    {
+        transform.localScale = new Vector3(min, min, min);
+        t = transform.DOScale(max, speed).SetLoops(-1, LoopType.Yoyo);
+    }
+
+    void OnDisable()
+    {
+        DOTween.Kill(transform, false);
+    }
+}

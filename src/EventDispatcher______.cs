@@ -1,0 +1,8 @@
+public delegate void EventDispatcherDelegate(object evtData);
+
+public interface IEventDispatcher
+{
+    void AddListener(string evtName, EventDispatcherDelegate callback);
+    void RemoveListener(string evtName, EventDispatcherDelegate callback);
+    void Dispatch(string evtName, object evt);
+}

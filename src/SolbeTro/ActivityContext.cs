@@ -1,0 +1,10 @@
+using Slash.Unity.DataBind.Core.Data;
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class ActivityContext : Context
+    {
+
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using SolbeTro;
+
+namespace SolbeTro
+{
+    public class CollectionProp : PropsBase
+    {
+        public PropType Type;
+        public override void GetItem()
+        {
+            base.GetItem();
+            Count();
+            PickupItemMgr.Instance.PickupItem_Icon((int)Type, transform.position, new Vector3(2.5f, 0.5f,3.9f), 0.5f);
+        }
+        private void Count()
+        {
+            GameInfo.Instance.CollectionCheck.AddCollectionCount(Type,1);
+        }
+        public enum PropType
+        {
+            Basketball =1010,
+            Football=1011,
+            Bag=1012,
+            Donut1=1021,
+            Donut2=1022,
+            Cake=1023,
+            Egg=7
+        }
+    }
+}

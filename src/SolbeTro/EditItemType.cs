@@ -1,0 +1,14 @@
+namespace SolbeTro
+{
+    public enum EditItemType
+    {
+        PickupProps,
+        CollectionProps,
+        Obstacles,
+        Other,
+        Gem,
+        SpecialSpace,
+        Ornament,
+        Utility
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+    public class FontGolden : FontBase
+    {
+
+    }
+}

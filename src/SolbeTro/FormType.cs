@@ -1,0 +1,8 @@
+ namespace SolbeTro
+{
+     public enum FormType
+     {
+         Small = 0,
+         Big = 1
+     }
+}

@@ -1,0 +1,10 @@
+namespace SolbeTro
+{
+    public enum GoPathAnimationType
+    {
+        Roll,
+        Slide,
+        HangProp,
+        FlyProp
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolbeTro
+{
+    public enum KillType
+    {
+        None,
+        Normal,
+        Prefect
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+
+namespace SolbeTro {
+    public class MonsterAniCallBack : StateMachineBehaviour {
+
+        [HideInInspector]
+        public MonsterObs mons;
+
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            if (mons == null)
+            {
+                return;
+            }
+            if (stateInfo.IsName("Attack"))
+            {
+                mons.isAttacking = true;
+                mons.SetAnimPauseState(true);
+            }
+        }
+
+        public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            if (mons == null)
+            {
+                return;
+            }
+            if (stateInfo.IsName("Attack"))
+            {
+                mons.isAttacking = false;
+                mons.SetAnimPauseState(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolbeTro
+{
+    public enum MonsterType
+    {
+        XiongmaoJJ,
+        BeijiXiong,
+        HeiXiong
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolbeTro
+{
+    public enum RankMode
+    {
+        None,
+        Spiral
+    }
+}

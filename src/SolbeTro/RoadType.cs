@@ -1,0 +1,16 @@
+namespace SolbeTro
+{
+    public enum RoadType
+    {
+        None,
+        StraightRoad,
+        DoubleRoad,
+        SlideRoad,
+        InterruptedRoad,
+        ClimbRoad,
+        LoopRoad,
+        StropRoad,
+        SpiralRoad,
+        FlickRoad
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolbeTro
+{
+    public enum RoleGender
+    {
+        Male = 0,
+        Female = 1
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+namespace SolbeTro
+{
+	public class RunGuideController : MonoSingletonBase<RunGuideController>
+	{
+		private bool passedGuide;
+		bool firstJump = true;
+		bool firstAttack = true;
+
+		public override void Init()
+		{
+			firstJump = true;
+			firstAttack = true;
+			passedGuide = Singleton<SelectLevelModel>.Instance.IsPassLevel(1);
+			GameUIControl.Instance.IsGuide = !passedGuide && GlobalVarMgr.CurFightType == FightType.common;
+		}
+
+		public void AttackGuide()
+		{
+			if(passedGuide)
+			{
+				return;
+			}
+
+			if (firstAttack)
+			{
+				GameUIControl.Instance.ShowGuide(GuideType.Type_AttMove);
+				firstAttack = false;
+			}
+			else
+			{
+				GameUIControl.Instance.ShowGuide(GuideType.Type_Att);
+			}
+		}
+
+		public void JumpGuide()
+		{
+			if(passedGuide)
+			{
+				return;
+			}
+
+			if (firstJump)
+			{
+				GameUIControl.Instance.ShowGuide(GuideType.Type_JumpMove);
+				firstJump = false;
+			}
+			else
+			{
+				GameUIControl.Instance.ShowGuide(GuideType.Type_Jump);
+			}
+		}
+
+		public void GuideEnd()
+		{
+			GameUIControl.Instance.IsGuide = false;
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using CustomET;
+namespace SolbeTro
+{
+	public class TieciAnimTrrigerPoint : ItemTrrigerPoint 
+	{
+        private TieciObs tieciObs;
+
+        public override void  TrrigerEnter()
+        {
+            base.TrrigerEnter();
+            if ((tieciObs = transform.parent.parent.GetComponent<TieciObs>()) != null)
+            {
+                tieciObs.StartTieciAnim();
+                gameObject.SetActive(false);
+            }
+        }
+	}
+}
