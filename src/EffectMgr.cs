@@ -15,8 +15,9 @@ using SolbeTro;
 using DG.Tweening;
 using Debug = UnityEngine.Debug;
 
-public class EffectMgr : SingletonMono<EffectMgr>
+public class EffectMgr : MonoSingletonBase<EffectMgr>
 {
+    public override void Init() { }
     public void ShowBoxEffect(Sprite boxSprite, Transform parent,
        List<int> itmeIds, List<int> ItemCounts, Action OnFinish)
     {

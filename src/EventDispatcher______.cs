@@ -1,5 +1,3 @@
-public delegate void EventDispatcherDelegate(object evtData);
-
 public interface IEventDispatcher
 {
     void AddListener(string evtName, EventDispatcherDelegate callback);

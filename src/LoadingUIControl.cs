@@ -37,7 +37,7 @@ public class LoadingUIControl : MonoBehaviour
     void Start()
     {
         StartCoroutine(loadScene(SolbeTro.GlobalVarMgr.loadingSceneType));
-        Dictionary<int, Dictionary<string, string>> infoDic = SolbeTro.Singleton<SolbeTro.DBMgr>.Instance.GetConfigDic("LoadingTips");
+        Dictionary<int, Dictionary<string, string>> infoDic = Singleton<SolbeTro.DBMgr>.Instance.GetConfigDic("LoadingTips");
         if (infoDic.Count > 0)
         {
             int index = Random.Range(1, infoDic.Count);
@@ -66,7 +66,7 @@ public class LoadingUIControl : MonoBehaviour
         int level = 1;
         if (SolbeTro.MonoSingletonBase<SolbeTro.ContextMgr>.Instance.SelectLevel == null || SolbeTro.GlobalVarMgr.CurFightType != SolbeTro.FightType.common)
         {
-            level = SolbeTro.Singleton<SolbeTro.SelectLevelModel>.Instance.GetAbsCurMaxLevel();
+            level = Singleton<SolbeTro.SelectLevelModel>.Instance.GetAbsCurMaxLevel();
         }
         else
         {

@@ -415,7 +415,7 @@ public class PayControl : Singleton<PayControl>
 
     void Tip(string content, Action finishCallBack = null)
     {
-        if (GlobalVarMgr.loadingSceneType == LoadingSceneType.MainToLevel)
+        if (GlobalVarMgr.loadingSceneType == LoadingType.type_runScene)
         {
             if (finishCallBack != null)
             {

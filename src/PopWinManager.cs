@@ -6,7 +6,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using Devdog.InventorySystem;
 using Devdog.InventorySystem.UI;
 using SolbeTro;
 using Slash.Unity.DataBind.Core.Data;

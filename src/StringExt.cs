@@ -1,8 +1,10 @@
 /*
- * Parsing helpers on strings: hex text to a Unity Color, text to long or float, and cutting text
- * before the first marker or after the last one.
+ * Parsing helpers on strings: hex text to a Unity Color, text to int, long, float or bool, joining
+ * a list of strings with a separator, and cutting text before the first marker or after the last
+ * one.
  */
 using System;
+using System.Collections.Generic;
 
 public static class StringExt
 {
@@ -37,6 +39,31 @@ public static class StringExt
     public static float ToFloat(this string In)
     {
         return float.Parse(In);
+    }
+    public static int ToInt(this string In)
+    {
+        // Empty text, such as a label that shows nothing yet, reads as 0; other text must be a
+        // whole number.
+        if (string.IsNullOrEmpty(In))
+        {
+            return 0;
+        }
+        return int.Parse(In);
+    }
+    public static bool ToBool(this string In)
+    {
+        // "True", "true", "False" and "false" are all read, as the game writes both cases; empty
+        // text reads as false.
+        if (string.IsNullOrEmpty(In))
+        {
+            return false;
+        }
+        return bool.Parse(In);
+    }
+    public static string ToString(this List<string> In, char separator)
+    {
+        // ["1", "0", "3"] with '|' gives "1|0|3", the form that Split('|') reads back.
+        return string.Join(separator.ToString(), In);
     }
 
     public static string TrimLeft(this string s, string left)

@@ -133,7 +133,7 @@ public class TreasureChestsMono : MonoBehaviour
 		Sprite chestSprite = ImageLoad.Instance.NewSprite(DBMgr.Instance.GetConfigDic("Item")[chestId]["Icon"]);
 		// The rewards are already in the inventory before the effect plays; the callback only
 		// refreshes the displayed counts.
-		SingletonMono<EffectMgr>.Instance.ShowBoxEffect(chestSprite, transform.parent, itemIds, itemCounts ,()=>
+		MonoSingletonBase<EffectMgr>.Instance.ShowBoxEffect(chestSprite, transform.parent, itemIds, itemCounts ,()=>
 		{
 			RefreshData();
 		});

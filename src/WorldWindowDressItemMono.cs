@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CustomET;
+using SolbeTro;
 
 public class WorldWindowDressItemMono : MonoBehaviour
 {

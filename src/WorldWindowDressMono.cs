@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CustomET;
+using SolbeTro;
 
 public class WorldWindowDressMono : SolbeTro.UIBoxMono
 {

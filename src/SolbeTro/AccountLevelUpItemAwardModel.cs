@@ -23,7 +23,7 @@ namespace SolbeTro
             var levelConfigs = DBMgr.Instance.GetConfigDic("AccountLevel");
 
             //礼包的最低要求(特殊处理50级以下，显示购买界面。)
-            int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(giftId: 3, key: "popRule");
+            int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(type: 3, key: "popRule");
 
             //是否首次升级开启该界面
             bool isFirstOpen = DBMgr.Instance.GetUserList("GameInfo")[0]["isFeedBackLevel"].ToBool();
@@ -123,7 +123,7 @@ namespace SolbeTro
         private List<AwardsContext> GetAccumulativeAwards()
         {
             //礼包的最低要求(特殊处理strAwards，不强制买。)
-            int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(giftId: 3, key: "popRule");
+            int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(type: 3, key: "popRule");
 
             // Below the threshold "acc" adds nothing.
             if (ContextMgr.Instance.UI.Level < limitLevel)

@@ -78,7 +78,7 @@ namespace SolbeTro
             }
             else
             {
-                int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(giftId: 3, key: "popRule");
+                int limitLevel = PayControlJsonData.Instance.GetIntOfSpecialGiftsMap(type: 3, key: "popRule");
                 //50级以下不可购买。
                 if (ContextMgr.Instance.UI.Level < limitLevel)
                 {

@@ -57,7 +57,7 @@ public class AchievementModel:Singleton<AchievementModel>
                 Dictionary<string, string> config = configs[i];
                 int id = config["Id"].ToInt();
                 AchievementState eveyDayTaskState = (AchievementState) achievementCurStateDict[id].ToInt();
-                if (eveyDayTaskState == AchievementState.NotFinish || eveyDayTaskState == AchievementState.FinishAndNotGet)
+                if (eveyDayTaskState == AchievementState.NotFinish || eveyDayTaskState == AchievementState.FinishNotGeted)
                 {
                     targetAchievements[id] = config;
                     break;

@@ -17,7 +17,7 @@ namespace SolbeTro
             string name = config[itemId][DBName.Name.ToString()];
 
             string desc = name + "x" + itemCount;
-            txtDesc.text = TextQuality.SetTextColor(desc, (QualityType)ExtensionTool.ToInt(SolbeTro.Singleton<ConfigData>.Instance.ItemConfig[itemId][DBName.Trait.ToString()]));
+            txtDesc.text = TextQuality.SetTextColor(desc, (QualityType)ExtensionTool.ToInt(Singleton<ConfigData>.Instance.ItemConfig[itemId][DBName.Trait.ToString()]));
             image.sprite = ImageLoad.Instance.NewSprite(config[itemId][DBName.Icon.ToString()]);
 
         }

@@ -14,6 +14,7 @@ namespace SolbeTro
         public Transform Awards;
 
         public FinishCallBack finishCallBack;
+        bool isLock;
 
         
 
@@ -22,10 +23,11 @@ namespace SolbeTro
             orgBackGroundColor = backGround.color;
         }
 
-        public void Show(List<int> itemIds, List<int> itemCounts, bool useBlackBackGround = true, bool isMainMaskRayCast = true)
+        public void Show(List<int> itemIds, List<int> itemCounts, bool useBlackBackGround = true, bool isMainMaskRayCast = true, bool isShowLock = false, bool isDelayHide = false)
         {
             base.Show();
-            SingletonMono<EffectMgr>.Instance.CancelShowAwards();
+            isLock = isShowLock;
+            MonoSingletonBase<EffectMgr>.Instance.CancelShowAwards();
 
             
             AudioManger.Instance.PlaySound(AudioManger.SoundName.UI_GetReward);
@@ -42,15 +44,17 @@ namespace SolbeTro
             {
                 backGround.color = new Color(orgBackGroundColor.r, orgBackGroundColor.g, orgBackGroundColor.b, 0);
             }
-            SingletonMono<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, ClickClose);
+            // A locked show ignores taps until the reveal ends; a delayed hide closes 0.5 s after it.
+            MonoSingletonBase<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, () => { isLock = false; if (isDelayHide) Invoke("ClickClose", 0.5f); else ClickClose(); });
             
 
         }
 
         public void ClickClose()
         {
+            if (isLock) return;
             gameObject.SetActive(false);
-            SingletonMono<EffectMgr>.Instance.CancelShowAwards();
+            MonoSingletonBase<EffectMgr>.Instance.CancelShowAwards();
             if (finishCallBack != null)
             {
                 finishCallBack();

@@ -14,7 +14,7 @@ namespace SolbeTro
 
         private int UIType;
 		// 0:part上的领取提示UIType ，1:活跃度领取提示UIType
-        public void Show(List<int> itemIds, List<int> itemCounts,int UIType)
+        public void Show(List<int> itemIds, List<int> itemCounts,int UIType = 1)
         {
 
             base.Show();

@@ -57,7 +57,7 @@ namespace SolbeTro
         {
 #if UNITY_EDITOR
 #else
-            if (SoundType !=  UISoundType.无)
+            if (SoundType !=  UISoundType.没声音)
             {
                 AudioManger.SoundName sn = (AudioManger.SoundName)System.Enum.ToObject(typeof(AudioManger.SoundName), (int)SoundType);
                 AudioManger.Instance.PlaySound(sn);

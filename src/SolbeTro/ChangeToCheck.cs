@@ -178,7 +178,7 @@ namespace SolbeTro
                 case ChangeType.ToLove:
                     ScoreProp scorePro;
                     ScoreProp score;
-                    if ((scorePro = tran.GetComponent<ScoreProp>()) != null && (score = scorePro).scorePropType == ScoreProp.ScorePropType.SmallScore)
+                    if ((scorePro = tran.GetComponent<ScoreProp>()) != null && (score = scorePro).scorePropType == ScoreProp.ScorePropType.Small_StarIce)
                     {
                         var prop = tran.GetComponent<PropsBase>().ChangeTo("MiddleLoveScoreProp");
                     }
@@ -229,7 +229,7 @@ namespace SolbeTro
                     AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_BJX_Die);
                     GameInfo.Instance.MissionCheck.KillBJXCounts++;
                 }
-                else if (monster.monsterType == MonsterType.XMFJ)
+                else if (monster.monsterType == MonsterType.XiongmaoJJ)
                 {
                     AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_Slime_Die);
                     GameInfo.Instance.MissionCheck.KillXMJJCounts++;

@@ -45,7 +45,7 @@ namespace SolbeTro
 
         public override void GetItem()
         {
-            long count = Singleton<CollectionPropModel>.Instance.GetCount(propertyId);
+            int count = Singleton<CollectionPropModel>.Instance.GetCount(propertyId);
             GameInfo.Instance.AccountCheck.CurCoin += count;
             base.GetItem();
             if (coinPropType == CoinPropType.SmallCoin)

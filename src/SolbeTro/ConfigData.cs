@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using UI.Main;
 using System;
 using CustomET;
 

@@ -91,7 +91,7 @@ namespace SolbeTro
             Sprite boxicon = ImageLoad.Instance.NewSprite(dic["Icon"]);
 
             Transform p = MonoSingletonBase<UIControllerMono>.Instance.AwardsMono.transform.parent;
-            SingletonMono<EffectMgr>.Instance.ShowBoxEffect(boxicon, p, getitemids, getcounts,
+            MonoSingletonBase<EffectMgr>.Instance.ShowBoxEffect(boxicon, p, getitemids, getcounts,
                 () =>
                 {
                     if (times > 1)

@@ -130,7 +130,7 @@ namespace SolbeTro
 
             // Small-monster rule: [1] chip rolls, [2] green weight, [3] blue weight, [4] basal
             // percent, [5] lucky percent, [6] coins credited.
-            if (mons.formType == MonsterFormType.small)
+            if (mons.formType == FormType.Small)
             {
                 // The roll count is the float truncated to int, so 2.9 gives two chips and a value
                 // below 1 gives none.

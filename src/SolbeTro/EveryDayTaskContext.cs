@@ -162,7 +162,7 @@ public class EveryDayTaskContext : Context {
 
     public void GetCombineActivityAwards(EveryDayTaskActivityAwardContext activityAward,Dictionary<int, int> awards)
     {
-        if (activityAward.state == AchievementState.FinishAndNotGet)
+        if (activityAward.state == AchievementState.FinishNotGeted)
         {
             foreach (AwardsInfo award in activityAward.awards)
             {
@@ -181,15 +181,15 @@ public class EveryDayTaskContext : Context {
     
     public void ClickGetTotalBtn()
     {
-        if (activityAward1.state == AchievementState.FinishAndNotGet)
+        if (activityAward1.state == AchievementState.FinishNotGeted)
         {
             ClickGetActivityBtn(activityAward1);
         }
-        else if (activityAward2.state == AchievementState.FinishAndNotGet)
+        else if (activityAward2.state == AchievementState.FinishNotGeted)
         {
             ClickGetActivityBtn(activityAward2);
         }
-        else if (activityAward3.state == AchievementState.FinishAndNotGet)
+        else if (activityAward3.state == AchievementState.FinishNotGeted)
         {
             ClickGetActivityBtn(activityAward3);
         }
@@ -273,7 +273,7 @@ public class EveryDayTaskContext : Context {
     }
     public AchievementState GetActivityAward(EveryDayTaskActivityAwardContext context,bool show=true)
     {
-        if (context.state == AchievementState.FinishAndNotGet)
+        if (context.state == AchievementState.FinishNotGeted)
         {
             Dictionary<int, Dictionary<string, string>> itemConfig = Singleton<DBMgr>.Instance.GetConfigDic("Item");
             List<int> awardIds = new List<int>();

@@ -24,7 +24,7 @@ namespace SolbeTro
             List<int> ids = new List<int>();
             foreach (var item in curState.Keys)
             {
-                if (curState[item].ToInt() != (int)EveryDayTaskState.NoShow)
+                if (curState[item].ToInt() != (int)EveryDayTaskState.NotSelected)
                 {
                     ids.Add(item);
                 }
@@ -98,10 +98,10 @@ namespace SolbeTro
             MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityPercent = MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.curActivity / 100f;
 
 
-            if (MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward1.state == AchievementState.FinishNotGetted ||
-                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward2.state == AchievementState.FinishNotGetted ||
-                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward3.state == AchievementState.FinishNotGetted ||
-                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward4.state == AchievementState.FinishNotGetted)
+            if (MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward1.state == AchievementState.FinishNotGeted ||
+                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward2.state == AchievementState.FinishNotGeted ||
+                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward3.state == AchievementState.FinishNotGeted ||
+                MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.activityAward4.state == AchievementState.FinishNotGeted)
             {
                 MonoSingletonBase<ContextMgr>.Instance.EveryDayTask.isNotGray = true;
             }
@@ -206,7 +206,7 @@ namespace SolbeTro
                 else
                 {
                     int state = curState[id.ToInt()].ToInt();
-                    if (state == (int)EveryDayTaskState.Show || state == (int)EveryDayTaskState.NoShow)
+                    if (state == (int)EveryDayTaskState.NotFinish || state == (int)EveryDayTaskState.NotSelected)
                     {
                         idActTask[activity].Add(item);
                     }
@@ -259,16 +259,16 @@ namespace SolbeTro
                 {
                     if (willDoTaskDict.ContainsKey(item))
                     {
-                        if (curState[item].ToInt() != (int)EveryDayTaskState.Show)
+                        if (curState[item].ToInt() != (int)EveryDayTaskState.NotFinish)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.Show).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NotFinish).ToString());
                         }
                     }
                     else
                     {
-                        if (curState[item].ToInt() != (int)EveryDayTaskState.NoShow)
+                        if (curState[item].ToInt() != (int)EveryDayTaskState.NotSelected)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NoShow).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NotSelected).ToString());
                         }
                     }
                 }
@@ -276,17 +276,17 @@ namespace SolbeTro
                 {
                     if (willDoTaskDict.ContainsKey(item))
                     {
-                        if (curState[item].ToInt() == (int)EveryDayTaskState.NoShow)
+                        if (curState[item].ToInt() == (int)EveryDayTaskState.NotSelected)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.Show).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NotFinish).ToString());
                         }
                         MonoSingletonBase<AchievementCheckManager>.Instance.UpdateEveryDayTaskCurState((EveryDayTaskType)willDoTaskDict[item]["type"].ToInt());
                     }
                     else
                     {
-                        if (curState[item].ToInt() != (int)EveryDayTaskState.NoShow)
+                        if (curState[item].ToInt() != (int)EveryDayTaskState.NotSelected)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NoShow).ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", item, ((int)EveryDayTaskState.NotSelected).ToString());
                         }
                     }
                 }
@@ -340,8 +340,8 @@ namespace SolbeTro
             {
                 if (awardGetsStates[1].ToInt() == (int)AchievementState.NotFinish)
                 {
-                    awardGetsStates[1] = ((int)AchievementState.FinishNotGetted).ToString();
-                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 1, ((int)AchievementState.FinishNotGetted).ToString());
+                    awardGetsStates[1] = ((int)AchievementState.FinishNotGeted).ToString();
+                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 1, ((int)AchievementState.FinishNotGeted).ToString());
                 }
             }
 
@@ -349,8 +349,8 @@ namespace SolbeTro
             {
                 if (awardGetsStates[2].ToInt() == (int)AchievementState.NotFinish)
                 {
-                    awardGetsStates[2] = ((int)AchievementState.FinishNotGetted).ToString();
-                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 2, ((int)AchievementState.FinishNotGetted).ToString());
+                    awardGetsStates[2] = ((int)AchievementState.FinishNotGeted).ToString();
+                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 2, ((int)AchievementState.FinishNotGeted).ToString());
                 }
 
             }
@@ -359,8 +359,8 @@ namespace SolbeTro
             {
                 if (awardGetsStates[3].ToInt() == (int)AchievementState.NotFinish)
                 {
-                    awardGetsStates[3] = ((int)AchievementState.FinishNotGetted).ToString();
-                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 3, ((int)AchievementState.FinishNotGetted).ToString());
+                    awardGetsStates[3] = ((int)AchievementState.FinishNotGeted).ToString();
+                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 3, ((int)AchievementState.FinishNotGeted).ToString());
                 }
 
             }
@@ -370,8 +370,8 @@ namespace SolbeTro
             {
                 if (awardGetsStates[4].ToInt() == (int)AchievementState.NotFinish)
                 {
-                    awardGetsStates[4] = ((int)AchievementState.FinishNotGetted).ToString();
-                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 4, ((int)AchievementState.FinishNotGetted).ToString());
+                    awardGetsStates[4] = ((int)AchievementState.FinishNotGeted).ToString();
+                    Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskActivityAwardStates", 4, ((int)AchievementState.FinishNotGeted).ToString());
                 }
 
             }

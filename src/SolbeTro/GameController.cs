@@ -200,7 +200,7 @@ namespace SolbeTro
             AudioManger.Instance.PlaySound(AudioManger.SoundName.UI_Win);
             HpController.Instance.SetAwakeHold(true);
             Invoke("DelayShowWinUI", 1.8f);
-            RunscenePSMgr.Instance.PlayItemEffect(CameraFollow.instace.transform.position - new Vector3(0, 1.68f, -3.9f), "GuangKaWangCheng", 0, isOwn: false);
+            RunscenePSMgr.Instance.PlayItemEffect(CameraFollow.instace.transform.position - new Vector3(0, 1.68f, -3.9f), "GuangKaWangCheng", 0, noAddTime: false);
         }
         void DelayShowWinUI()
         {

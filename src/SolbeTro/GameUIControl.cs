@@ -78,12 +78,12 @@ namespace SolbeTro
         /// 显示菜单panel
         /// </summary>
         /// <param name="isShow"></param>
-        public void showMenu(bool isShow)
+        public void showMenu(bool isShow = true)
         {
             scPanelMenuControl.Show(isShow);
         }
 
-        public void showDeathPanel(bool isShow)
+        public void showDeathPanel(bool isShow = true)
         {
             scPanelDeathControl.Show(isShow);
         }
@@ -108,14 +108,14 @@ namespace SolbeTro
             }
         }
 
-        public void showResultLosePanel(bool isShow)
+        public void showResultLosePanel(bool isShow = true)
         {
             InfoCollectEvent.FailLevel(GlobalVarMgr.CurLevel);
             scPanelResultLoseControl.Show(isShow);
         }
 
 
-        public void showResultWinPanel(bool isShow)
+        public void showResultWinPanel(bool isShow = true)
         {
             InfoCollectEvent.FinishLevel(GlobalVarMgr.CurLevel);
             scPanelResultWinControl.Show(isShow);

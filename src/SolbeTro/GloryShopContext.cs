@@ -1,8 +1,5 @@
 using UnityEngine;
-using Slash.Unity.DataBind.Foundation.Providers.Property;
 using Slash.Unity.DataBind.Core.Data;
-using Api.Ad;
-using Slash.Unity.DataBind.Foundation.Providers.Collection;
 using SolbeTro;
 using CustomET;
 

@@ -2,7 +2,6 @@ using CustomET;
 using SolbeTro;
 using System;
 using System.Collections.Generic;
-using TDTank;
 using UnityEngine;
 
 namespace SolbeTro

@@ -1,5 +1,4 @@
 using CustomET;
-using DOTweenPath;
 using SolbeTro;
 using Slash.Unity.DataBind.Core.Presentation;
 using System;

@@ -192,7 +192,7 @@ namespace SolbeTro
                 transform.gameObject.SetActive(false);
                 return;
             }
-            if (IsGuideOver || IsGuiding || SingletonMonoBehaviour<CanGuide>.Instance.canGuide == false)
+            if (IsGuideOver || IsGuiding || MonoSingletonBase<CanGuide>.Instance.canGuide == false)
             {
                 return;
             }
@@ -722,7 +722,7 @@ namespace SolbeTro
             {
                 if (Singleton<PayControl>.Instance.CheckShowSelectLevelGiftPack_Type9(0))
                 {
-                    SingletonMonoBehaviour<CanGuide>.Instance.canGuide = false;
+                    MonoSingletonBase<CanGuide>.Instance.canGuide = false;
                     IsGuiding = false;
                     isGiftShowBack = true;
                 }

@@ -47,6 +47,8 @@ namespace SolbeTro
             DaliyBox_2,
             DaliyBox_3,
             DaliyBox_4,
+            PowerShopBuyEnterprisePower1,
+            PowerShopBuyEnterprisePower2,
         }
 
         private static bool Is_Umeng_Event = true;
@@ -149,7 +151,7 @@ namespace SolbeTro
         public static void PayEvent(int giftId, GiftInfo.Popup popupType, GiftInfo.Buy buyState)
         {
             int curLevel = 1;
-            if (GlobalVarMgr.loadingSceneType == LoadingSceneType.FromAdventUI)
+            if (GlobalVarMgr.loadingSceneType == LoadingType.type_runScene)
             {
                 //冒险
                 if (GlobalVarMgr.CurFightType == FightType.common)

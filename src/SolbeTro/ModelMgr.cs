@@ -8,7 +8,7 @@ namespace SolbeTro
         void Awake ()
         {
             ItemUtil.Init();
-            SingletonMono<RefreshController>.Instance.CheckRefresh();
+            MonoSingletonBase<RefreshController>.Instance.CheckRefresh();
             Singleton<DressModel>.Instance.InitContext();
             Singleton<RoleModel>.Instance.InitGameInfo();
             Singleton<PartnerModel>.Instance.InitContext();

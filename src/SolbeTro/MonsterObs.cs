@@ -13,7 +13,7 @@ namespace SolbeTro
     public class MonsterObs : ObstacleBase
     {
         public MonsterType monsterType = MonsterType.BeijiXiong;
-        public FormType formType = FormType.Normal;
+        public FormType formType = FormType.Small;
 
         public bool WithHelmet = false;
 
@@ -115,7 +115,7 @@ namespace SolbeTro
             //查看是否带头盔
             gameObject.FindChildByName("Toukui").SetActive(WithHelmet);
 
-            if (formType == FormType.Normal)
+            if (formType == FormType.Small)
             {
                 MonsHP = GlobalVarMgr.CurFightType == FightType.common ? MonoSingletonBase<ContextMgr>.Instance.SelectLevel.CurLevel.Monster1.ToArray<float>('|')[0] : 100;
             }
@@ -220,7 +220,7 @@ namespace SolbeTro
         {
             DOTween.Kill("BeAttackTween");
 
-            if (formType == FormType.Normal)
+            if (formType == FormType.Small)
             {
                 transform.DOBlendableMoveBy(new Vector3(2, 0, 0), 0.3f).SetEase(Ease.Linear).SetId("BeAttackTween");
             }
@@ -289,7 +289,7 @@ namespace SolbeTro
                 AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_BJX_Die);
                 MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillBJXCounts++;
             }
-            else if (monsterType == MonsterType.SLM)
+            else if (monsterType == MonsterType.XiongmaoJJ)
             {
                 AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_Slime_Die);
                 MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillXMJJCounts++;

@@ -1,4 +1,3 @@
-using CollectionUtil = SolbeTro.CollectionUtil;
 using ExtensionTool = CustomET.ExtensionTool;
 
 namespace SolbeTro

@@ -206,7 +206,7 @@ namespace SolbeTro
             int resultLevel = 0;
             float resultPercent = 0.0f;
 
-            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(newExp, out resultLevel, out resultPercent);
+            Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(newExp, ref resultLevel, ref resultPercent);
             Singleton<DBMgr>.Instance.SaveGameInfo("GameLevel", resultLevel.ToString());
 
             // 新老等级不一致，跳礼包

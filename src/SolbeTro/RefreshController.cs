@@ -4,8 +4,9 @@ using UnityEngine;
 
 namespace SolbeTro
 {
-    public class RefreshController : SingletonMono<RefreshController>
+    public class RefreshController : MonoSingletonBase<RefreshController>
     {
+        public override void Init() { }
         public void Refresh()
         {
             Singleton<EveryDayTaskModel>.Instance.RefreshEveryDayTask(true);

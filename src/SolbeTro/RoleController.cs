@@ -187,12 +187,12 @@ namespace SolbeTro
 
         private void OnEnable()
         {
-            MonoSingleton<GameInfo>.Instance.IsPauseChangeEvent += PauseEvent;
+            MonoSingletonBase<GameInfo>.Instance.IsPauseChangeEvent += PauseEvent;
         }
 
         private void OnDisable()
         {
-            MonoSingleton<GameInfo>.Instance.IsPauseChangeEvent -= PauseEvent;
+            MonoSingletonBase<GameInfo>.Instance.IsPauseChangeEvent -= PauseEvent;
         }
 
         private void PauseEvent(bool pause)
@@ -224,7 +224,7 @@ namespace SolbeTro
             HangPathBalloon.GetComponent<HangPropAnim>().Idle();
 
             skateboardMgr = SkateboardTran.GetComponent<SkateboardMgr>();
-            skateboardMgr.Init((ActorRoleTrans.GetChild(0).name.Contains("woman")) ? RoleGender.Woman : RoleGender.Man);
+            skateboardMgr.Init((ActorRoleTrans.GetChild(0).name.Contains("woman")) ? RoleGender.Female : RoleGender.Male);
 
             ActorRoleTrans.SetParent(transform);
             SkateboardTran.SetParent(transform);
@@ -297,7 +297,7 @@ namespace SolbeTro
                         if (charactorCenter3Frame[0] - 0.5f * character.bounds.size.y > col.bounds.center.y + 0.5f * (col.bounds.size.y) && obstacle.isCanTread
                             && moveDelta.y < 0)
                         {
-                            MonoSingleton<GameInfo>.Instance.curGraity = MonoSingleton<GameInfo>.Instance.originGraity;
+                            MonoSingletonBase<GameInfo>.Instance.curGraity = MonoSingletonBase<GameInfo>.Instance.originGraity;
                             obstacle.BeTread();
                             MonsterCheck.Instance.TreadMonster();
                             return;
@@ -387,7 +387,7 @@ namespace SolbeTro
             Invoke("DelayPlayBgMusic", 0f);
             if (GlobalVarMgr.CurFightType != FightType.common)
             {
-                MonoSingleton<GameInfo>.Instance.IsPause = false;
+                MonoSingletonBase<GameInfo>.Instance.IsPause = false;
             }
             roleSkill.ResetRecoverHpCool();
             isStartRun = true;
@@ -396,12 +396,12 @@ namespace SolbeTro
 
             PartnerController.Instance.CheckAutoSkill();
             PartnerController.Instance.ResetSkillCoolingTime();
-            int shieldNum = MonoSingleton<GameInfo>.Instance.PropCheck.Shield;
+            int shieldNum = MonoSingletonBase<GameInfo>.Instance.PropCheck.Shield;
             roleSkill.CheckStartGameBeikeng();
             if (shieldNum > 0)
             {
                 OneceShield();
-                MonoSingleton<GameInfo>.Instance.PropCheck.Shield--;
+                MonoSingletonBase<GameInfo>.Instance.PropCheck.Shield--;
             }
             yield return new WaitForSeconds(0.5f);
         }
@@ -409,6 +409,10 @@ namespace SolbeTro
         private void DelayPlayBgMusic()
         {
             AudioManger.Instance.PlayMusic(AudioManger.MusicName.BG_Game);
+        }
+        private void PlayStartGameParticle()
+        {
+            rolePartical.PlayStartGameParticle();
         }
         public void StartRun()
         {
@@ -434,7 +438,7 @@ namespace SolbeTro
             isTouchJump = false;
             isTouchAttack = false;
             rolePartical.DeadParticle(true);
-            MonoSingleton<GameInfo>.Instance.IsPause = true;
+            MonoSingletonBase<GameInfo>.Instance.IsPause = true;
             animatorManager.IsDead = true;
         }
 
@@ -443,16 +447,16 @@ namespace SolbeTro
             isDead = false;
             isStopRun = false;
             animatorManager.IsDead = false;
-            MonoSingleton<GameInfo>.Instance.IsPause = false;
+            MonoSingletonBase<GameInfo>.Instance.IsPause = false;
             Shield(1, false);
             rolePartical.DeadParticle(false);
             rolePartical.RebornParticle(true);
-            if (!MonoSingleton<GameInfo>.Instance.isBossSpace)
+            if (!MonoSingletonBase<GameInfo>.Instance.isBossSpace)
             {
-                MonoSingleton<GameInfo>.Instance.curRunSpeed = MonoSingleton<GameInfo>.Instance.origRunSpeed;
+                MonoSingletonBase<GameInfo>.Instance.curRunSpeed = MonoSingletonBase<GameInfo>.Instance.origRunSpeed;
             }
-            MonoSingleton<GameInfo>.Instance.tmpRunSpeed = MonoSingleton<GameInfo>.Instance.curRunSpeed;
-            MonoSingleton<GameInfo>.Instance.distance1000 = 0f;
+            MonoSingletonBase<GameInfo>.Instance.tmpRunSpeed = MonoSingletonBase<GameInfo>.Instance.curRunSpeed;
+            MonoSingletonBase<GameInfo>.Instance.distance1000 = 0f;
         }
 
         public void Stay()
@@ -466,7 +470,7 @@ namespace SolbeTro
         {
             if (isAvoidInjuryState) return;
             AvoidInjuryTrigger();
-            MonoSingleton<GameInfo>.Instance.RoleInfo.CurHp -= hurt;
+            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurt;
             TouchObstacle(true);
         }
 
@@ -520,7 +524,7 @@ namespace SolbeTro
             }
             rolePartical.RebornParticle(true);
 
-            skateboardMgr.Init((ActorRoleTrans.GetChild(0).name.Contains("woman")) ? RoleGender.Woman : RoleGender.Man,false);
+            skateboardMgr.Init((ActorRoleTrans.GetChild(0).name.Contains("woman")) ? RoleGender.Female : RoleGender.Male,false);
         }
 
         public void ResetRole()
@@ -540,7 +544,7 @@ namespace SolbeTro
                 charactorCenter3Frame.Add(character.bounds.center.y);
             }
 
-            GameInfo gameInfo = MonoSingleton<GameInfo>.Instance;
+            GameInfo gameInfo = MonoSingletonBase<GameInfo>.Instance;
             roleGlidingController.UpdateCDTime();
             roleGlidingController.UpdateCanGliding();
 
@@ -723,7 +727,7 @@ namespace SolbeTro
             {
                 moveDelta.x = gameInfo.curRunSpeed * 1.5f * Time.deltaTime;
             }
-            else if (!isHanging && !character.isGrounded && !MonoSingleton<GameInfo>.Instance.isSpecialSpace)
+            else if (!isHanging && !character.isGrounded && !MonoSingletonBase<GameInfo>.Instance.isSpecialSpace)
                 moveDelta.x = gameInfo.curRunSpeed * 0.8f * Time.deltaTime;
             else if (!isHanging && isBounceDownToRoad)
                 moveDelta.x = gameInfo.curRunSpeed * Time.deltaTime;
@@ -783,7 +787,7 @@ namespace SolbeTro
 
         void Update()
         {
-            GameInfo gameInfo = MonoSingleton<GameInfo>.Instance;
+            GameInfo gameInfo = MonoSingletonBase<GameInfo>.Instance;
             if (gameInfo.IsPause || gameInfo.IsWin || isDead || gameInfo.isSpecialSpaceDisappear) return;
             if (isFly)
             {
@@ -1002,7 +1006,7 @@ namespace SolbeTro
         public void Hang(Vector3 jumpDelta, Vector3 acceleration)
         {
             if (IsUnEffectState()) return;
-            MonoSingleton<GameInfo>.Instance.curGraity = 0;
+            MonoSingletonBase<GameInfo>.Instance.curGraity = 0;
             moveDelta.y = 0;
             hangJumpDelta = jumpDelta;
             hangAcceleration = acceleration;
@@ -1019,7 +1023,7 @@ namespace SolbeTro
 
         public void HangExit()
         {
-            MonoSingleton<GameInfo>.Instance.curGraity = MonoSingleton<GameInfo>.Instance.originGraity;
+            MonoSingletonBase<GameInfo>.Instance.curGraity = MonoSingletonBase<GameInfo>.Instance.originGraity;
             if (hangJumpDelta.x < 0f)
             {
                 animatorManager.IsClimb = false;
@@ -1144,14 +1148,14 @@ namespace SolbeTro
         public void FastRun(float speeRunSpeedRatiod)
         {
             isFastRun = true;
-            MonoSingleton<GameInfo>.Instance.tmpRunSpeed = MonoSingleton<GameInfo>.Instance.curRunSpeed;
-            MonoSingleton<GameInfo>.Instance.curRunSpeed = MonoSingleton<GameInfo>.Instance.curRunSpeed * speeRunSpeedRatiod;
+            MonoSingletonBase<GameInfo>.Instance.tmpRunSpeed = MonoSingletonBase<GameInfo>.Instance.curRunSpeed;
+            MonoSingletonBase<GameInfo>.Instance.curRunSpeed = MonoSingletonBase<GameInfo>.Instance.curRunSpeed * speeRunSpeedRatiod;
         }
 
         public void StopFastRun()
         {
             isFastRun = false;
-            MonoSingleton<GameInfo>.Instance.curRunSpeed = MonoSingleton<GameInfo>.Instance.tmpRunSpeed;
+            MonoSingletonBase<GameInfo>.Instance.curRunSpeed = MonoSingletonBase<GameInfo>.Instance.tmpRunSpeed;
         }
 
         public void GoSling(Transform slingObj, Vector3 jumpDelta)
@@ -1187,7 +1191,7 @@ namespace SolbeTro
         public void TouchDeadLine()
         {
 
-            if (MonoSingleton<GameInfo>.Instance.isSpecialSpace) return;
+            if (MonoSingletonBase<GameInfo>.Instance.isSpecialSpace) return;
             if (isDragRoleToRoad) return;
             isTouchDeadLine = true;
             if (theresDragFromPitChance)
@@ -1197,7 +1201,7 @@ namespace SolbeTro
             }
             else
             {
-                MonoSingleton<GameInfo>.Instance.RoleInfo.CurHp -= ObstacleModel.Instance.GetObsAtk(100);
+                MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= ObstacleModel.Instance.GetObsAtk(100);
                 PanelGameControl.Instance.SetHpTips(true, false);
                 CameraFollow.instace.Shake(0.1f);
                 if (isGotoDistantPlace) StopGoToDistantPlace();
@@ -1207,7 +1211,7 @@ namespace SolbeTro
 
         public void CheckHP()
         {
-            if (MonoSingleton<GameInfo>.Instance.RoleInfo.CurHp <= 0f)
+            if (MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp <= 0f)
             {
                 isDying = true;
             }
@@ -1310,11 +1314,11 @@ namespace SolbeTro
             isOneceShield = false;
             rolePartical.ShieldParticle(false);
             ChangeToCheck.Instance.StartWave(ChangeToCheck.ChangeType.ToNone);
-            int shield = MonoSingleton<GameInfo>.Instance.PropCheck.Shield;
+            int shield = MonoSingletonBase<GameInfo>.Instance.PropCheck.Shield;
             if (shield > 0)
             {
                 OneceShield();
-                MonoSingleton<GameInfo>.Instance.PropCheck.Shield--;
+                MonoSingletonBase<GameInfo>.Instance.PropCheck.Shield--;
             }
 
             AudioManger.Instance.PlaySound(AudioManger.SoundName.G_ShieldBreak);
@@ -1337,7 +1341,7 @@ namespace SolbeTro
         {
             while (timeShield > Time.deltaTime)
             {
-                while (MonoSingleton<GameInfo>.Instance.IsPause)
+                while (MonoSingletonBase<GameInfo>.Instance.IsPause)
                     yield return null;
                 timeShield -= Time.deltaTime;
                 yield return null;
@@ -1384,7 +1388,7 @@ namespace SolbeTro
         {
             while (timeMagnet > 0)
             {
-                while (MonoSingleton<GameInfo>.Instance.IsPause)
+                while (MonoSingletonBase<GameInfo>.Instance.IsPause)
                     yield return null;
                 timeMagnet -= Time.deltaTime;
                 yield return null;
@@ -1403,8 +1407,8 @@ namespace SolbeTro
             animatorManager.Dash();
             skateboardMgr.Dash();
             animatorManager.transform.localPosition = new Vector3(0, 0, 0);
-            MonoSingleton<GameInfo>.Instance.tmpRunSpeed = MonoSingleton<GameInfo>.Instance.curRunSpeed;
-            DOTween.To(() => MonoSingleton<GameInfo>.Instance.curRunSpeed, x => MonoSingleton<GameInfo>.Instance.curRunSpeed = x, MonoSingleton<GameInfo>.Instance.dashSpeed, 0.8f);
+            MonoSingletonBase<GameInfo>.Instance.tmpRunSpeed = MonoSingletonBase<GameInfo>.Instance.curRunSpeed;
+            DOTween.To(() => MonoSingletonBase<GameInfo>.Instance.curRunSpeed, x => MonoSingletonBase<GameInfo>.Instance.curRunSpeed = x, MonoSingletonBase<GameInfo>.Instance.dashSpeed, 0.8f);
             StartCoroutine(DashIE(time));
         }
 
@@ -1412,7 +1416,7 @@ namespace SolbeTro
         {
             yield return new WaitForSeconds(time);
             animatorManager.Run();
-            DOTween.To(() => MonoSingleton<GameInfo>.Instance.curRunSpeed, x => MonoSingleton<GameInfo>.Instance.curRunSpeed = x, MonoSingleton<GameInfo>.Instance.tmpRunSpeed, 0.8f);
+            DOTween.To(() => MonoSingletonBase<GameInfo>.Instance.curRunSpeed, x => MonoSingletonBase<GameInfo>.Instance.curRunSpeed = x, MonoSingletonBase<GameInfo>.Instance.tmpRunSpeed, 0.8f);
             animatorManager.transform.localPosition = new Vector3(0, -0.11f, 0);
             skateboardMgr.HideSkateboard();
             isDash = false;
@@ -1479,14 +1483,14 @@ namespace SolbeTro
 
         public void Jump()
         {
-            if (MonoSingleton<GameInfo>.Instance.IsPause) return;
+            if (MonoSingletonBase<GameInfo>.Instance.IsPause) return;
             isTouchJump = true;
 
         }
 
         public void Attack()
         {
-            if (MonoSingleton<GameInfo>.Instance.IsPause) return;
+            if (MonoSingletonBase<GameInfo>.Instance.IsPause) return;
             isTouchAttack = true;
         }
 

@@ -295,5 +295,11 @@ namespace SolbeTro
         {
             PlayParticle(glidingParthicle, play);
         }
+
+        /* 播开始游戏 */
+        public void PlayStartGameParticle()
+        {
+            PlayParticle(startGameParticle);
+        }
     }
 }

@@ -1,9 +1,7 @@
 using System.Collections;
-using CodeStage.AntiCheat.ObscuredTypes;
 using CustomET;
 using DG.Tweening;
 using PathologicalGames;
-using Umeng;
 using UnityEngine;
 
 namespace SolbeTro

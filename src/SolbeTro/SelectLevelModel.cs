@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using SolbeTro;
-using SolbeTro.DataBind;
 using LitJson;
 using Slash.Unity.DataBind.Core.Data;
 using System.Reflection.Emit;

@@ -7,7 +7,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CustomET;
-using Enums;
 using System;
 
 namespace SolbeTro

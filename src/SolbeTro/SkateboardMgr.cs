@@ -35,7 +35,7 @@ namespace SolbeTro
                     roleSp.Despawn(skateboard);
                 }
 
-                skateboard = roleSp.Spawn(gender == RoleGender.Man ? "ManSkateboard" : "WomanSkateboard");
+                skateboard = roleSp.Spawn(gender == RoleGender.Male ? "ManSkateboard" : "WomanSkateboard");
                 skateboard.SetParent(transform, false);
                 skateboard.localPosition = new Vector3(0, -0.11f, 0);
                 skateboard.localEulerAngles = new Vector3(0, 90, 0);

@@ -343,9 +343,9 @@ namespace SolbeTro
 
             // The refresh check runs only when a RefreshController instance exists, and before the
             // stack and Page change.
-            if (SingletonMono<RefreshController>.Instance)
+            if (MonoSingletonBase<RefreshController>.Instance)
             {
-                SingletonMono<RefreshController>.Instance.CheckRefresh();
+                MonoSingletonBase<RefreshController>.Instance.CheckRefresh();
             }
 
             // The page being left is pushed before Page changes; on the first call it may be null
@@ -354,7 +354,7 @@ namespace SolbeTro
 
 			// Both page moves queue SetCanGuide through ShowSequenceMgr rather than calling it
 			// directly.
-			ShowSequenceMgr.Instance.Push (SingletonMonoBehaviour<CanGuide>.Instance.SetCanGuide);
+			ShowSequenceMgr.Instance.Push (MonoSingletonBase<CanGuide>.Instance.SetCanGuide);
             
             // This must run before Page is assigned, because the old value is passed in as the
             // page being left.
@@ -388,7 +388,7 @@ namespace SolbeTro
         {
 
 			// SetCanGuide is queued even when the stack is empty.
-			ShowSequenceMgr.Instance.Push (SingletonMonoBehaviour<CanGuide>.Instance.SetCanGuide);
+			ShowSequenceMgr.Instance.Push (MonoSingletonBase<CanGuide>.Instance.SetCanGuide);
 			//如果界面堆栈里还有值
 			if (lastPages.Count > 0)
             {

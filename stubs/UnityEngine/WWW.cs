@@ -1,0 +1,48 @@
+/* Stands in for Unity's WWW for local files only (a plain path or file://); there is no network
+   here, and anything else (such as a jar:file:// path inside an Android package) is not found.
+   It is done at once; a coroutine that yields it waits one frame. */
+using System;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        private readonly byte[] data;
+
+        public WWW(string url)
+        {
+            string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
+            if (!path.Contains("://") && File.Exists(path))
+            {
+                data = File.ReadAllBytes(path);
+            }
+            else
+            {
+                error = "Couldn't open file " + url;
+            }
+        }
+
+        public string error { get; private set; }
+
+        public bool isDone
+        {
+            get { return true; }
+        }
+
+        public byte[] bytes
+        {
+            get { return data; }
+        }
+
+        public string text
+        {
+            get { return data == null ? null : Encoding.UTF8.GetString(data); }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
