@@ -45,7 +45,18 @@ namespace SolbeTro
                 backGround.color = new Color(orgBackGroundColor.r, orgBackGroundColor.g, orgBackGroundColor.b, 0);
             }
             // A locked show ignores taps until the reveal ends; a delayed hide closes 0.5 s after it.
-            MonoSingletonBase<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, () => { isLock = false; if (isDelayHide) Invoke("ClickClose", 0.5f); else ClickClose(); });
+            MonoSingletonBase<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, () =>
+            {
+                isLock = false;
+                if (isDelayHide)
+                {
+                    Invoke("ClickClose", 0.5f);
+                }
+                else
+                {
+                    ClickClose();
+                }
+            });
             
 
         }

@@ -1,8 +1,8 @@
 /*
  * Base of the pickups. Touching one collects it: GetItem takes it out of play, and each subclass
- * adds its effect after calling it. UseAbsorbAnim is the magnet's pull: a coin, score or collection
- * pickup waits delay seconds, flies to the target (the role or its magnet) over absorbTime while
- * the target moves on, and is then collected. While it flies isUseAbsorbing makes the role ignore
+ * adds its effect after calling it. UseAbsorbAnim is the magnet's pull: the pickup waits delay
+ * seconds, flies to the target (the role or its magnet) over absorbTime while the target moves on,
+ * and is then collected. While it flies isUseAbsorbing makes the role ignore
  * touching it, and the flight halts while the game is paused.
  */
 using System.Collections;
@@ -22,10 +22,7 @@ namespace SolbeTro
 
         public void UseAbsorbAnim(Transform target, float delay)
         {
-            // Only collectables are pulled in; power-ups, springs, paths and the win props act
-            // where they stand.
-            if (isUseAbsorbing || !gameObject.activeInHierarchy
-                || !(this is CoinProp || this is ScoreProp || this is CollectionProp))
+            if (isUseAbsorbing || !gameObject.activeInHierarchy)
             {
                 return;
             }

@@ -326,6 +326,25 @@ namespace SolbeTro
 
         public void OpenGift()
         {
+            // 章节奖励：目标达成未领取时领取，并展示奖励
+            List<int> itemIds = new List<int>();
+            List<int> itemCounts = new List<int>();
+            foreach (AwardsContext award in this.AwardItems)
+            {
+                itemIds.Add(award.itemId);
+                itemCounts.Add(award.itemCount);
+            }
+
+            if (this.awardsState == (int)PartAwardsState.FinishNotGet)
+            {
+                for (int i = 0; i < itemIds.Count; i++)
+                {
+                    ItemUtil.Add(itemIds[i].ToString(), itemCounts[i]);
+                }
+                Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", this.Id, ((int)PartAwardsState.FinishAndGeted).ToString());
+                this.awardsState = (int)PartAwardsState.FinishAndGeted;
+            }
+            MonoSingletonBase<UIControllerMono>.Instance.AwardsSpecialMono.Show(itemIds, itemCounts, 0);
         }
     }
 }

@@ -1,8 +1,7 @@
 /*
  * The level-select page's Data Bind context, kept in ContextMgr.SelectLevel. It holds the 20
  * level slots of the part on show (filled by SelectLevelModel.UpdateLevelList), the chosen
- * level and the part with its award targets. Its buttons pick a level or a part, claim the
- * part's awards, follow a level's suggested item, and start the chosen level (ToGo).
+ * level and the part with its award targets. Its buttons pick a level or a part, follow a level's suggested item, and start the chosen level (ToGo).
  */
 using System.Collections.Generic;
 using CustomET;
@@ -221,31 +220,6 @@ namespace SolbeTro
         public void ClickLevel(int level)
         {
             Singleton<SelectLevelModel>.Instance.SetCurLevel(level);
-        }
-
-        /// <summary>
-        /// 章节奖励：目标达成未领取时领取，并展示奖励
-        /// </summary>
-        public void OpenGift()
-        {
-            List<int> itemIds = new List<int>();
-            List<int> itemCounts = new List<int>();
-            foreach (AwardsContext award in this.CurPart.AwardItems)
-            {
-                itemIds.Add(award.itemId);
-                itemCounts.Add(award.itemCount);
-            }
-
-            if (this.CurPart.awardsState == (int)PartAwardsState.FinishNotGet)
-            {
-                for (int i = 0; i < itemIds.Count; i++)
-                {
-                    ItemUtil.Add(itemIds[i].ToString(), itemCounts[i]);
-                }
-                Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", this.CurPart.Id, ((int)PartAwardsState.FinishAndGeted).ToString());
-                this.CurPart.awardsState = (int)PartAwardsState.FinishAndGeted;
-            }
-            MonoSingletonBase<UIControllerMono>.Instance.AwardsSpecialMono.Show(itemIds, itemCounts, 0);
         }
 
         /// <summary>
