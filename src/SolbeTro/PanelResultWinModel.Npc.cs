@@ -2,7 +2,7 @@
  * The leaderboard of the level being won: the level's NPC players, best score first, against which
  * ResultInfo.SetListPlayer ranks the player's best score. Init reads them from the level's NpcInfo
  * (SelectLevel config) as name,icon,score records separated by '|'; icon names the sprite shown
- * beside the name. Example: "Lily,imgHero1Full,3200|Tom,imgHero2Full,1500".
+ * beside the name. Example: "Lily,iconzj01,3000|Tom,iconzj02,2400".
  */
 using System.Collections.Generic;
 
