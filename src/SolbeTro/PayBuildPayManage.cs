@@ -34,6 +34,7 @@ namespace SolbeTro
                         GameObject manage = new GameObject("PayManage");
                         instance = manage.AddComponent<PayBuildPayManage>();
                         DontDestroyOnLoad(manage);
+                        instance.Init();
                     }
                 }
                 return instance;

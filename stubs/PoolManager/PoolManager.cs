@@ -112,6 +112,7 @@ namespace PathologicalGames
             {
                 instance = new GameObject(prefabName, true).transform;
                 instance.gameObject.SetActive(false);
+                EngineHost.PrefabBuilder?.Invoke(instance.gameObject);
             }
             instance.SetParent(transform, false);
             instance.localPosition = Vector3.zero;

@@ -21,6 +21,10 @@ namespace UnityEngine
         /* Called with the scene name when a scene loads; it creates the scene's objects. */
         public static Action<string> SceneBuilder;
 
+        /* Called with each new blank prefab or pool instance, right after it is made and before its
+           scripts wake; it adds what the missing asset held. */
+        public static Action<GameObject> PrefabBuilder;
+
         /* Application.dataPath: by default the first folder named Assets found walking up from here. */
         public static string DataPath
         {
@@ -216,7 +220,7 @@ namespace UnityEngine
         }
 
         /* Destroys everything and clears the engine's state, so a test starts a fresh engine.
-           The host settings (paths, SceneBuilder, Log) stay. */
+           The host settings (paths, SceneBuilder, PrefabBuilder, Log) stay. */
         public static void Reset(int seed = 0)
         {
             PlayerLoop.Clear();

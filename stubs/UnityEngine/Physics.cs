@@ -1,5 +1,6 @@
 /* Stands in for Unity's colliders and CharacterController. Physics is not rebuilt: contact comes
-   only from axis-aligned box overlaps of the colliders that exist, checked at each fixed step;
+   only from axis-aligned box overlaps of the colliders that exist, checked at each fixed step (a
+   CharacterController moving down stops on the solid box it lands on);
    when two start to overlap and one is a trigger or a CharacterController, both objects' scripts
    get OnTriggerEnter (and OnTriggerExit when they part), as Unity would send them. */
 using System.Collections.Generic;
@@ -82,7 +83,7 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        internal Vector3 center;
+        public Vector3 center { get; set; }
         internal float radius = 0.5f;
         internal float height = 2f;
         private Vector3 lastVelocity;
@@ -108,15 +109,28 @@ namespace UnityEngine
             get { return lastVelocity; }
         }
 
-        /* Moves by the motion as given (nothing blocks it); grounded when a solid collider's box
-           touches the strip just below the controller. */
+        /* Moves by the motion as given, except that a move down stops on the top of a solid box
+           that the controller's bottom passes through (the ground it lands on); grounded when a
+           solid collider's box touches the strip just below the controller. */
         public CollisionFlags Move(Vector3 motion)
         {
+            Vector3 start = transform.position;
+            float startBottom = bounds.min.y;
             transform.position += motion;
-            lastVelocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
             Bounds b = bounds;
-            Bounds below = new Bounds(new Vector3(b.center.x, b.min.y - 0.05f, b.center.z), new Vector3(b.size.x, 0.1f, b.size.z));
             grounded = false;
+            foreach (Collider c in Physics.Colliders())
+            {
+                Bounds cb = c.bounds;
+                if (c != this && !c.isTrigger && !(c is CharacterController) && !Physics.SameBody(this, c) && motion.y < 0f
+                    && startBottom >= cb.max.y && b.min.y < cb.max.y
+                    && b.min.x <= cb.max.x && b.max.x >= cb.min.x && b.min.z <= cb.max.z && b.max.z >= cb.min.z)
+                {
+                    transform.position += new Vector3(0f, cb.max.y - b.min.y, 0f);
+                    b = bounds;
+                }
+            }
+            Bounds below = new Bounds(new Vector3(b.center.x, b.min.y - 0.05f, b.center.z), new Vector3(b.size.x, 0.1f, b.size.z));
             foreach (Collider c in Physics.Colliders())
             {
                 if (c != this && !c.isTrigger && !(c is CharacterController) && !Physics.SameBody(this, c) && c.bounds.Intersects(below))
@@ -125,7 +139,8 @@ namespace UnityEngine
                     break;
                 }
             }
-            return CollisionFlags.None;
+            lastVelocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+            return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
 

@@ -1,8 +1,9 @@
 /* Engine stand-in internals (no Unity API): blank placeholders for the scene and prefab content
    that is not written here. A placeholder GameObject supplies the components asked of it, going
    by names and types alone: an engine or asset type is added blank; a game type is added when
-   the object bears its name (or the name of a concrete subclass), or when nothing says the
-   object is another kind of thing. */
+   the object's name is or ends with its name (or the name of a concrete subclass; the longest
+   such name wins), or when nothing says the object is another kind of thing (it holds no kin of
+   the type, nor the game component that its name names). */
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,6 +31,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name, true);
             go.isAsset = true;
+            EngineHost.PrefabBuilder?.Invoke(go);
             return go;
         }
 
@@ -62,18 +64,38 @@ namespace UnityEngine
                 return type.IsAbstract ? null : go.AddComponent(type);
             }
             string baseName = BaseName(go.name);
+            Type named = null;
             foreach (Type t in TypesOf(type.Assembly))
             {
-                if (t.Name == baseName && !t.IsAbstract && type.IsAssignableFrom(t) && typeof(MonoBehaviour).IsAssignableFrom(t))
+                if (baseName.EndsWith(t.Name, StringComparison.Ordinal) && (named == null || t.Name.Length > named.Name.Length)
+                    && !t.IsAbstract && type.IsAssignableFrom(t) && typeof(MonoBehaviour).IsAssignableFrom(t))
                 {
-                    return go.AddComponent(t);
+                    named = t;
                 }
             }
-            if (type.IsAbstract || HoldsKin(go, type))
+            if (named != null)
+            {
+                return go.AddComponent(named);
+            }
+            if (type.IsAbstract || HoldsKin(go, type) || HoldsNamed(go, baseName))
             {
                 return null;
             }
             return go.AddComponent(type);
+        }
+
+        /* Whether go holds the game component that its name names: then it is that thing. */
+        private static bool HoldsNamed(GameObject go, string baseName)
+        {
+            Assembly stubs = typeof(GameObject).Assembly;
+            foreach (Component c in go.components)
+            {
+                if (c.GetType().Assembly != stubs && baseName.EndsWith(c.GetType().Name, StringComparison.Ordinal))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /* Whether go holds a game component that shares a game-defined base class with type. */

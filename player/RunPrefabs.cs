@@ -1,0 +1,260 @@
+/*
+ * The prefab content that the run's code reads, by prefab name: the engine stand-in hands each new
+ * blank prefab or pool instance here (EngineHost.PrefabBuilder) before its scripts wake. Only the
+ * child structure, colliders, tags and serialized values that the jobs read are filled in; the art
+ * stays blank.
+ */
+using System.Collections.Generic;
+using SolbeTro;
+using UnityEngine;
+
+public static class RunPrefabs
+{
+    /* Road pieces are 20 long (RoadGroupData places them 20 apart), with the road's top at y 0. */
+    private const float RoadLength = 20f;
+
+    public static void Build(GameObject prefab)
+    {
+        switch (prefab.name)
+        {
+            case "ImageLoad":
+                // ImageLoad.Init indexes its sprite list; the sprites are art, so it is empty.
+                prefab.AddComponent<ImageLoad>().SpriteList = new List<Sprite>();
+                break;
+            case "Hero1":
+            case "Hero2":
+            case "Hero3":
+            case "Hero4":
+            case "Hero5":
+                // RoleController.Init reads the model under child 0 (RoleDressManager.InitRoleDress),
+                // CameraMgr.Start looks at the bone Bip001.
+                Child(Child(prefab, "Model", Vector3.zero), "Bip001", new Vector3(0f, 1f, 0f));
+                break;
+            case "Skateboard":
+                // RoleController.Init shows and hides the board's mesh (SkateboardSkin).
+                Child(prefab, "Skin", Vector3.zero).AddComponent<SkinnedMeshRenderer>();
+                break;
+            case "StraightRoad":
+                Road(prefab, false);
+                break;
+            case "InterruptedRoad":
+                Road(prefab, true);
+                break;
+            case "CoinProp":
+            case "SmallCoinProp":
+                Coin(prefab, CoinProp.CoinPropType.SmallCoin, 1);
+                break;
+            case "MiddleCoinProp":
+                Coin(prefab, CoinProp.CoinPropType.MiddleCoin, 2);
+                break;
+            case "ScoreProp":
+                Score(prefab, ScoreProp.ScorePropType.Small_StarIce, 11);
+                break;
+            case "MiddleLoveScoreProp":
+                Score(prefab, ScoreProp.ScorePropType.Middle_ColorfulCube, 12);
+                break;
+            case "CollectionProp":
+                // CollectionProp.GetItem counts its Type toward the part's targets (PartLevel 1: 1010).
+                Collectable<CollectionProp>(prefab).Type = CollectionProp.PropType.Basketball;
+                break;
+            case "GiftBagProp":
+                // GiftBagProp.GetItem offers a pack only for the Leishen type.
+                Pickup<GiftBagProp>(prefab).Type = GiftBagProp.GiftType.Leishen;
+                break;
+            case "ChangeRoleProp":
+                // RoleSkill.ChangeToOtherRole takes the role to change into.
+                Pickup<ChangeRoleProp>(prefab).roleName = RoleSkill.ChangeRoleName.Quanji;
+                break;
+            case "SpringProp":
+                // SpringProp.Init animates the model's first child; GetItem springs the role to the
+                // target ahead, on the road.
+                Model(Pickup<SpringProp>(prefab));
+                prefab.GetComponent<SpringProp>().targetPosition = Child(prefab, "TargetPosition", new Vector3(8f, -1f, 0f)).transform;
+                break;
+            case "FlyPathProp":
+                Path(Pickup<FlyPathProp>(prefab));
+                break;
+            case "HangPathProp":
+                Path(Pickup<HangPathProp>(prefab));
+                break;
+            case "SpecialSpaceItem":
+                // SpecialSpaceItem.Init shakes its model.
+                Item(prefab.AddComponent<SpecialSpaceItem>(), new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 2f));
+                prefab.GetComponent<SpecialSpaceItem>().model = Child(prefab, "Model", Vector3.zero).transform;
+                break;
+            case "MonsterObs":
+                Monster(Obstacle<MonsterObs>(prefab, 1));
+                break;
+            case "StandMonsObs":
+                // A monster to tread on: SpringMonsObs.BeTread bounces the role to its target.
+                StandMonsObs stand = Obstacle<StandMonsObs>(prefab, 2);
+                Monster(stand);
+                stand.isCanTread = true;
+                stand.targetPosition = Child(prefab, "TargetPosition", new Vector3(4f, 1f, 0f)).transform;
+                break;
+            case "Monster_big_boss":
+                // The boss takes a hit when a perfectly killed monster flies into it
+                // (MonsterBossObs.OnTriggerEnter).
+                BoxCollider body = prefab.AddComponent<BoxCollider>();
+                body.isTrigger = true;
+                body.center = new Vector3(0f, 1.5f, 0f);
+                body.size = new Vector3(2f, 3f, 2f);
+                prefab.AddComponent<MonsterBossObs>();
+                break;
+            case "JingjiObs":
+                Model(Obstacle<JingjiObs>(prefab, 3));
+                break;
+            case "ZhuziObs":
+                Model(Obstacle<ZhuziObs>(prefab, 4));
+                break;
+            case "DiciObs":
+                Obstacle<DiciObs>(prefab, 10);
+                break;
+            default:
+                System.Type pickup = typeof(PropsBase).Assembly.GetType("SolbeTro." + prefab.name);
+                if (prefab.name.StartsWith("EnvPart"))
+                {
+                    // EnvironmentControllor joins each part's StartPoint to the last part's EndPoint.
+                    Child(prefab, "StartPoint", Vector3.zero);
+                    Child(prefab, "EndPoint", new Vector3(100f, 0f, 0f));
+                }
+                else if (typeof(PropsBase).IsAssignableFrom(pickup))
+                {
+                    // Any other pickup named after its class: only its touch collider.
+                    Item((ItemBase)prefab.AddComponent(pickup), Vector3.zero, Vector3.one, false);
+                }
+                break;
+        }
+    }
+
+    /* The touch collider of an item, tagged Item (RoleController.OnTriggerEnter and the checks find
+       the item above it): a direct child named BoxCollider (CoinProp.Init, MonsterObs.BeKill),
+       which the magnet also pulls in when the item is a pickup (MagnetCheck: the collider's
+       parent); the other pickups hold it on themselves, out of the magnet's reach. */
+    private static T Item<T>(T item, Vector3 center, Vector3 size, bool onChild = true) where T : ItemBase
+    {
+        Trigger(onChild ? Child(item.gameObject, "BoxCollider", Vector3.zero) : item.gameObject, "Item", center, size);
+        return item;
+    }
+
+    /* Pickups float at the role's middle (ItemGroupData places them at y 1). */
+    private static T Pickup<T>(GameObject prefab) where T : PropsBase
+    {
+        return Item(prefab.AddComponent<T>(), Vector3.zero, Vector3.one, false);
+    }
+
+    /* Coins, score and collectables: the magnet pulls them in; a coin's or score's count is
+       CollectionPropData[propertyId] (CoinProp/ScoreProp.GetItem). */
+    private static T Collectable<T>(GameObject prefab) where T : PropsBase
+    {
+        return Item(prefab.AddComponent<T>(), Vector3.zero, Vector3.one);
+    }
+
+    private static void Coin(GameObject prefab, CoinProp.CoinPropType type, int propertyId)
+    {
+        CoinProp coin = Collectable<CoinProp>(prefab);
+        coin.coinPropType = type;
+        coin.propertyId = propertyId;
+    }
+
+    private static void Score(GameObject prefab, ScoreProp.ScorePropType type, int propertyId)
+    {
+        ScoreProp score = Collectable<ScoreProp>(prefab);
+        score.scorePropType = type;
+        score.propertyId = propertyId;
+    }
+
+    /* Obstacles stand on the road; their ObstacleData row is propertyId (ObstacleBase.SetData).
+       The role entering the zone ahead of one makes it react (RoleController: ItemOutside ->
+       FindCollider). */
+    private static T Obstacle<T>(GameObject prefab, int propertyId) where T : ObstacleBase
+    {
+        T obstacle = Item(prefab.AddComponent<T>(), new Vector3(0f, 0.75f, 0f), new Vector3(1f, 1.5f, 1f));
+        obstacle.propertyId = propertyId;
+        Trigger(Child(prefab, "FindCollider", Vector3.zero), "ItemOutside", new Vector3(-4f, 1f, 0f), new Vector3(4f, 4f, 2f));
+        return obstacle;
+    }
+
+    /* A monster: its animated model (MonsterObs.Init finds the MonsterAnimator below it), the body
+       its death effects play at, and the zone close ahead where it attacks (RoleController:
+       ItemAttack -> AttackCollider). */
+    private static void Monster(MonsterObs monster)
+    {
+        GameObject model = Child(monster.gameObject, "Model", Vector3.zero);
+        model.AddComponent<Animator>();
+        model.AddComponent<MonsterAnimator>();
+        monster.monsterBody = Child(monster.gameObject, "Body", new Vector3(0f, 0.75f, 0f)).transform;
+        Trigger(Child(monster.gameObject, "AttackCollider", Vector3.zero), "ItemAttack", new Vector3(-1.5f, 1f, 0f), new Vector3(1f, 2f, 2f));
+    }
+
+    /* Props whose Init animates the first child of their Model (JingjiObs, ZhuziObs, SpringProp). */
+    private static void Model(Component item)
+    {
+        Child(Child(item.gameObject, "Model", Vector3.zero), "Mesh", Vector3.zero);
+    }
+
+    /* A path prop (PathProp.InitPathInfo): the start trigger that sends the role along the path
+       (GoPathTriggerPoint, tagged RoadTriggerPoint), the end point and the model. */
+    private static void Path(PathProp prop)
+    {
+        GameObject start = Child(prop.gameObject, "StartPathTriggerPoint", Vector3.zero);
+        Trigger(start, "RoadTriggerPoint", Vector3.zero, new Vector3(0.5f, 4f, 4f));
+        start.AddComponent<GoPathTriggerPoint>();
+        Child(prop.gameObject, "PathEndTriggerPoint", Vector3.zero);
+        Child(prop.gameObject, "Model", Vector3.zero);
+    }
+
+    /* A road piece (RoadBase.Init, RunSceneElementMgr.DealRaod): start and end markers, the
+       section's entry and exit triggers, points to set the role down after a fall, and the ground;
+       an interrupted piece has a pit in the middle with its sign and its dead line below. */
+    private static void Road(GameObject road, bool pit)
+    {
+        road.AddComponent<RoadBase>();
+        Sign(road, "StartPoint", 0f, ObjSign.SignType.StartOrEndPostion);
+        Sign(road, "EndPoint", RoadLength, ObjSign.SignType.StartOrEndPostion);
+        Trigger(Child(road, "EnterCollider", Vector3.zero), "RoadStart", Vector3.zero, new Vector3(0.4f, 25f, 40f));
+        Trigger(Child(road, "LeaveCollider", new Vector3(RoadLength, 0f, 0f)), "RoadEnd", Vector3.zero, new Vector3(0.5f, 25f, 40f));
+        Sign(road, "RoadSafeRebornPoint", 2f, ObjSign.SignType.RoadSafeRebornPoint);
+        Sign(road, "RoadSafeRebornPoint", pit ? 14f : 12f, ObjSign.SignType.RoadSafeRebornPoint);
+        if (pit)
+        {
+            Ground(road, 0f, 8f);
+            Ground(road, 12f, RoadLength);
+            Trigger(Child(road, "RoadPitSign", Vector3.zero), "RoadPitSign", new Vector3(10f, 2f, 0f), new Vector3(4f, 8f, 4f));
+            Trigger(Child(road, "RoadDeadLine", Vector3.zero), "RoadDeadLine", new Vector3(RoadLength / 2f, -3f, 0f), new Vector3(RoadLength, 2f, 4f));
+        }
+        else
+        {
+            Ground(road, 0f, RoadLength);
+        }
+    }
+
+    private static void Sign(GameObject road, string name, float x, ObjSign.SignType type)
+    {
+        Child(road, name, new Vector3(x, 0f, 0f)).AddComponent<ObjSign>().Type = type;
+    }
+
+    private static void Ground(GameObject road, float from, float to)
+    {
+        BoxCollider box = Child(road, "Ground", Vector3.zero).AddComponent<BoxCollider>();
+        box.center = new Vector3((from + to) / 2f, -0.5f, 0f);
+        box.size = new Vector3(to - from, 1f, 4f);
+    }
+
+    private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        child.transform.localPosition = localPosition;
+        return child;
+    }
+
+    private static void Trigger(GameObject go, string tag, Vector3 center, Vector3 size)
+    {
+        go.tag = tag;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = center;
+        box.size = size;
+    }
+}

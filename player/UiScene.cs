@@ -1,0 +1,250 @@
+/*
+ * The UI scene's roots, as the Unity player would load them from the scene file: the game's
+ * components that the scene holds and that nothing else creates, with the serialized fields that
+ * the menu jobs read. Art stays blank: a panel's art references are blank children named after
+ * their fields, and what the code finds by path is a blank placeholder the engine makes on demand.
+ * The contexts are created by type, as the scene's context holders do, before any Awake; each
+ * page is bound to its ContextMgr field by ContextInit. The page binding shows the page object
+ * that UIContext.Page names and hides the others.
+ */
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Devdog.InventorySystem.UI;
+using Slash.Unity.DataBind.Core.Presentation;
+using SolbeTro;
+using UnityEngine;
+
+public static class UiScene
+{
+    /* Told of each page change (the player prints it). */
+    public static Action<string> PageChanged;
+
+    /* The pages under Canvas and the ContextMgr field each shows (ActivityUI has its own context). */
+    private static readonly string[][] Pages =
+    {
+        new[] { "MainUI", "Main" }, new[] { "RoleUI", "Role" }, new[] { "DressUI", "Dress" },
+        new[] { "PartnerUI", "Partner" }, new[] { "SkateUI", "Skate" }, new[] { "AchievementUI", "Achievement" },
+        new[] { "WorldWindowUI", "WorldWindow" }, new[] { "GloryShopUI", "GloryShop" },
+        new[] { "SelectLevelUI", "SelectLevel" }, new[] { "BuyPlayUI", "BuyPlayAccountSkill" },
+        new[] { "FindGemUI", "FindGem" }, new[] { "DressDiceUI", "DiceDress" }, new[] { "PartnerDiceUI", "DicePartner" },
+        new[] { "ShopUI", "Shop" }, new[] { "ActivityUI", null },
+    };
+
+    /* The 3D buildings of the main scene in MainSystemMgr's order (lucky time, dress, pegtop,
+       skate, achievement, world window, extreme), named after the pages they open. */
+    private static readonly string[] Buildings = { "DressDiceUI", "DressUI", "PartnerUI", "SkateUI", "AchievementUI", "WorldWindowUI", "BuyPlayUI" };
+
+    public static void Build()
+    {
+        new GameObject("ContextMgr").AddComponent<ContextMgr>();
+        GameObject canvas = new GameObject("Canvas");
+        UIControllerMono controller = new GameObject("UIControllerMono").AddComponent<UIControllerMono>();
+        foreach (string[] page in Pages)
+        {
+            GameObject go = Child(canvas, page[0]);
+            go.AddComponent<ContextHolder>();
+            if (page[1] != null)
+            {
+                go.AddComponent<ContextInit>().ContextMgrName = page[1];
+            }
+            else
+            {
+                go.GetComponent<ContextHolder>().Context = new ActivityContext();
+            }
+            go.SetActive(false);
+        }
+        Panels(canvas, controller);
+
+        // The contexts, created by type before any Awake (ContextMgr's fields are filled by them).
+        UIContext ui = new UIContext();
+        new MainUIContext();
+        new RoleUIContext();
+        new ShopContext();
+        new SelectLevelUIContext();
+        new DressUIContext();
+        new PartnerUIContext();
+        new SkateUIContext();
+        new DicePartnerUIContext();
+        new DiceDressUIContext();
+        new EveryDayTaskContext();
+        new AchievementContext();
+        new GloryShopContext();
+        new BuyPlayAccountSkillContext();
+        new OpenPropContext();
+        new FindGemContext();
+        new WorldWindowContext();
+        ui.RegisterListener("Page", page => ShowPage(canvas, (string)page));
+
+        GameObject manager = new GameObject("UIManager");
+        ContextHolder holder = manager.AddComponent<ContextHolder>();
+        manager.AddComponent<ContextInit>().ContextMgrName = "UI";
+        UIManager uiManager = manager.AddComponent<UIManager>();
+        uiManager.ContextHolder = holder;
+        uiManager.OpenMusic = true;
+        new GameObject("ModelMgr").AddComponent<ModelMgr>();
+        MainScene();
+        Windows(canvas);
+        new GameObject("SceneInMgr").AddComponent<SceneInMgr>();
+        new GameObject("TimeCountMgr").AddComponent<TimeCountMgr>();
+        new GameObject("AchievementCheckManager").AddComponent<AchievementCheckManager>();
+        Guide(canvas);
+    }
+
+    /* The scene's page binding: hides the other pages, then shows the one named. */
+    private static void ShowPage(GameObject canvas, string page)
+    {
+        if (PageChanged != null)
+        {
+            PageChanged(page);
+        }
+        foreach (string[] p in Pages)
+        {
+            if (p[0] != page)
+            {
+                canvas.transform.Find(p[0]).gameObject.SetActive(false);
+            }
+        }
+        foreach (string[] p in Pages)
+        {
+            if (p[0] == page)
+            {
+                canvas.transform.Find(p[0]).gameObject.SetActive(true);
+            }
+        }
+    }
+
+    /* The panels UIControllerMono hands out, and the ones the pages hold. */
+    private static void Panels(GameObject canvas, UIControllerMono c)
+    {
+        c.Cover = Panel<CoverMono>(canvas, "Cover");
+        c.ActivityEggMono = Panel<ActivityEggMono>(canvas, "ActivityEgg");
+        c.AwardsMono = Fill(Panel<AwardsMono>(canvas, "Awards"), 1);
+        c.AwardsSpecialMono = Fill(Panel<AwardsSpecialMono>(canvas, "AwardsSpecial"), 1);
+        c.PowerShopMono = Fill(Panel<PowerShopMono>(canvas, "PowerShop"), 1);
+        c.WorldWindowDressMono = Fill(Panel<WorldWindowDressMono>(canvas, "WorldWindowDress"), 1);
+        GameObject openProp = Child(canvas, "BuyPlayUI/OpenProp");
+        openProp.AddComponent<ContextHolder>();
+        openProp.AddComponent<ContextInit>().ContextMgrName = "OpenProp";
+        c.OpenPropMono = Fill(openProp.AddComponent<OpenPropMono>(), 1);
+        openProp.SetActive(false);
+        c.SelectLevelUIMono = Fill(Child(canvas, "SelectLevelUI/SelectLevel").AddComponent<SelectLevelUIMono>(), 1);
+        GloryShopMono gloryShop = Child(canvas, "GloryShopUI/GloryShop").AddComponent<GloryShopMono>();
+        gloryShop.contextHolder = canvas.transform.Find("GloryShopUI").GetComponent<ContextHolder>();
+        c.GloryShopMono = Fill(gloryShop, 1);
+        WorldWindowMono worldWindow = Child(canvas, "WorldWindowUI/WorldWindow").AddComponent<WorldWindowMono>();
+        worldWindow.contextHolder = canvas.transform.Find("WorldWindowUI").GetComponent<ContextHolder>();
+        c.WorldWindowMono = Fill(worldWindow, 3);
+        Fill(worldWindow.TreasureChestsMono, 4);
+        GameObject tasks = Child(canvas, "AchievementUI/EveryDayTask");
+        tasks.AddComponent<ContextHolder>();
+        tasks.AddComponent<ContextInit>().ContextMgrName = "EveryDayTask";
+        Fill(Child(canvas, "MainUI/Power").AddComponent<PowerMono>(), 1);
+    }
+
+    private static T Panel<T>(GameObject canvas, string name) where T : Component
+    {
+        GameObject go = Child(canvas, name);
+        T panel = go.AddComponent<T>();
+        go.SetActive(false);
+        return panel;
+    }
+
+    /* The new-player guide over the pages: its mask (HighlightMask clones the mask, hand and
+       placeholder target it holds) and the guide's targets, blank. */
+    private static void Guide(GameObject canvas)
+    {
+        GameObject guide = Child(canvas, "Guide");
+        HighlightMask mask = Fill(guide.AddComponent<HighlightMask>(), 1);
+        GuideControl control = guide.AddComponent<GuideControl>();
+        control.scHighlightMask = mask;
+        Fill(control, 1);
+    }
+
+    /* The main scene: the buildings (tapped by EasyTouch, so they have colliders), the camera
+       that flies to them, the role standing in front. */
+    private static void MainScene()
+    {
+        GameObject scene = new GameObject("MainScene");
+        GameObject camera = Child(scene, "MainCamera");
+        camera.transform.localPosition = new Vector3(0f, 1f, -6f);
+        camera.AddComponent<Camera>();
+        MainSceneMgr sceneMgr = scene.AddComponent<MainSceneMgr>();
+        sceneMgr.CameraTran = camera.transform;
+        MainSystemMgr systemMgr = scene.AddComponent<MainSystemMgr>();
+        systemMgr.ObjPanel = (GameObject)Resources.Load("3DNamePanel");
+        systemMgr.ObjPanel1 = (GameObject)Resources.Load("3DNamePanel1");
+        for (int i = 0; i < Buildings.Length; i++)
+        {
+            GameObject building = Child(scene, "MainSceneObj/" + Buildings[i]);
+            building.transform.localPosition = new Vector3(-2f + i * 1.25f, 0f, 0f);
+            building.AddComponent<BoxCollider>();
+            systemMgr.STrans.Add(building.transform);
+        }
+        GameObject role = Child(scene, "Role");
+        role.transform.localPosition = new Vector3(-1f, 0f, -1f);
+        role.AddComponent<CharacterController>();
+        role.AddComponent<MainRoleManager>();
+    }
+
+    /* WinManager's small windows (SystemEnum: 0 Tip, 1 ItemCost, 2 ItemTip, 3 ItemToPiece, 4 unused,
+       5 ItemList) and PopWinManager's pop-ups (GiftPacks by GiftPack.PrefabId 1..14). */
+    private static void Windows(GameObject canvas)
+    {
+        WinManager winManager = new GameObject("WinManager").AddComponent<WinManager>();
+        winManager.Winss.Add(Window(canvas, "Win/Tip", new TipContext()));
+        winManager.Winss.Add(Window(canvas, "Win/ItemCost", new ItemCostContext()));
+        winManager.Winss.Add(Window(canvas, "Win/ItemTip", new ItemTipContext()));
+        winManager.Winss.Add(Window(canvas, "Win/ItemToPiece", new ItemToPieceContext()));
+        winManager.Winss.Add(Window(canvas, "Win/Unused", null));
+        winManager.Winss.Add(Window(canvas, "Win/ItemList", new ItemListContext()));
+        PopWinManager popWinManager = new GameObject("PopWinManager").AddComponent<PopWinManager>();
+        popWinManager.AccountLevelUpGoldenAward = Window(canvas, "PopWin/AccountLevelUpGoldenAward", null);
+        popWinManager.AccountLevelUpPowerAward = Window(canvas, "PopWin/AccountLevelUpPowerAward", null);
+        popWinManager.AccountLevelUpItemAward = Window(canvas, "PopWin/AccountLevelUpItemAward", null);
+        popWinManager.GiftPacks = new List<UIWindow>();
+        for (int id = 1; id <= 14; id++)
+        {
+            UIWindow window = Window(canvas, "PopWin/GiftPack" + id, null);
+            Fill(Child(window.gameObject, "GiftPack").AddComponent<GiftPackMono>(), 1);
+            popWinManager.GiftPacks.Add(window);
+        }
+    }
+
+    private static UIWindow Window(GameObject canvas, string path, object context)
+    {
+        GameObject go = Child(canvas, path);
+        go.AddComponent<ContextHolder>().Context = context;
+        UIWindow window = go.AddComponent<UIWindow>();
+        go.SetActive(false);
+        return window;
+    }
+
+    /* A child at that path (the missing steps are made on the way). */
+    private static GameObject Child(GameObject parent, string path)
+    {
+        return parent.transform.Find(path).gameObject;
+    }
+
+    /* A panel's art references that are still empty: each a blank child named after its field
+       holding that component (arrays: length children). */
+    private static T Fill<T>(T panel, int length) where T : Component
+    {
+        foreach (FieldInfo field in panel.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+            if (field.GetValue(panel) != null || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                continue;
+            }
+            Array items = Array.CreateInstance(type, field.FieldType.IsArray ? length : 1);
+            for (int i = 0; i < items.Length; i++)
+            {
+                GameObject go = Child(panel.gameObject, field.FieldType.IsArray ? field.Name + i : field.Name);
+                items.SetValue(type == typeof(GameObject) ? (object)go : go.GetComponent(type), i);
+            }
+            field.SetValue(panel, field.FieldType.IsArray ? items : items.GetValue(0));
+        }
+        return panel;
+    }
+}

@@ -1,0 +1,151 @@
+/*
+ * The tests' harness: a fresh game for each session, as a fresh process would give it. The game
+ * and the stand-ins keep static state (singletons, GlobalVarMgr, DBMgr's open connection, the
+ * engine's loop), so Player.dll, Game.dll and Stubs.dll are loaded into a new collectible
+ * AssemblyLoadContext per session; the libraries (SQLite, LitJson, System.*) are shared. Each
+ * session has its own persistent-data folder (a fresh temporary one, or the one it restarts on)
+ * and drives the player's Session by reflection, as a user typing commands would. Sessions
+ * share nothing, so tests may run in parallel.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using Microsoft.Data.Sqlite;
+
+public sealed class GameSession : IDisposable
+{
+    private static readonly string[] Own = { "Player", "Game", "Stubs" };
+
+    private readonly AssemblyLoadContext context;
+    private readonly object session;
+    private readonly MethodInfo boot;
+    private readonly MethodInfo execute;
+    private readonly StringWriter output = new StringWriter();
+    private bool booted;
+    private bool ownsFolder = true;
+
+    /* A new game on a fresh temporary persistent-data folder (a first launch), or on the given one. */
+    public GameSession(string dataPath = null)
+    {
+        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        context = new OwnContext();
+        Type type = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Player.dll")).GetType("Session", true);
+        session = Activator.CreateInstance(type, DataPath, (TextWriter)output);
+        boot = type.GetMethod("Boot");
+        execute = type.GetMethod("Execute");
+    }
+
+    public string DataPath { get; }
+
+    /* Everything the game printed so far. */
+    public string Output
+    {
+        get { return output.ToString(); }
+    }
+
+    /* Boots scene Loading and runs until the first page shows (at most maxSeconds); its output. */
+    public string Boot(float maxSeconds = 60f)
+    {
+        booted = true;
+        return Capture(() => boot.Invoke(session, new object[] { maxSeconds }));
+    }
+
+    /* Runs the commands (booting first if not yet booted), stopping after quit; their output. */
+    public string Run(params string[] lines)
+    {
+        if (!booted)
+        {
+            Boot();
+        }
+        return Capture(() =>
+        {
+            foreach (string line in lines)
+            {
+                if (!(bool)execute.Invoke(session, new object[] { line }))
+                {
+                    break;
+                }
+            }
+        });
+    }
+
+    /* A new game on this session's folder, as the next start of the app; it takes the folder over. */
+    public GameSession Restart()
+    {
+        ownsFolder = false;
+        return new GameSession(DataPath);
+    }
+
+    /* A cell of the saved user database: the column of the row with that Id, or of the only row. */
+    public string UserCell(string table, string column, int? id = null)
+    {
+        using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(DataPath, "UserData.db") + ";Mode=ReadOnly;Pooling=False"))
+        {
+            db.Open();
+            SqliteCommand command = db.CreateCommand();
+            command.CommandText = "SELECT \"" + column + "\" FROM \"" + table + "\"" + (id == null ? "" : " WHERE Id = $id");
+            command.Parameters.AddWithValue("$id", id.ToString());
+            return command.ExecuteScalar() as string;
+        }
+    }
+
+    /* A column of a table of the shipped game config database. */
+    public static List<string> ConfigColumn(string table, string column)
+    {
+        string assets = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(assets, "Assets")))
+        {
+            assets = Path.GetDirectoryName(assets.TrimEnd(Path.DirectorySeparatorChar));
+        }
+        List<string> values = new List<string>();
+        using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(assets, "Assets", "StreamingAssets", "gameConfig.db") + ";Mode=ReadOnly;Pooling=False"))
+        {
+            db.Open();
+            SqliteCommand command = db.CreateCommand();
+            command.CommandText = "SELECT \"" + column + "\" FROM \"" + table + "\"";
+            using (SqliteDataReader reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    values.Add(reader.GetValue(0).ToString());
+                }
+            }
+        }
+        return values;
+    }
+
+    public void Dispose()
+    {
+        context.Unload();
+        if (ownsFolder && Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
+    }
+
+    private string Capture(Action action)
+    {
+        int start = output.GetStringBuilder().Length;
+        action();
+        return output.ToString().Substring(start);
+    }
+
+    /* Loads the game's own assemblies afresh; everything else comes from the default context. */
+    private sealed class OwnContext : AssemblyLoadContext
+    {
+        public OwnContext() : base(true)
+        {
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            if (Array.IndexOf(Own, name.Name) < 0)
+            {
+                return null;
+            }
+            return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+        }
+    }
+}
