@@ -18,6 +18,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using HedgehogTeam.EasyTouch;
+using Slash.Unity.DataBind.Core.Presentation;
 using SolbeTro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -249,10 +250,20 @@ public class Session
         return field != null ? field.GetValue(target) : null;
     }
 
-    /* show CONTEXT: "Name = value" per public property; show PATH: the object's state and texts. */
+    /* show CONTEXT: "Name = value" per public property; show PATH: the object's state, then the
+       context its holder shows (a window's or page's) or else the texts under it. */
     private void Show(string arg)
     {
         object context = Resolve(arg);
+        GameObject go = context == null ? FindAny(arg) : null;
+        if (go != null)
+        {
+            output.WriteLine(arg + ": " + (go.activeInHierarchy ? "active" : "inactive"));
+            foreach (ContextHolder holder in go.GetComponents<ContextHolder>())
+            {
+                context = holder.Context;
+            }
+        }
         if (context is string || context is IEnumerable || (context != null && context.GetType().IsValueType))
         {
             output.WriteLine(arg + " = " + Format(context));
@@ -269,13 +280,11 @@ public class Session
             }
             return;
         }
-        GameObject go = FindAny(arg);
         if (go == null)
         {
             output.WriteLine("no context or object " + arg);
             return;
         }
-        output.WriteLine(arg + ": " + (go.activeInHierarchy ? "active" : "inactive"));
         foreach (Text text in go.GetComponentsInChildren<Text>(true))
         {
             if (!string.IsNullOrEmpty(text.text))
