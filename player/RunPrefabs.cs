@@ -1,5 +1,5 @@
 /*
- * The prefab content that the run's code reads, by prefab name: the engine stand-in hands each new
+ * The prefab content that the game's code reads, by prefab name: the engine stand-in hands each new
  * blank prefab or pool instance here (EngineHost.PrefabBuilder) before its scripts wake. Only the
  * child structure, colliders, tags and serialized values that the jobs read are filled in; the art
  * stays blank.
@@ -17,9 +17,50 @@ public static class RunPrefabs
     {
         switch (prefab.name)
         {
+            case "BoxEffect":
+                // EffectMgr.ShowBoxEffect shows the box's sprite, ShowAwards each award's icon and name.
+                UiScene.Fill(prefab.AddComponent<BoxEffect>(), 1);
+                break;
+            case "BoxEffect02":
+                UiScene.Fill(prefab.AddComponent<BoxEffect2>(), 1);
+                break;
+            case "AwardsSpecailItem":
+                // AwardsSpecialMono.Show lists each award's name and icon.
+                UiScene.Fill(prefab.AddComponent<AwardSpecialItemMono>(), 1);
+                break;
+            case "WorldWindowDressItem":
+                // WorldWindowDressMono lists a cell per free costume; a click on the cell places it.
+                WorldWindowDressItemMono cell = UiScene.Fill(prefab.AddComponent<WorldWindowDressItemMono>(), 1);
+                prefab.AddComponent<UnityEngine.UI.Button>();
+                ButtonCall place = prefab.AddComponent<ButtonCall>();
+                place.Target = cell;
+                place.Method = "Click";
+                break;
+            case "PowerShopItem":
+                // PowerShopItem.Init shows the full or the half price and the item's art.
+                PowerShopItem shopItem = UiScene.Fill(prefab.AddComponent<PowerShopItem>(), 1);
+                ButtonCall buy = Child(prefab, "BuyBtn", Vector3.zero).AddComponent<ButtonCall>();
+                buy.gameObject.AddComponent<UnityEngine.UI.Button>();
+                buy.Target = shopItem;
+                buy.Method = "ClickBuyBtn";
+                break;
             case "ImageLoad":
-                // ImageLoad.Init indexes its sprite list; the sprites are art, so it is empty.
-                prefab.AddComponent<ImageLoad>().SpriteList = new List<Sprite>();
+                // ImageLoad.Init indexes its sprite list, the atlas: a blank sprite for each icon the
+                // items name (Item.Icon, a small and a full one split by '|'), whose pixels the
+                // partner skill copies (PartnerSkill.PlayPegtopSkill); the rest of the art is left out.
+                List<Sprite> sprites = new List<Sprite>();
+                foreach (Dictionary<string, string> item in Singleton<DBMgr>.Instance.GetConfigDic("Item").Values)
+                {
+                    foreach (string icon in item["Icon"].Split('|'))
+                    {
+                        Sprite sprite = Resources.Load<Sprite>(icon);
+                        if (icon.Length > 0 && !sprites.Contains(sprite))
+                        {
+                            sprites.Add(sprite);
+                        }
+                    }
+                }
+                prefab.AddComponent<ImageLoad>().SpriteList = sprites;
                 break;
             case "Hero1":
             case "Hero2":
@@ -82,8 +123,20 @@ public static class RunPrefabs
                 Item(prefab.AddComponent<SpecialSpaceItem>(), new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 2f));
                 prefab.GetComponent<SpecialSpaceItem>().model = Child(prefab, "Model", Vector3.zero).transform;
                 break;
-            case "MonsterObs":
-                Monster(Obstacle<MonsterObs>(prefab, 1));
+            case "HeiXiongMonsterObs":
+            case "XiongmaoJJMonsterObs":
+            case "BeijiXiongMonsterObs":
+                // The monster kinds that the kill missions count (MonsterObs.BeKill), by name.
+                MonsterObs monster = Obstacle<MonsterObs>(prefab, 1);
+                Monster(monster);
+                monster.monsterType = (MonsterType)System.Enum.Parse(typeof(MonsterType), prefab.name.Replace("MonsterObs", ""));
+                break;
+            case "JumpNewPlayerGuideProp":
+            case "AttackNewPlayerGuideProp":
+            case "GuideEndNewPlayerGuideProp":
+                // The tutorial's stops (NewPlayerGuideProp.GetItem), each named after its Type.
+                Pickup<NewPlayerGuideProp>(prefab).Type =
+                    (NewPlayerGuideProp.GuideType)System.Enum.Parse(typeof(NewPlayerGuideProp.GuideType), prefab.name.Replace("NewPlayerGuideProp", ""));
                 break;
             case "StandMonsObs":
                 // A monster to tread on: SpringMonsObs.BeTread bounces the role to its target.

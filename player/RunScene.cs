@@ -5,6 +5,7 @@
  * blank placeholder that the engine stand-in makes when it is asked for; art stays blank.
  */
 using System.Collections.Generic;
+using Devdog.InventorySystem.UI;
 using PathologicalGames;
 using SolbeTro;
 using UnityEngine;
@@ -19,6 +20,7 @@ public static class RunScene
         new GameObject("GameController").AddComponent<GameController>();
         Camera();
         Hud();
+        PopWins();
         Role();
         Partner();
         new GameObject("SectionMgr").AddComponent<SectionMgr>();
@@ -90,6 +92,8 @@ public static class RunScene
     {
         GameObject canvas = new GameObject("Canvas");
         canvas.AddComponent<GameUIControl>();
+        // The tip window (UIManager.Tip: PanelMenuControl.TouchRestart short of power).
+        new GameObject("WinManager").AddComponent<WinManager>().Winss.Add(UiScene.Window(canvas, "Win/Tip", new TipContext()));
         GameObject game = Child(Child(canvas, "GameUI", Vector3.zero), "Game", Vector3.zero);
         GameObject target = Child(Child(game, "TopPanel", Vector3.zero), "BGTarget", Vector3.zero);
         foreach (GameObject hidden in new[] { Child(target, "Panel1", Vector3.zero), Child(target, "Panel2", Vector3.zero),
@@ -99,16 +103,42 @@ public static class RunScene
         }
     }
 
-    /* The role, its root at its feet: RoleController moves it with its CharacterController (jump
-       strength and gravity are its serialized fields) and takes its contacts
-       (RoleController.OnTriggerEnter, SectionCheck.OnTriggerEnter). The checks on it find what it
+    /* The pop-ups over the run: PopWinManager's gift packs (by GiftPack.PrefabId 1..14: GiftBagProp's,
+       the boss space's half-time offer, the revive's resource offer), each window holding its
+       context and its view; GiftPack9 counts down before it shows its close button
+       (CountDownAndShow). A free pack shows what it gives on UIControllerMono's AwardsMono. */
+    private static void PopWins()
+    {
+        GameObject canvas = GameObject.Find("Canvas");
+        PopWinManager manager = new GameObject("PopWinManager").AddComponent<PopWinManager>();
+        manager.GiftPacks = new List<UIWindow>();
+        for (int id = 1; id <= 14; id++)
+        {
+            UIWindow window = UiScene.Window(canvas, "PopWin/GiftPack" + id, null);
+            UiScene.Fill(Child(window.gameObject, "GiftPack", Vector3.zero).AddComponent<GiftPackMono>(), 1);
+            if (id == 9)
+            {
+                UiScene.Fill(Child(window.gameObject, "CountDown", Vector3.zero).AddComponent<CountDownAndShow>(), 1);
+            }
+            manager.GiftPacks.Add(window);
+        }
+        GameObject awards = Child(canvas.transform.Find("PopWin").gameObject, "Awards", Vector3.zero);
+        new GameObject("UIControllerMono").AddComponent<UIControllerMono>().AwardsMono = UiScene.Fill(awards.AddComponent<AwardsMono>(), 1);
+        awards.SetActive(false);
+    }
+
+    /* The role (Player, tagged so for CoinRotateTrigger and TengPathProp), its root at its feet:
+       RoleController moves it with its CharacterController (jump strength and gravity are its
+       serialized fields) and takes its contacts (RoleController.OnTriggerEnter,
+       SectionCheck.OnTriggerEnter). The checks on it find what it
        can attack: MonsterCheck's zones ahead (MonsterColliderCheck: NormakKill, and the closer
        perfect zone), ObsCheck's (RoleSkill.AutoSkillCheckObsIE), KillHelperCheck's and
        EnlargeSpaceCheck's; MagnetCheck's sphere pulls pickups in; ChangeToCheck turns what it
        sweeps into the item groups sliverCoinID and goldCoinID (ItemGroupData 11, 12). */
     private static void Role()
     {
-        GameObject role = new GameObject("Role");
+        GameObject role = new GameObject("Player");
+        role.tag = "Player";
         CharacterController character = role.AddComponent<CharacterController>();
         character.center = new Vector3(0f, 1f, 0f);
         RoleController controller = role.AddComponent<RoleController>();

@@ -5,9 +5,11 @@
  *   key K | hold K | release K      a key (Space, A, X, C, B, Escape...)
  *   tap NAME                        an EasyTouch tap on a scene object (path or name)
  *   click PATH                      a click on a UI object
- *   call CONTEXT.METHOD [ARG]       a button bound to a context method (Main.rightBtn, Dress.DressItems[1].TapDressItem)
+ *   call CONTEXT.METHOD [ARG]       a button bound to a context method (Main.rightBtn, Dress.DressItems[1].TapDressItem;
+ *                                   CONTEXT may be a scene object's path: the context its holder shows)
  *   wait SECONDS                    run the loop
- *   show CONTEXT | show PATH        a context's properties, or a scene object's texts
+ *   show CONTEXT | show PATH        a context's properties, or a scene object's position, texts and bars
+ *   pause | resume                  the app goes to the background (focus lost, paused) or comes back
  *   quit                            close the game (it saves on quit)
  * It prints the game's log and each page change ("page: MainUI").
  */
@@ -26,7 +28,7 @@ using UnityEngine.UI;
 public class Session
 {
     private const float FrameTime = 1f / 30f;
-    private const string Usage = "usage: key K | hold K | release K | tap NAME | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | quit";
+    private const string Usage = "usage: key K | hold K | release K | tap NAME | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | pause | resume | quit";
 
     private readonly TextWriter output;
     private bool pageShown;
@@ -140,6 +142,14 @@ public class Session
                 }
                 EngineHost.Run(seconds);
                 break;
+            case "pause":
+                EngineHost.Focus(false);
+                EngineHost.Pause(true);
+                break;
+            case "resume":
+                EngineHost.Pause(false);
+                EngineHost.Focus(true);
+                break;
             case "quit":
                 EngineHost.Quit();
                 return false;
@@ -164,7 +174,7 @@ public class Session
     {
         string[] parts = arg.Split(new[] { ' ' }, 2);
         int dot = parts[0].LastIndexOf('.');
-        object target = dot > 0 ? Resolve(parts[0].Substring(0, dot)) : null;
+        object target = dot > 0 ? Resolve(parts[0].Substring(0, dot)) ?? Held(parts[0].Substring(0, dot)) : null;
         if (target == null)
         {
             output.WriteLine("no context " + (dot > 0 ? parts[0].Substring(0, dot) : parts[0]));
@@ -196,6 +206,14 @@ public class Session
             return;
         }
         output.WriteLine("no method " + name + (value == null ? "()" : "(ARG)") + " on " + target.GetType().Name);
+    }
+
+    /* The context that the holder on the scene object at PATH shows (a window's, a page's). */
+    private static object Held(string path)
+    {
+        GameObject go = FindAny(path);
+        ContextHolder holder = go != null ? go.GetComponent<ContextHolder>() : null;
+        return holder != null ? holder.Context : null;
     }
 
     private static object Convert(string value, Type type)
@@ -251,7 +269,8 @@ public class Session
     }
 
     /* show CONTEXT: "Name = value" per public property; show PATH: the object's state, then the
-       context its holder shows (a window's or page's) or else the texts under it. */
+       context its holder shows (a window's or page's) or else its position if it is a body (it
+       holds a collider), the texts under it and the fill of the bars under it that are not full. */
     private void Show(string arg)
     {
         object context = Resolve(arg);
@@ -285,11 +304,22 @@ public class Session
             output.WriteLine("no context or object " + arg);
             return;
         }
+        if (go.GetComponents<Collider>().Length > 0)
+        {
+            output.WriteLine("  position = " + go.transform.position);
+        }
         foreach (Text text in go.GetComponentsInChildren<Text>(true))
         {
             if (!string.IsNullOrEmpty(text.text))
             {
                 output.WriteLine("  " + PathOf(text.transform, go.transform) + " = " + text.text);
+            }
+        }
+        foreach (Image image in go.GetComponentsInChildren<Image>(true))
+        {
+            if (image.fillAmount < 1f)
+            {
+                output.WriteLine("  " + PathOf(image.transform, go.transform) + " fill = " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
             }
         }
     }

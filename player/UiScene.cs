@@ -11,9 +11,12 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Devdog.InventorySystem.UI;
+using Slash.Unity.DataBind.Core.Data;
 using Slash.Unity.DataBind.Core.Presentation;
 using SolbeTro;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static class UiScene
 {
@@ -75,6 +78,7 @@ public static class UiScene
         new FindGemContext();
         new WorldWindowContext();
         ui.RegisterListener("Page", page => ShowPage(canvas, (string)page));
+        Lists(canvas);
 
         GameObject manager = new GameObject("UIManager");
         ContextHolder holder = manager.AddComponent<ContextHolder>();
@@ -89,6 +93,7 @@ public static class UiScene
         new GameObject("TimeCountMgr").AddComponent<TimeCountMgr>();
         new GameObject("AchievementCheckManager").AddComponent<AchievementCheckManager>();
         Guide(canvas);
+        Settings(canvas);
     }
 
     /* The scene's page binding: hides the other pages, then shows the one named. */
@@ -119,6 +124,7 @@ public static class UiScene
     {
         c.Cover = Panel<CoverMono>(canvas, "Cover");
         c.ActivityEggMono = Panel<ActivityEggMono>(canvas, "ActivityEgg");
+        OnClick(Child(c.ActivityEggMono.gameObject, "CloseBtn"), c.ActivityEggMono.Hide);
         c.AwardsMono = Fill(Panel<AwardsMono>(canvas, "Awards"), 1);
         c.AwardsSpecialMono = Fill(Panel<AwardsSpecialMono>(canvas, "AwardsSpecial"), 1);
         c.PowerShopMono = Fill(Panel<PowerShopMono>(canvas, "PowerShop"), 1);
@@ -135,11 +141,87 @@ public static class UiScene
         WorldWindowMono worldWindow = Child(canvas, "WorldWindowUI/WorldWindow").AddComponent<WorldWindowMono>();
         worldWindow.contextHolder = canvas.transform.Find("WorldWindowUI").GetComponent<ContextHolder>();
         c.WorldWindowMono = Fill(worldWindow, 3);
-        Fill(worldWindow.TreasureChestsMono, 4);
+        // The three costume seats open the costume picker; the button starts or collects.
+        for (int i = 0; i < 3; i++)
+        {
+            int seat = i;
+            OnClick(worldWindow.selectableButtons[i].gameObject, () => worldWindow.ClickSelectable(seat));
+        }
+        OnClick(worldWindow.btn.gameObject, worldWindow.ClickBtn);
+        TreasureChestsMono chests = Fill(worldWindow.TreasureChestsMono, 4);
+        OnClick(chests.showBtn.gameObject, chests.ClickShowBtn);
+        for (int i = 1; i <= 4; i++)
+        {
+            int index = i;
+            OnClick(Child(chests.MovePanel.gameObject, "Open" + i), () => chests.ClickOpen(index));
+        }
+        OnClick(Child(c.PowerShopMono.gameObject, "CloseBtn"), c.PowerShopMono.ClickCloseBtn);
+        OnClick(Child(c.AwardsSpecialMono.gameObject, "ConformBtn"), c.AwardsSpecialMono.ClickConformBtn);
+        // Both dice pages hold the tabs that switch between them.
+        Child(canvas, "DressDiceUI/Tabs").AddComponent<ContextHolder>().Context = new DiceUIContext();
+        Child(canvas, "PartnerDiceUI/Tabs").AddComponent<ContextHolder>().Context = new DiceUIContext();
         GameObject tasks = Child(canvas, "AchievementUI/EveryDayTask");
         tasks.AddComponent<ContextHolder>();
         tasks.AddComponent<ContextInit>().ContextMgrName = "EveryDayTask";
         Fill(Child(canvas, "MainUI/Power").AddComponent<PowerMono>(), 1);
+    }
+
+    /* The lists whose items have their own view script: the achievements and the daily tasks,
+       each item with its claim button, shown while the item's award waits to be claimed. */
+    private static void Lists(GameObject canvas)
+    {
+        ContextMgr contexts = MonoSingletonBase<ContextMgr>.Instance;
+        Items(Child(canvas, "AchievementUI/Items"), contexts.Achievement.Items, (view, context) =>
+        {
+            AchievementItemMono item = view.AddComponent<AchievementItemMono>();
+            item.contextHolder = view.GetComponent<ContextHolder>();
+            GameObject get = Child(view, "GetBtn");
+            OnClick(get, Fill(item, 1).ClickGetBtn);
+            context.RegisterListener("achievementState", state => get.SetActive((AchievementState)state == AchievementState.FinishNotGeted));
+        });
+        Items(Child(canvas, "AchievementUI/EveryDayTask/Items"), contexts.EveryDayTask.Items, (view, context) =>
+        {
+            EveryDayTaskItemMono item = view.AddComponent<EveryDayTaskItemMono>();
+            item.contextHolder = view.GetComponent<ContextHolder>();
+            GameObject get = Fill(item, 1).GetBtton.gameObject;
+            OnClick(get, item.ClickGetBtn);
+            context.RegisterListener("eveyDayTaskState", state => get.SetActive((EveryDayTaskState)state == EveryDayTaskState.FinishNotGeted));
+        });
+    }
+
+    /* A list's item views, as Data Bind's items setter makes them from the list's item prefab: a
+       view an item (Item0, Item1, ...), its ContextHolder showing that item; views left over are
+       hidden. */
+    private static void Items<T>(GameObject list, Collection<T> items, Action<GameObject, T> make) where T : Context
+    {
+        List<GameObject> views = new List<GameObject>();
+        Action sync = () =>
+        {
+            for (int i = views.Count; i < items.Count; i++)
+            {
+                GameObject view = Child(list, "Item" + i);
+                view.AddComponent<ContextHolder>();
+                make(view, items[i]);
+                views.Add(view);
+            }
+            for (int i = 0; i < views.Count; i++)
+            {
+                views[i].SetActive(i < items.Count);
+                if (i < items.Count)
+                {
+                    views[i].GetComponent<ContextHolder>().Context = items[i];
+                }
+            }
+        };
+        items.ItemAdded += item => sync();
+        items.ItemRemoved += item => sync();
+        items.Cleared += sync;
+    }
+
+    /* A button whose On Click calls that method, as the scene binds it. */
+    private static void OnClick(GameObject button, UnityAction call)
+    {
+        button.GetComponent<Button>().onClick.AddListener(call);
     }
 
     private static T Panel<T>(GameObject canvas, string name) where T : Component
@@ -148,6 +230,23 @@ public static class UiScene
         T panel = go.AddComponent<T>();
         go.SetActive(false);
         return panel;
+    }
+
+    /* The settings window, opened by the main page's settings button: its holder makes the
+       GameSettingContext (exit, more games), its sliders are bound to UI.Gameyinyue/Gameyinxiao;
+       its about button opens the about window. The main page's marquee of HourseRaceLamp lines. */
+    private static void Settings(GameObject canvas)
+    {
+        GameObject setting = Child(canvas, "Setting");
+        setting.AddComponent<ContextHolder>().Context = new GameSettingContext();
+        GameSettingMono settingMono = Fill(setting.AddComponent<GameSettingMono>(), 1);
+        GameObject about = Child(setting, "About");
+        Fill(about.AddComponent<GameAboutMono>(), 1);
+        about.SetActive(false);
+        setting.SetActive(false);
+        OnClick(Child(canvas, "MainUI/Main/BtnSetting"), () => setting.SetActive(true));
+        OnClick(settingMono.BtnAbout.gameObject, () => about.SetActive(true));
+        Child(canvas, "MainUI/Main/HourseRaceLamp").AddComponent<HourseRaceLampMono>();
     }
 
     /* The new-player guide over the pages: its mask (HighlightMask clones the mask, hand and
@@ -211,7 +310,7 @@ public static class UiScene
         }
     }
 
-    private static UIWindow Window(GameObject canvas, string path, object context)
+    internal static UIWindow Window(GameObject canvas, string path, object context)
     {
         GameObject go = Child(canvas, path);
         go.AddComponent<ContextHolder>().Context = context;
@@ -228,7 +327,7 @@ public static class UiScene
 
     /* A panel's art references that are still empty: each a blank child named after its field
        holding that component (arrays: length children). */
-    private static T Fill<T>(T panel, int length) where T : Component
+    internal static T Fill<T>(T panel, int length) where T : Component
     {
         foreach (FieldInfo field in panel.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {

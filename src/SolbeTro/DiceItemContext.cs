@@ -141,9 +141,9 @@ namespace SolbeTro
             }
             else
             {
+                MonoSingletonBase<ContextMgr>.Instance.DiceDress.UpdateToLuck(Id);
                 Singleton<DiceModel>.Instance.GetRandomGifts(DicInfo, IsFirst);
                 UpdateLastTime();
-                MonoSingletonBase<ContextMgr>.Instance.DiceDress.UpdateToLuck(Id);
 
                 Singleton<DBMgr>.Instance.SaveValue("DiceData", "CurFree", Id, CurFree.ToString());
                 Singleton<DBMgr>.Instance.SaveValue("DiceData", "LastTime", Id, LastTime.ToString());

@@ -125,6 +125,7 @@ namespace SolbeTro
                 DressInfo info = list[i];
                 dressWears.Add(getcontext(info));
             }
+            updateSuitType();
         }
 
         public void UpdateCurDress(DressInfo info){

@@ -333,7 +333,7 @@ public class EveryDayTaskContext : Context {
         
         ItemUtil.Add("2", -needGem);       
 
-        Singleton<EveryDayTaskModel>.Instance.RefreshEveryDayTask();
+        Singleton<EveryDayTaskModel>.Instance.RefreshEveryDayTask(false);
         Singleton<EveryDayTaskModel>.Instance.GetContext();
     }
 }

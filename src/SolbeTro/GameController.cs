@@ -12,6 +12,7 @@ namespace SolbeTro
         void Awake()
         {
             Instance = this;
+            QualitySetting.Init();
             GameInfo.Instance.Init();
             ObstacleModel.Instance.Init();
             CollectionPropModel.Instance.Init();

@@ -31,7 +31,10 @@ namespace SolbeTro
         /// </summary>
         public void InToGame()
         {
-            GlobalVarMgr.CurFightType = FightType.overLess;
+            if (GlobalVarMgr.CurFightType != FightType.findGem)
+            {
+                GlobalVarMgr.CurFightType = FightType.overLess;
+            }
             IntoGameUtil.DealWithIntoGame();
             
             LoadSceneManager.LoadScene(LoadingType.type_runScene, "");

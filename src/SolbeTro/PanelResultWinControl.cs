@@ -2,7 +2,8 @@
  * The win panel of a level (GameUI/ResultWinPanel). Show(true) settles the run through
  * ResultInfo.LoadInfoForWin against the level's NPC leaderboard and shows the score with its five
  * parts (pickups, kills, mission, dress, partner), the gold won and the leaderboard with the
- * player's best in its place. It also records the level's result, which opens the next level: a
+ * player's best in its place. It adds the part's collectables picked up in the run to the bag, as
+ * the lose panel does, and records the level's result, which opens the next level: a
  * gold crown (3) when the level's mission was finished, else a plain pass (1); a better result
  * than the one saved replaces it. The button goes on to the reward panel.
  */
@@ -61,6 +62,7 @@ namespace SolbeTro
         {
             Singleton<PanelResultWinModel>.Instance.Init();
             info.LoadInfoForWin();
+            GameUIControl.Instance.info.SetCollectToQSL();
 
             isFirstPass = !Singleton<SelectLevelModel>.Instance.IsPassLevel(GlobalVarMgr.CurLevel);
             levelType = GameUIControl.Instance.info.isFinishMission ? 3 : 1;

@@ -205,7 +205,7 @@ namespace SolbeTro
         private void SaveUp()
         {
             Singleton<PartnerModel>.Instance.SavePartnerLevel(this);
-            this.Level++;
+            this.Level = ItemUtil.Get(this.Id);
             this.IsOpen = true;
             this.UpdateLevel();
             Singleton<EventDispatcher>.Instance.Dispatch("ShowPartnerEffect",this.Id);

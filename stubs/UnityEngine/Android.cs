@@ -1,9 +1,9 @@
 /* Stands in for Unity's Android bridge (AndroidJavaClass/AndroidJavaObject). The phone is a
    device that is not here: each call is logged and answers the default (0, false, null; an object
    result is a handle for the device's object, on which further calls are logged the same way).
-   The billing SDK's "pay" answers unpaid, as the phone does when no payment is made: at the next
-   frame it sends "Fail" to CallBack on the pay manager's object (named "PayManage"), the way
-   UnitySendMessage would. */
+   The billing SDK's "pay" answers unpaid, as the phone does when no payment is made: when its pay
+   dialog closes, a second (30 frames) later, it sends "Fail" to CallBack on the pay manager's
+   object (named "PayManage"), the way UnitySendMessage would. */
 using System;
 using System.Reflection;
 
@@ -11,6 +11,9 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
+        /* The frames the phone's pay dialog stays up before it answers (a second at 30 frames). */
+        private const int PayDialogFrames = 30;
+
         private readonly string className;
 
         public AndroidJavaObject(string className, params object[] args)
@@ -28,7 +31,20 @@ namespace UnityEngine
             Debug.Log("AndroidJavaObject " + className + "." + methodName + Describe(args));
             if (methodName == "pay")
             {
-                PlayerLoop.nextFrame.Add(AnswerUnpaid);
+                int frames = PayDialogFrames;
+                Action answer = null;
+                answer = () =>
+                {
+                    if (--frames > 0)
+                    {
+                        PlayerLoop.nextFrame.Add(answer);
+                    }
+                    else
+                    {
+                        AnswerUnpaid();
+                    }
+                };
+                PlayerLoop.nextFrame.Add(answer);
             }
         }
 

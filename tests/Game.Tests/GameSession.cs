@@ -78,6 +78,29 @@ public sealed class GameSession : IDisposable
         return new GameSession(DataPath);
     }
 
+    /* What the phone would send to the game (as UnitySendMessage does): calls the method of that
+       name, with the text, on the components of the active object with that name; then the loop
+       settles. Only tests send it (e.g. "2000", a paid purchase, to PayManage's CallBack). */
+    public string SendMessage(string objectName, string method, string value)
+    {
+        Assembly stubs = context.LoadFromAssemblyName(new AssemblyName("Stubs"));
+        Type gameObject = stubs.GetType("UnityEngine.GameObject", true);
+        object target = gameObject.GetMethod("Find").Invoke(null, new object[] { objectName });
+        Array components = (Array)gameObject.GetMethod("GetComponents", Type.EmptyTypes).MakeGenericMethod(stubs.GetType("UnityEngine.Component", true)).Invoke(target, null);
+        return Capture(() =>
+        {
+            foreach (object component in components)
+            {
+                MethodInfo m = component.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null);
+                if (m != null)
+                {
+                    m.Invoke(component, new object[] { value });
+                }
+            }
+            execute.Invoke(session, new object[] { "wait 0" });
+        });
+    }
+
     /* A cell of the saved user database: the column of the row with that Id, or of the only row. */
     public string UserCell(string table, string column, int? id = null)
     {
@@ -91,16 +114,32 @@ public sealed class GameSession : IDisposable
         }
     }
 
+    /* A returning player's save, before the first boot: sets a cell of the user database (the row
+       with that Id, or every row), copying the shipped database into the folder first. */
+    public void Seed(string table, string column, string value, int? id = null)
+    {
+        string db = Path.Combine(DataPath, "UserData.db");
+        if (!File.Exists(db))
+        {
+            Directory.CreateDirectory(DataPath);
+            File.Copy(Path.Combine(AssetsPath(), "StreamingAssets", "UserData.db"), db);
+        }
+        using (SqliteConnection connection = new SqliteConnection("Data Source=" + db + ";Pooling=False"))
+        {
+            connection.Open();
+            SqliteCommand command = connection.CreateCommand();
+            command.CommandText = "UPDATE \"" + table + "\" SET \"" + column + "\" = $value" + (id == null ? "" : " WHERE Id = $id");
+            command.Parameters.AddWithValue("$value", value);
+            command.Parameters.AddWithValue("$id", id.ToString());
+            command.ExecuteNonQuery();
+        }
+    }
+
     /* A column of a table of the shipped game config database. */
     public static List<string> ConfigColumn(string table, string column)
     {
-        string assets = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(assets, "Assets")))
-        {
-            assets = Path.GetDirectoryName(assets.TrimEnd(Path.DirectorySeparatorChar));
-        }
         List<string> values = new List<string>();
-        using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(assets, "Assets", "StreamingAssets", "gameConfig.db") + ";Mode=ReadOnly;Pooling=False"))
+        using (SqliteConnection db = new SqliteConnection("Data Source=" + Path.Combine(AssetsPath(), "StreamingAssets", "gameConfig.db") + ";Mode=ReadOnly;Pooling=False"))
         {
             db.Open();
             SqliteCommand command = db.CreateCommand();
@@ -114,6 +153,17 @@ public sealed class GameSession : IDisposable
             }
         }
         return values;
+    }
+
+    /* The repository's Assets folder (the shipped databases). */
+    private static string AssetsPath()
+    {
+        string assets = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(assets, "Assets")))
+        {
+            assets = Path.GetDirectoryName(assets.TrimEnd(Path.DirectorySeparatorChar));
+        }
+        return Path.Combine(assets, "Assets");
     }
 
     public void Dispose()

@@ -1,0 +1,220 @@
+/*
+ * The app's life and the main scene's shared UI (S1-S4, U1-U3, U28-U30, U32): the loading screen
+ * between scenes, the page a run returns to, saving on pause, the back key, the main page, its
+ * buildings, page navigation, settings, the new-player guide, tips and item info, the marquee.
+ * Most start from a returning player's save (level 1 passed, the guide over), as a first launch
+ * goes straight into level 1.
+ */
+using System.Linq;
+using Xunit;
+
+public class AppAndMainTests
+{
+    private static GameSession Returning(bool guideOver = true)
+    {
+        GameSession game = new GameSession();
+        game.Seed("PublicInfoList", "AllLevelData", "3", 1);
+        if (guideOver)
+        {
+            game.Seed("GameInfo", "IsGuideOver", "1");
+        }
+        return game;
+    }
+
+    /* The page shown after these commands. */
+    private static string Page(GameSession game, params string[] lines)
+    {
+        return game.Run(lines.Concat(new[] { "show UI" }).ToArray()).Split('\n').First(l => l.StartsWith("Page = ")).Trim();
+    }
+
+    [Fact]
+    public void LoadingBetweenScenesShowsProgressAndATipThenLoadsTheRun()
+    {
+        using (GameSession game = Returning())
+        {
+            string loading = game.Run("call UI.SetPage SelectLevelUI", "call SelectLevel.ToGo", "show LoadingUI/Image", "show LoadingUI/LoadingPanel");
+            Assert.Contains("LoadingUI/Image: inactive", loading);
+            Assert.Matches(@"Slider/Text = \d+%", loading);
+            string tip = loading.Substring(loading.IndexOf("  Text = ") + 9).Trim();
+            Assert.Contains(tip, GameSession.ConfigColumn("LoadingTips", "Text"));
+            Assert.Contains("Loading scene RunScene", game.Run("wait 4"));
+        }
+    }
+
+    [Fact]
+    public void BackFromARunOpensThePageHandedToLoadScene()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Run("call UI.SetPage SelectLevelUI", "call SelectLevel.ToGo", "wait 5");
+            string back = game.Run("click Canvas/GameUI/Game/TopPanel/ButtonMenu", "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 5");
+            Assert.Contains("Loading scene UI", back);
+            Assert.DoesNotContain("page: MainUI", back);
+            Assert.Contains("page: SelectLevelUI", back);
+            Assert.Contains("CurLevel = 2", game.Run("show SelectLevel"));
+        }
+    }
+
+    [Fact]
+    public void PauseClosesTheStoresAndSavingGoesOnAfterResume()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Run("call Main.rightBtn", "pause");
+            Assert.Equal("2", game.UserCell("GameInfo", "CurRoleId"));
+            game.Run("resume", "call Main.rightBtn");
+            Assert.Equal("3", game.UserCell("GameInfo", "CurRoleId"));
+            // The app is killed in the background: the next start keeps what was saved.
+            using (GameSession next = game.Restart())
+            {
+                Assert.Contains("RoleId = 3", next.Run("show UI"));
+            }
+        }
+    }
+
+    [Fact]
+    public void BackKeyAsksTheActivityToExit()
+    {
+        using (GameSession game = Returning())
+        {
+            Assert.Contains("currentActivity.exitGame()", game.Run("key Escape"));
+            Assert.Equal("Page = MainUI", Page(game));
+        }
+    }
+
+    [Fact]
+    public void FirstLaunchCoversTheMainPageThenStartsLevelOne()
+    {
+        using (GameSession game = new GameSession())
+        {
+            string shown = game.Run("show Canvas/Cover", "show MainScene/Role");
+            Assert.Contains("Canvas/Cover: active", shown);
+            Assert.Contains("MainScene/Role: inactive", shown);
+            string run = game.Run("wait 8");
+            Assert.Contains("Loading scene RunScene", run);
+            Assert.Contains("开始关卡：1", run);
+            Assert.Equal("9", game.UserCell("GameInfo", "Power"));
+        }
+    }
+
+    [Fact]
+    public void AReturningPlayerGetsTheMainPageAndTheEggBoxWithNoRun()
+    {
+        using (GameSession game = Returning())
+        {
+            string shown = game.Run("show Canvas/Cover", "show MainScene/Role", "show Canvas/ActivityEgg", "wait 4");
+            Assert.Contains("Canvas/Cover: inactive", shown);
+            Assert.Contains("MainScene/Role: active", shown);
+            Assert.Contains("Canvas/ActivityEgg: active", shown);
+            Assert.DoesNotContain("RunScene", shown);
+        }
+    }
+
+    [Fact]
+    public void TappingABuildingFliesToItsPageAndALockedOneSaysSo()
+    {
+        using (GameSession game = Returning())
+        {
+            Assert.Contains("Text = 请先解锁！", game.Run("tap PartnerUI", "show Canvas/Win/Tip"));
+            Assert.Equal("Page = MainUI", Page(game));
+            Assert.Contains("page: DressUI", game.Run("tap DressUI", "wait 1"));
+        }
+    }
+
+    [Fact]
+    public void PagesGoBackInTurnAndGoToButtonsOpenTheirPages()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Run("call UI.SetPage RoleUI", "call UI.SetPage SelectLevelUI", "call UI.SetPage SelectLevelUI");
+            Assert.Equal("Page = RoleUI", Page(game, "call UI.ReturnLastPage"));
+            Assert.Equal("Page = MainUI", Page(game, "call UI.ReturnLastPage"));
+            Assert.Equal("Page = MainUI", Page(game, "call UI.ReturnLastPage"));
+            Assert.Equal("Page = SkateUI", Page(game, "call EveryDayTask.Items[0].ClickGoToBtn"));
+            Assert.Equal("Page = BuyPlayUI", Page(game, "call GloryShop.ToGo"));
+            Assert.Equal("Page = PartnerDiceUI", Page(game, "call UI.SetPage DressDiceUI", "call Canvas/DressDiceUI/Tabs.ToPartner"));
+        }
+    }
+
+    [Fact]
+    public void SettingsSaveTheVolumesAndOfferMoreGamesAndAbout()
+    {
+        using (GameSession game = Returning())
+        {
+            string settings = game.Run("click Canvas/MainUI/Main/BtnSetting", "call UI.set_Gameyinyue 0.25", "call UI.set_Gameyinxiao 0.5",
+                "call Canvas/Setting.MoreGame", "click Canvas/Setting/BtnAbout", "show Canvas/Setting/About", "quit");
+            Assert.Contains("currentActivity.moreGame()", settings);
+            Assert.Contains("Canvas/Setting/About: active", settings);
+            Assert.Contains("AboutText = ", settings);
+            Assert.Equal("0.25", game.UserCell("GameInfo", "Gameyinyue"));
+            using (GameSession next = game.Restart())
+            {
+                string ui = next.Run("show UI");
+                Assert.Contains("Gameyinyue = 0.25", ui);
+                Assert.Contains("Gameyinxiao = 0.5", ui);
+            }
+        }
+    }
+
+    [Fact]
+    public void TheGuideLeadsToTheDressesAndThenIntoLevelTwo()
+    {
+        using (GameSession game = Returning(false))
+        {
+            Assert.Contains("OpenPanel: active", game.Run("show Canvas/Guide/OpenPanel"));
+            Assert.Contains("page: DressUI", game.Run("wait 3.5", "click Canvas/Guide/SelectGo(Clone)"));
+            string run = game.Run("wait 1", "click Canvas/Guide/dressBtnOpen", "wait 8");
+            Assert.Contains("开始关卡：2", run);
+            Assert.Equal("2", game.UserCell("GameInfo", "GameCurSelectLevel"));
+        }
+    }
+
+    [Fact]
+    public void TheGuideStaysAwayOnceOver()
+    {
+        using (GameSession game = Returning())
+        {
+            Assert.Contains("OpenPanel: inactive", game.Run("wait 1", "show Canvas/Guide/OpenPanel"));
+        }
+    }
+
+    [Fact]
+    public void ANewDressShowsItsInfoAndGoToOpensTheDressesClosingPopups()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("GameInfo", "Glory", "1000");
+            Assert.Contains("Canvas/PopWin/GiftPack3: active", game.Run("show Canvas/PopWin/GiftPack3"));
+            string tip = game.Run("call UI.SetPage GloryShopUI", "call GloryShop.weekItem.ClickBuyBtn", "show Canvas/Win/ItemTip");
+            Assert.Contains("Name = Wings 1-1", tip);
+            Assert.Equal("Page = DressUI", Page(game, "call Canvas/Win/ItemTip.ToGo"));
+            Assert.Contains("Canvas/PopWin/GiftPack3: inactive", game.Run("show Canvas/PopWin/GiftPack3"));
+        }
+    }
+
+    [Fact]
+    public void ATipHidesItselfAfterASecond()
+    {
+        using (GameSession game = Returning())
+        {
+            Assert.Contains("Canvas/Win/Tip: active", game.Run("tap PartnerUI", "show Canvas/Win/Tip"));
+            Assert.Contains("Canvas/Win/Tip: inactive", game.Run("wait 1", "show Canvas/Win/Tip"));
+        }
+    }
+
+    [Fact]
+    public void TheMainPageMarqueeShowsTwoLinesOfTheTableAndRebuildsOnReturn()
+    {
+        using (GameSession game = Returning())
+        {
+            string[] lines = GameSession.ConfigColumn("HourseRaceLamp", "Desc").ToArray();
+            foreach (string shown in new[] { game.Run("show Canvas/MainUI/Main/HourseRaceLamp"),
+                game.Run("wait 9", "call UI.SetPage RoleUI", "call UI.ReturnLastPage", "show Canvas/MainUI/Main/HourseRaceLamp") })
+            {
+                string[] items = shown.Split('\n').Where(l => l.Contains("HourseRaceLampItem")).Select(l => l.Substring(l.IndexOf(" = ") + 3).Trim()).ToArray();
+                Assert.Equal(2, items.Length);
+                Assert.All(items, item => Assert.Contains(item, lines));
+            }
+        }
+    }
+}
