@@ -71,6 +71,22 @@ public static class RunPrefabs
                 // CameraMgr.Start looks at the bone Bip001.
                 Child(Child(prefab, "Model", Vector3.zero), "Bip001", new Vector3(0f, 1f, 0f));
                 break;
+            case "Partner1":
+            case "Partner2":
+            case "Partner3":
+            case "Partner4":
+            case "Partner5":
+                // The partner's own skill, which PartnerSkill.PlaySkill raises (its serialized
+                // SkillEvent), as the partner bonuses name them (PropertyAddType.Partner_spear1,
+                // _firebird1, _prop_sm1, _prop_lx1, _gold_wave1): the spear, the fire bird, a shield
+                // magnet or power, a lightning, storm or sky god, the gold wave.
+                PartnerSkill skill = prefab.AddComponent<PartnerSkill>();
+                UnityEngine.Events.UnityAction[] skills = { skill.SkillThrowSpear, skill.SkillAttackMonster,
+                    skill.SkillCreateShieldOrMagnet, skill.SkillCreateLeidOrXiep, skill.SkillGoldWave };
+                PartnerSkillEvent skillEvent = new PartnerSkillEvent();
+                skillEvent.AddListener(skills[prefab.name[7] - '1']);
+                typeof(PartnerSkill).GetField("SkillEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(skill, skillEvent);
+                break;
             case "Skateboard":
                 // RoleController.Init shows and hides the board's mesh (SkateboardSkin).
                 Child(prefab, "Skin", Vector3.zero).AddComponent<SkinnedMeshRenderer>();
@@ -112,11 +128,29 @@ public static class RunPrefabs
                 Model(Pickup<SpringProp>(prefab));
                 prefab.GetComponent<SpringProp>().targetPosition = Child(prefab, "TargetPosition", new Vector3(8f, -1f, 0f)).transform;
                 break;
+            case "SilkProp":
+                // The silk hangs from above: a jump more while the role, in the air, holds it
+                // (RoleController.Jump while SilkProp.GetItem's state lasts, until ExitItem).
+                Item(prefab.AddComponent<SilkProp>(), new Vector3(0f, 2.5f, 0f), new Vector3(3f, 6f, 2f), false);
+                break;
             case "FlyPathProp":
                 Path(Pickup<FlyPathProp>(prefab));
                 break;
             case "HangPathProp":
                 Path(Pickup<HangPathProp>(prefab));
+                break;
+            case "TengPathProp":
+                // A vine to slide along, a plain PathProp (GoPathTriggerPoint slides the role on
+                // it): the vine spreads when the role reaches its start and folds back at its end
+                // (TengPathProp on both triggers, with the model's animator).
+                Path(prefab.AddComponent<PathProp>());
+                Animator vine = Child(prefab.transform.Find("Model").gameObject, "Mesh", Vector3.zero).AddComponent<Animator>();
+                prefab.transform.Find("StartPathTriggerPoint").gameObject.AddComponent<TengPathProp>().anim = vine;
+                GameObject end = prefab.transform.Find("PathEndTriggerPoint").gameObject;
+                Trigger(end, "Untagged", Vector3.zero, new Vector3(0.5f, 4f, 4f));
+                TengPathProp fold = end.AddComponent<TengPathProp>();
+                fold.anim = vine;
+                fold.enter = false;
                 break;
             case "SpecialSpaceItem":
                 // SpecialSpaceItem.Init shakes its model.

@@ -193,7 +193,8 @@ public static class RunScene
     }
 
     /* PartnerController spawns the partner under itself and finds its skill check below it
-       (PartnerController.Init). */
+       (PartnerController.Init), and the props its skills bring to the role, each spawning its
+       pickup (PartnerSkill.CreateProp, PartnerSkillProp.Init); a storm washes the screen. */
     private static void Partner()
     {
         GameObject partner = new GameObject("PartnerController");
@@ -201,6 +202,12 @@ public static class RunScene
         GameObject check = Child(partner, "PartnerSkillCheck", new Vector3(1f, 0f, 0f));
         Trigger(check, Vector3.zero, new Vector3(0.3f, 2f, 2f));
         check.AddComponent<PartnerSkillCheck>();
+        string[,] props = { { "Shield", "ShieldProp" }, { "Magnet", "MagnetProp" }, { "Power", "PowerProp" },
+            { "Leidian", "LeidianProp" }, { "Xieping", "StormProp" }, { "Tianshen", "ChaoShenProp" } };
+        for (int i = 0; i < props.GetLength(0); i++)
+        {
+            Child(partner, props[i, 0], Vector3.zero).AddComponent<PartnerSkillProp>().PropPrefabName = props[i, 1];
+        }
     }
 
     /* The scrolling scenery parts (EnvironmentControllor.envParts, indexed by LevelRoadData's

@@ -134,7 +134,12 @@ public static class UiScene
         openProp.AddComponent<ContextInit>().ContextMgrName = "OpenProp";
         c.OpenPropMono = Fill(openProp.AddComponent<OpenPropMono>(), 1);
         openProp.SetActive(false);
-        c.SelectLevelUIMono = Fill(Child(canvas, "SelectLevelUI/SelectLevel").AddComponent<SelectLevelUIMono>(), 1);
+        // The account bar comes first on the page, so it shows the saved experience before the panel plays a gain.
+        AccountLevelTmp accountLevel = Fill(Child(canvas, "SelectLevelUI/AccountLevel").AddComponent<AccountLevelTmp>(), 1);
+        SelectLevelUIMono selectLevel = Child(canvas, "SelectLevelUI/SelectLevel").AddComponent<SelectLevelUIMono>();
+        selectLevel.accountLevel = accountLevel;
+        c.SelectLevelUIMono = Fill(selectLevel, 1);
+        selectLevel.mask.SetActive(false);
         GloryShopMono gloryShop = Child(canvas, "GloryShopUI/GloryShop").AddComponent<GloryShopMono>();
         gloryShop.contextHolder = canvas.transform.Find("GloryShopUI").GetComponent<ContextHolder>();
         c.GloryShopMono = Fill(gloryShop, 1);
@@ -148,6 +153,8 @@ public static class UiScene
             OnClick(worldWindow.selectableButtons[i].gameObject, () => worldWindow.ClickSelectable(seat));
         }
         OnClick(worldWindow.btn.gameObject, worldWindow.ClickBtn);
+        // The buttons bound to the panels' scripts: the chests' slide button and open buttons (1-4),
+        // the power shop's close button, the activity award's confirm button.
         TreasureChestsMono chests = Fill(worldWindow.TreasureChestsMono, 4);
         OnClick(chests.showBtn.gameObject, chests.ClickShowBtn);
         for (int i = 1; i <= 4; i++)

@@ -30,6 +30,7 @@ public class AccountLevelTmp : MonoBehaviour
         float precent = 0;
         UnityEngine.Debug.LogWarning(exp + addExp);
         Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(exp + addExp, ref lvl, ref precent);
+        Singleton<DBMgr>.Instance.SaveGameInfo("GameExpTmp", (exp + addExp).ToString());
 
         float time = 0.5f;
         var tempLvl = orgLvl;

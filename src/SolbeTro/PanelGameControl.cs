@@ -169,6 +169,8 @@ namespace SolbeTro
             MonoSingletonBase<GameInfo>.Instance.PropCheck.MagnetChangeEvent += setMagnetNum;
             MonoSingletonBase<GameInfo>.Instance.DistanceChangeEvent += setEndlessMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillXMJJEvent += setCommonMission;
+            MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillNHXEvent += setCommonMission;
+            MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillBJXEvent += setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.TreadSLMEvent += setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.CollectStarEvent += setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.CollectCoinEvent += setCommonMission;
@@ -351,6 +353,8 @@ namespace SolbeTro
             MonoSingletonBase<GameInfo>.Instance.PropCheck.MagnetChangeEvent -= setMagnetNum;
             MonoSingletonBase<GameInfo>.Instance.DistanceChangeEvent -= setEndlessMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillXMJJEvent -= setCommonMission;
+            MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillNHXEvent -= setCommonMission;
+            MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillBJXEvent -= setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.TreadSLMEvent -= setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.CollectStarEvent -= setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.CollectCoinEvent -= setCommonMission;

@@ -133,4 +133,146 @@ public class EntriesAndPacksTests
             Assert.Contains("开始关卡：5", output);
         }
     }
+
+    [Fact]
+    public void AChapterAwardIsClaimedOnceItsTargetsAreReached()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("ItemCount", "Count", "20", 1010);
+            game.Seed("ItemCount", "Count", "10", 1011);
+            game.Seed("ItemCount", "Count", "5", 1012);
+            Assert.Contains("awardsState = 1", game.Run("call Main.IntoGame", "show SelectLevel.CurPart"));
+            Assert.Contains("awardsState = 2", game.Run("call SelectLevel.CurPart.OpenGift", "wait 2", "show SelectLevel.CurPart"));
+            Assert.Equal("8000", game.UserCell("GameInfo", "Gold"));
+            Assert.Equal("300", game.UserCell("GameInfo", "Gem"));
+            Assert.Equal("2", game.UserCell("PublicInfoList", "PartAwardsState", 1));
+            // Claimed already: nothing more.
+            game.Run("call SelectLevel.CurPart.OpenGift", "wait 2");
+            Assert.Equal("8000", game.UserCell("GameInfo", "Gold"));
+        }
+    }
+
+    [Fact]
+    public void AChapterAwardShortOfItsTargetsGrantsNothing()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("ItemCount", "Count", "20", 1010);
+            game.Seed("ItemCount", "Count", "10", 1011);
+            game.Seed("ItemCount", "Count", "4", 1012);
+            Assert.Contains("awardsState = 0", game.Run("call Main.IntoGame", "show SelectLevel.CurPart", "call SelectLevel.CurPart.OpenGift", "wait 2"));
+            Assert.Equal("3000", game.UserCell("GameInfo", "Gold"));
+            Assert.Equal("0", game.UserCell("PublicInfoList", "PartAwardsState", 1));
+        }
+    }
+
+    /* Three costumes go on an expedition (the first is lucky: half of its hours); once it is due
+       (the next start, its end saved in the past), collecting grants its rewards and frees them. */
+    [Fact]
+    public void WorldWindowExpeditionWithThreeCostumesIsCollectedWhenDue()
+    {
+        const string seat = "click Canvas/WorldWindowUI/WorldWindow/selectableButtons";
+        const string costume = "click Canvas/WorldWindowDress/itemContent/WorldWindowDressItem(Clone)";
+        using (GameSession first = Returning())
+        {
+            for (int id = 1; id <= 3; id++)
+            {
+                first.Seed("DressList", "Level", "1", id);
+            }
+            string output = first.Run("tap WorldWindowUI", "wait 2", seat + "0", costume, seat + "1", costume, seat + "2", costume,
+                "click Canvas/WorldWindowUI/WorldWindow/btn", "wait 3", "show Canvas/WorldWindowUI/WorldWindow", "quit");
+            Assert.Contains("page: WorldWindowUI", output);
+            Assert.Contains("BtnTxt = 沟通中", output);
+            Assert.Equal("12", first.UserCell("DressList", "WorldWindowIdAndIndex", 1));
+            Assert.Equal("10", first.UserCell("DressList", "WorldWindowIdAndIndex", 3));
+            int window = 1;
+            while (first.UserCell("PublicInfoList", "WorldWindowState", window).Length < 4)
+            {
+                window++;
+            }
+            long end = long.Parse(first.UserCell("PublicInfoList", "WorldWindowState", window));
+            Assert.InRange(new DateTime(end) - DateTime.Now, TimeSpan.FromHours(1), TimeSpan.FromHours(5));
+            using (GameSession next = first.Restart())
+            {
+                next.Seed("PublicInfoList", "WorldWindowState", DateTime.Now.AddMinutes(-1).Ticks.ToString(), window);
+                output = next.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "wait 8");
+                Assert.Equal("1", next.UserCell("ItemCount", "Count", 900002));
+                Assert.Equal("0", next.UserCell("PublicInfoList", "WorldWindowState", window));
+                Assert.Equal("0", next.UserCell("DressList", "WorldWindowIdAndIndex", 1));
+            }
+        }
+    }
+
+    [Fact]
+    public void WorldWindowExpeditionNeedsThreeCostumes()
+    {
+        using (GameSession game = Returning())
+        {
+            string output = game.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "show Canvas/Win/Tip");
+            Assert.Contains("沟通需3个时装作为祭品", output);
+            Assert.Contains("BtnTxt = 沟通", game.Run("show Canvas/WorldWindowUI/WorldWindow"));
+        }
+    }
+
+    /* The shop's pack: bought (paid) it grants its awards, counts the purchase and, for pack 4,
+       doubles the power limit; bought once, its tile ignores the click. */
+    [Fact]
+    public void AShopPackBoughtGrantsItsAwardsOnce()
+    {
+        using (GameSession game = Returning())
+        {
+            string output = game.Run("call UI.PushSetPage ShopUI", "show Shop", "call Shop.shopItems[3].ClickBuyBtn", "show Canvas/PopWin/GiftPack4");
+            Assert.Contains("TeQuan Pack", output);
+            Assert.Contains("Canvas/PopWin/GiftPack4: active", output);
+            game.Run("call Canvas/PopWin/GiftPack4.ClickGetBtn");
+            game.SendMessage("PayManage", "CallBack", "2000");
+            game.Run("wait 3");
+            Assert.Equal("300", game.UserCell("GameInfo", "Gem"));
+            Assert.Equal("20", game.UserCell("GameInfo", "PowerLimit"));
+            Assert.Equal("1", game.UserCell("PublicInfoList", "GiftBuyTimes", 4));
+            output = game.Run("call Canvas/PopWin/GiftPack4.ClickClose", "show Shop.shopItems[3]", "call Shop.shopItems[3].ClickBuyBtn", "show Canvas/PopWin/GiftPack4");
+            Assert.Contains("isBought = True", output);
+            Assert.Contains("Canvas/PopWin/GiftPack4: inactive", output);
+        }
+    }
+
+    /* Experience gained since the account bar last showed it (as the endless results save it)
+       plays on the level-select page; the level up opens the award chain: gold, power, items. */
+    [Fact]
+    public void AnAccountLevelUpOpensTheAwardChain()
+    {
+        using (GameSession first = Returning())
+        {
+            first.Seed("GameInfo", "GameExp", "200");
+            first.Seed("GameInfo", "GameExpTmp", "100");
+            first.Seed("GameInfo", "GameLevel", "2");
+            string output = first.Run("call Canvas/PopWin/GiftPack3.ClickClose", "call Main.IntoGame", "wait 1", "show Canvas/PopWin/AccountLevelUpGoldenAward",
+                "call Canvas/PopWin/AccountLevelUpGoldenAward.ClickGetBtn", "wait 2", "call Canvas/PopWin/AccountLevelUpPowerAward.ClickGetBtn", "wait 2",
+                "call Canvas/PopWin/AccountLevelUpItemAward.ClickGetBtn", "wait 3", "quit");
+            Assert.Contains("AccountLevelUpGoldenAward: active", output);
+            Assert.Equal("4000", first.UserCell("GameInfo", "Gold"));
+            Assert.Equal("15", first.UserCell("GameInfo", "Power"));
+            Assert.Equal("214", first.UserCell("GameInfo", "Gem"));
+            Assert.Equal("1", first.UserCell("ItemCount", "Count", 2000));
+            Assert.Equal("200", first.UserCell("GameInfo", "GameExpTmp"));
+            // The gain played once: the next start shows no level up.
+            using (GameSession next = first.Restart())
+            {
+                Assert.Contains("AccountLevelUpGoldenAward: inactive", next.Run("call Main.IntoGame", "wait 1", "show Canvas/PopWin/AccountLevelUpGoldenAward"));
+            }
+        }
+    }
+
+    [Fact]
+    public void TheActivityEggBoxPopsUpOnceOnTheMainPage()
+    {
+        using (GameSession game = Returning())
+        {
+            Assert.Contains("Canvas/ActivityEgg: active", game.Run("show Canvas/ActivityEgg"));
+            string output = game.Run("click Canvas/ActivityEgg/CloseBtn", "call Main.IntoGame", "call UI.ReturnLastPage", "show Canvas/ActivityEgg");
+            Assert.Contains("page: MainUI", output);
+            Assert.Contains("Canvas/ActivityEgg: inactive", output);
+        }
+    }
 }

@@ -156,7 +156,7 @@ public sealed class GameSession : IDisposable
     }
 
     /* The repository's Assets folder (the shipped databases). */
-    private static string AssetsPath()
+    public static string AssetsPath()
     {
         string assets = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(assets, "Assets")))

@@ -129,7 +129,7 @@ public class RunResultsTests
         {
             game.Seed("GameInfo", "GameExp", "100");
             game.Seed("GameInfo", "HighestWuJinDistance", "99999");
-            string result = game.Run("call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 200", CloseDeath,
+            string result = game.Run("call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 180", CloseDeath,
                 "show Canvas/GameUI/ResultEndlessPanel", "wait 4", "click Canvas/GameUI/ResultEndlessPanel/Panel/Button", "wait 6");
             Assert.Contains("Canvas/GameUI/ResultEndlessPanel: active", result);
             Assert.Contains("page: BuyPlayUI", result);
@@ -149,7 +149,7 @@ public class RunResultsTests
     {
         using (GameSession game = Returning(10))
         {
-            string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 150",
+            string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 180",
                 CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
             Assert.DoesNotContain("Endless_Exit", result);
             Assert.Contains("Canvas/GameUI/ResultXunBaoPanel: active", result);
@@ -162,11 +162,11 @@ public class RunResultsTests
     {
         using (GameSession game = Returning(1))
         {
-            string paused = game.Run(Play(2, "wait 3", Menu, "show Canvas/GameUI/MenuPanel", "show Role", "wait 3", "show Role"));
+            string paused = game.Run(Play(2, "wait 3", Menu, "show Canvas/GameUI/MenuPanel", "show Player", "wait 3", "show Player"));
             Assert.Contains("Canvas/GameUI/MenuPanel: active", paused);
             float at = RoleX(paused);
             Assert.Equal(at, RoleX(paused.Substring(0, paused.LastIndexOf("position", StringComparison.Ordinal))));
-            Assert.True(RoleX(game.Run("click Canvas/GameUI/MenuPanel/BGPanel/ButtonResume", "wait 3", "show Role")) > at + 5f);
+            Assert.True(RoleX(game.Run("click Canvas/GameUI/MenuPanel/BGPanel/ButtonResume", "wait 3", "show Player")) > at + 5f);
             string restarted = game.Run(Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 6");
             Assert.Contains("开始关卡：2", restarted);
             Assert.Equal("8", game.UserCell("GameInfo", "Power"));

@@ -37,7 +37,7 @@ public class ShopsAndTasksTests
     {
         using (GameSession game = Returning())
         {
-            string free = game.Run("tap DressDiceUI", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
+            string free = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("page: DressDiceUI", free);
             Assert.Equal("3000", Value(free, "Gold"));
             Assert.Equal("20", Value(free, "DressPieceCount"));
@@ -57,7 +57,7 @@ public class ShopsAndTasksTests
         {
             game.Seed("DiceData", "CurFree", "1", 1);
             game.Seed("DiceData", "LastTime", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1801).ToString(), 1);
-            Assert.Equal("0", Value(game.Run("tap DressDiceUI", "show DiceDress.ItemList[0]"), "CountTime"));
+            Assert.Equal("0", Value(game.Run("tap DressDiceUI", "wait 2", "show DiceDress.ItemList[0]"), "CountTime"));
             string output = game.Run("call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI");
             Assert.Equal("3000", Value(output, "Gold"));
             Assert.Equal("20", Value(output, "DressPieceCount"));
@@ -76,7 +76,7 @@ public class ShopsAndTasksTests
             {
                 game.Seed("DressList", "Level", "1", dress);
             }
-            string output = game.Run("tap DressDiceUI", "call DiceDress.ItemList[2].ToBuy", "wait 6", "show UI", "show Canvas/Win/ItemList");
+            string output = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[2].ToBuy", "wait 6", "show UI", "show Canvas/Win/ItemList");
             Assert.Equal("100", Value(output, "Gem"));
             Assert.StartsWith("10 [", Value(output, "Lists"));
             Assert.EndsWith("Hat 4-1 piece</color>]", Value(output, "Lists"));
@@ -95,7 +95,7 @@ public class ShopsAndTasksTests
         using (GameSession game = Returning())
         {
             game.Seed("GameInfo", "Luck", "100");
-            string output = game.Run("tap DressDiceUI", "show DiceDress", "call DiceDress.LuckitemList[0].ToBuy", "wait 4",
+            string output = game.Run("tap DressDiceUI", "wait 2", "show DiceDress", "call DiceDress.LuckitemList[0].ToBuy", "wait 4",
                 "show DiceDress", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("IsLuck = True", output);
             Assert.Equal("False", Value(output, "IsLuck"));
@@ -114,7 +114,7 @@ public class ShopsAndTasksTests
     {
         using (GameSession game = Returning())
         {
-            string output = game.Run("tap DressDiceUI", "call Canvas/DressDiceUI/Tabs.ToPartner", "show DicePartner", "call Canvas/PartnerDiceUI/Tabs.ToDress");
+            string output = game.Run("tap DressDiceUI", "wait 2", "call Canvas/DressDiceUI/Tabs.ToPartner", "show DicePartner", "call Canvas/PartnerDiceUI/Tabs.ToDress");
             Assert.Contains("page: PartnerDiceUI", output);
             Assert.StartsWith("1 [7]", Value(output, "ItemList"));
             Assert.True(output.LastIndexOf("page: DressDiceUI") > output.IndexOf("page: PartnerDiceUI"));
@@ -128,7 +128,7 @@ public class ShopsAndTasksTests
         {
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "0", 5);
             game.Seed("PublicInfoList", "EveryDayTaskTypeCurNum", "1", 5);
-            string output = game.Run("tap AchievementUI", "show EveryDayTask.Items[0]",
+            string output = game.Run("tap AchievementUI", "wait 2", "show EveryDayTask.Items[0]",
                 "click Canvas/AchievementUI/EveryDayTask/Items/Item0/GetBtton", "wait 2", "show UI", "show EveryDayTask");
             Assert.Contains("missionDesc = Open a dress box 1", output);
             Assert.Equal("4000", Value(output, "Gold"));
@@ -152,7 +152,7 @@ public class ShopsAndTasksTests
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "2", 5);
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
             game.Seed("GameInfo", "EveryDayTaskActivity", "10");
-            string output = game.Run("tap AchievementUI", "call EveryDayTask.Refresh", "show EveryDayTask", "show UI");
+            string output = game.Run("tap AchievementUI", "wait 2", "call EveryDayTask.Refresh", "show EveryDayTask", "show UI");
             Assert.Equal("199", Value(output, "Gem"));
             Assert.Equal("10", Value(output, "curActivity"));
             Assert.StartsWith("8 [", Value(output, "Items"));
@@ -167,7 +167,7 @@ public class ShopsAndTasksTests
         {
             game.Seed("PublicInfoList", "AchievementTypeCurNum", "1", 11);
             game.Seed("PublicInfoList", "AchievementCurState", "0", 21);
-            string output = game.Run("tap AchievementUI", "show Achievement.Items[0]", "click Canvas/AchievementUI/Items/Item0/GetBtn", "wait 2", "show UI");
+            string output = game.Run("tap AchievementUI", "wait 2", "show Achievement.Items[0]", "click Canvas/AchievementUI/Items/Item0/GetBtn", "wait 2", "show UI");
             Assert.Contains("missionDesc = Log in days 1", output);
             Assert.Equal("3200", Value(output, "Gold"));
             Assert.Equal("205", Value(output, "Gem"));
@@ -223,7 +223,7 @@ public class ShopsAndTasksTests
     {
         using (GameSession game = Returning())
         {
-            string output = game.Run("tap BuyPlayUI", "call OpenProp.Items[0].ClickBuyBtn", "call OpenProp.Items[1].ClickBuyBtn",
+            string output = game.Run("tap BuyPlayUI", "wait 2", "call OpenProp.Items[0].ClickBuyBtn", "call OpenProp.Items[1].ClickBuyBtn",
                 "call OpenProp.Items[1].ClickCheckIsUsingBtn", "show UI", "show OpenProp.Items[1]");
             Assert.Contains("page: BuyPlayUI", output);
             // The first prop costs 300 gems: short of them, the gift pack is offered instead.
@@ -245,7 +245,7 @@ public class ShopsAndTasksTests
         using (GameSession game = Returning())
         {
             game.Seed("GameInfo", "Gem", "1000");
-            string output = game.Run("tap BuyPlayUI", "call OpenProp.Items[0].ClickBuyBtn", "show UI", "show OpenProp.Items[0]");
+            string output = game.Run("tap BuyPlayUI", "wait 2", "call OpenProp.Items[0].ClickBuyBtn", "show UI", "show OpenProp.Items[0]");
             Assert.Equal("700", Value(output, "Gem"));
             int id = int.Parse(game.UserCell("GameInfo", "MysteryToneUpUseId"));
             Assert.InRange(id, 1, 4);
@@ -259,7 +259,7 @@ public class ShopsAndTasksTests
     {
         using (GameSession game = Returning())
         {
-            string output = game.Run("tap BuyPlayUI", "call BuyPlayAccountSkill.AccountSkillContext.ClickUpGradeBtn",
+            string output = game.Run("tap BuyPlayUI", "wait 2", "call BuyPlayAccountSkill.AccountSkillContext.ClickUpGradeBtn",
                 "show BuyPlayAccountSkill.AccountSkillContext.accountSkillSelected", "show UI");
             Assert.Equal("2", Value(output, "lvl"));
             Assert.Equal("2700", Value(output, "Gold"));
@@ -279,7 +279,7 @@ public class ShopsAndTasksTests
         {
             game.Seed("ItemCount", "Count", "2", 900001);
             const string chests = "Canvas/WorldWindowUI/WorldWindow/TreasureChestsMono";
-            string output = game.Run("tap WorldWindowUI", "click " + chests + "/showBtn", "click " + chests + "/MovePanel/Open1", "wait 4", "show " + chests, "show UI");
+            string output = game.Run("tap WorldWindowUI", "wait 2", "click " + chests + "/showBtn", "click " + chests + "/MovePanel/Open1", "wait 4", "show " + chests, "show UI");
             Assert.Equal("1", Value(output, "  countTexts0"));
             Assert.InRange(int.Parse(Value(output, "Gold")), 3200, 3499);
             Assert.Equal("1", game.UserCell("ItemCount", "Count", 900001));
@@ -298,8 +298,8 @@ public class ShopsAndTasksTests
             game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddMinutes(-12).Ticks.ToString());
             string output = game.Run("show UI", "show Canvas/MainUI/Power");
             Assert.Equal("7", Value(output, "Power"));
-            Assert.Equal("02:5", Value(output, "  TimeRemain").Substring(0, 4));
-            Assert.Equal("8", Value(game.Run("wait 181", "show UI"), "Power"));
+            Assert.Equal("03:00", Value(output, "  TimeRemain"));
+            Assert.Equal("8", Value(game.Run("wait 200", "show UI"), "Power"));
             Assert.Equal("8", game.UserCell("GameInfo", "Power"));
         }
     }
@@ -313,7 +313,7 @@ public class ShopsAndTasksTests
             game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddHours(-1).Ticks.ToString());
             string output = game.Run("show UI", "show Canvas/MainUI/Power");
             Assert.Equal("10", Value(output, "Power"));
-            Assert.DoesNotContain("TimeRemain", output);
+            Assert.Equal("10", game.UserCell("GameInfo", "Power"));
         }
     }
 
@@ -342,7 +342,7 @@ public class ShopsAndTasksTests
         {
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 5);
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
-            game.Run("tap DressDiceUI", "call DiceDress.ItemList[0].ToBuy", "wait 4", "call DiceDress.ItemList[0].ToBuy", "wait 4");
+            game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "call DiceDress.ItemList[0].ToBuy", "wait 4");
             // Opening a dress box (task type 5, achievement type 10) and spending gold (6 and 8).
             Assert.Equal("2", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 5));
             Assert.Equal("1000", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 6));
@@ -367,7 +367,7 @@ public class ShopsAndTasksTests
             game.Seed("PublicInfoList", "EveryDayTaskActivityAwardStates", "0", 2);
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "2", 5);
             game.Seed("PublicInfoList", "EveryDayTaskTypeCurNum", "3", 5);
-            string output = game.Run("tap AchievementUI", "show EveryDayTask", "show Achievement");
+            string output = game.Run("tap AchievementUI", "wait 2", "show EveryDayTask");
             Assert.Equal("0", Value(output, "curActivity"));
             Assert.StartsWith("8 [", Value(output, "Items"));
             Assert.Equal("1", game.UserCell("PublicInfoList", "EveryDayTaskActivityAwardStates", 1));

@@ -1,0 +1,355 @@
+/*
+ * The run itself (jobs R1-R8, R22, R24, S5): a run starts from a level, endless or find gem and
+ * the role runs; the level streams in; jump, double jump and glide; attack, combos and drops;
+ * treading on a monster; damage from obstacles, pits and over time, and the shield; coins, score,
+ * collectables and the magnet; the HUD; the tutorial on level 1; the pause when the app loses
+ * focus. Each through the player's commands, as a new or a returning player plays them.
+ */
+using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class RunBasicsTests
+{
+    private const string Hud = "show Canvas/GameUI/Game/TopPanel";
+
+    /* A returning player who has played today, passed the first `passed` levels (the tutorial
+       with them) and holds one of each given item. */
+    private static GameSession Returning(int passed, params int[] items)
+    {
+        GameSession game = new GameSession();
+        game.Seed("GameInfo", "IsGuideOver", "1");
+        game.Seed("GameInfo", "IsFirstPlay", "False");
+        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
+        for (int level = 1; level <= passed; level++)
+        {
+            game.Seed("PublicInfoList", "AllLevelData", "3", level);
+        }
+        foreach (int item in items)
+        {
+            game.Seed("ItemCount", "Count", "1", item);
+        }
+        return game;
+    }
+
+    /* Into a level from the level-select page, and the run begins on the mission tips' tap. */
+    private static string[] Level(int level)
+    {
+        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6",
+            "click Canvas/GameUI/Game/NodeMissionTips/Mask" };
+    }
+
+    private static readonly string[] Endless = { "call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 6" };
+
+    /* The role's position as the last "show Player" printed it: x, y. */
+    private static float[] Role(string output)
+    {
+        MatchCollection all = Regex.Matches(output, @"Player: active\s+position = \(([-\d.]+), ([-\d.]+), [-\d.]+\)");
+        Match last = all[all.Count - 1];
+        return new[] { float.Parse(last.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(last.Groups[2].Value, CultureInfo.InvariantCulture) };
+    }
+
+    /* A HUD value (the text at that path under the panel shown) as the last show printed it. */
+    private static int Shown(string output, string path)
+    {
+        MatchCollection all = Regex.Matches(output, "  " + Regex.Escape(path) + @" = (\d+)");
+        return int.Parse(all[all.Count - 1].Groups[1].Value);
+    }
+
+    [Theory]
+    [InlineData("level")]
+    [InlineData("endless")]
+    [InlineData("findgem")]
+    public void ARunStartsAndTheRoleRuns(string mode)
+    {
+        using (GameSession game = new GameSession())
+        {
+            string[] entry = mode == "level" ? Level(1) : mode == "endless" ? Endless
+                : new[] { "call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 6" };
+            Assert.Contains("Loading scene RunScene", game.Run(entry));
+            float start = Role(game.Run("show Player"))[0];
+            string hud = game.Run("wait 2", "show Player", Hud);
+            Assert.InRange(Role(hud)[0] - start, 10f, 14f);
+            Assert.InRange(Shown(hud, "HpPanel/TextHp"), 100, 104);
+        }
+    }
+
+    [Fact]
+    public void ALevelWaitsForTheMissionTipsAndIgnoresKeysTillThen()
+    {
+        using (GameSession game = new GameSession())
+        {
+            string tips = game.Run("call Main.IntoGame", "call SelectLevel.ClickLevel 1", "call SelectLevel.ToGo", "wait 6",
+                "show Canvas/GameUI/Game/NodeMissionTips", "key Space", "key A", "wait 2", "show Player");
+            Assert.Contains("Panel/Text2 = 2." + GameSession.ConfigColumn("TaskInfo", "Dec")[0] + "3", tips);
+            Assert.Equal(new[] { 0f, 0f }, Role(tips));
+            Assert.True(Role(game.Run("click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 1", "show Player"))[0] > 5f);
+        }
+    }
+
+    [Fact]
+    public void TheLevelStreamsInSectionBySectionToItsEnd()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            // Sections 1, 8, 2 and 9 of LevelRoadData: two coin lines, then coins and score, then
+            // the last coin line and the win; the spikes' coins hang out of reach, the bears are
+            // left alone.
+            string end = game.Run("wait 40", Hud);
+            Assert.Contains("完成关卡：1", end);
+            Assert.Equal(20, Shown(end, "BGGold/Text"));
+            Assert.Equal(50, Shown(end, "BGScore/Text"));
+        }
+    }
+
+    [Fact]
+    public void SpaceJumpsTwiceButNotThreeTimesAndTheButtonJumps()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            float single = Role(game.Run("wait 1", "key Space", "wait 0.3", "show Player"))[1];
+            Assert.InRange(single, 1.5f, 2.4f);
+            Assert.Equal(0f, Role(game.Run("wait 1", "show Player"))[1]);
+            float twice = Role(game.Run("key Space", "wait 0.2", "key Space", "wait 0.3", "show Player"))[1];
+            Assert.True(twice > 3.5f, "double jump at " + twice);
+            // A third press in the air does not lift the role again: it falls as after two.
+            Assert.True(Role(game.Run("key Space", "wait 0.3", "show Player"))[1] < twice);
+            Assert.Equal(0f, Role(game.Run("wait 1", "show Player"))[1]);
+            Assert.True(Role(game.Run("click Canvas/GameUI/Game/BottomPanel/ButtonJump", "wait 0.2", "show Player"))[1] > 1f);
+        }
+    }
+
+    [Fact]
+    public void HoldingJumpOnABoardGlidesWhileMpLasts()
+    {
+        // 40001: the first skateboard, worn (GameInfo.Partner holds the board, SkateModel.GetCurSkate).
+        using (GameSession game = Returning(0, 40001))
+        {
+            game.Seed("GameInfo", "Partner", "40001");
+            game.Run(Endless);
+            string gliding = game.Run("hold Space", "wait 0.2", "release Space", "wait 0.2", "hold Space", "wait 1.5", "show Player", Hud);
+            Assert.True(Role(gliding)[1] > 3f);
+            Assert.Matches(@"MpPanel/ImageMp fill = 0\.[0-6]", gliding);
+            // With MP spent the glide ends and the role comes down, though jump is still held.
+            Assert.Equal(0f, Role(game.Run("wait 4", "show Player"))[1]);
+        }
+    }
+
+    [Fact]
+    public void WithoutABoardHoldingJumpDoesNotGlide()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Run(Endless);
+            string held = game.Run("hold Space", "wait 0.2", "release Space", "wait 0.2", "hold Space", "wait 1.5", "show Player", Hud);
+            Assert.Equal(0f, Role(held)[1]);
+            Assert.DoesNotContain("ImageMp fill", held);
+        }
+    }
+
+    [Fact]
+    public void AttackKillsTheBearsInReachWithCombosAndDrops()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            // The three black bears of the second section, each struck as it comes in reach; the
+            // second and third in the close (perfect) zone, a combo of two.
+            string kills = game.Run("wait 13.3", "key A", "wait 0.8", "key A", "wait 0.8", "key A",
+                "show Canvas/GameUI/Game/NodeAttackEffect", Hud);
+            Assert.Contains("TextNum = 2", kills);
+            Assert.Contains("BGTarget/Panel1/Text = 3/3", kills);
+            // Five coins picked up, eleven dropped by each bear.
+            Assert.Equal(5 + 3 * 11, Shown(kills, "BGGold/Text"));
+        }
+    }
+
+    [Fact]
+    public void AnAttackOutOfReachMissesAndTheBearHurts()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            // The second bear, three steps ahead (the first went by while the spikes' hurt still
+            // guarded the role).
+            float hp = Shown(game.Run("wait 13.9", Hud), "HpPanel/TextHp");
+            string missed = game.Run("key A", "wait 0.8", Hud);
+            Assert.Contains("BGTarget/Panel1/Text = 0/3", missed);
+            Assert.True(Shown(missed, "HpPanel/TextHp") < hp - 5);
+        }
+    }
+
+    [Fact]
+    public void JumpingOntoAMonsterTreadsOnIt()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(2));
+            // Level 2 ends with monsters to tread on; the jump comes down on the first one and
+            // bounces the role on.
+            string tread = game.Run("wait 40.2", "key Space", "wait 1.6", Hud);
+            Assert.Contains("BGTarget/Panel1/Text = 1/3", tread);
+            Assert.Equal(150, Shown(tread, "BGScore/Text"));
+        }
+    }
+
+    [Fact]
+    public void RunningIntoAMonsterHurtsInsteadOfTreading()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(2));
+            float hp = Shown(game.Run("wait 40", Hud), "HpPanel/TextHp");
+            string hit = game.Run("wait 1.5", Hud);
+            Assert.Contains("BGTarget/Panel1/Text = 0/3", hit);
+            Assert.True(Shown(hit, "HpPanel/TextHp") < hp - 5);
+        }
+    }
+
+    [Fact]
+    public void HpDrainsOverTimeAndAPitHurts()
+    {
+        using (GameSession game = Returning(4))
+        {
+            game.Run(Level(5));
+            int start = Shown(game.Run(Hud), "HpPanel/TextHp");
+            // About one HP a second as the role runs.
+            int drained = Shown(game.Run("wait 5", Hud), "HpPanel/TextHp");
+            Assert.InRange(start - drained, 4, 6);
+            // The pit of the second section: the role falls, loses HP and is set back on the road.
+            string fell = game.Run("wait 7.5", Hud, "wait 2", "show Player", Hud);
+            Assert.True(Shown(fell, "HpPanel/TextHp") < drained - 15);
+            Assert.Equal(0f, Role(fell)[1]);
+            Assert.True(Role(fell)[0] > 88f);
+        }
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheSpikesHurtUnlessAShieldTakesTheHit(bool shield)
+    {
+        // 2000: a shield in stock, raised as the run starts (RoleController.FisrtStartRun).
+        using (GameSession game = shield ? Returning(1, 2000) : Returning(1))
+        {
+            game.Run(Level(1));
+            Assert.Contains("ButtonShield/TextNum = 0", game.Run("show Canvas/GameUI/Game/LeftPanel"));
+            Assert.Equal("0", game.UserCell("ItemCount", "Count", 2000));
+            int before = Shown(game.Run("wait 9", Hud), "HpPanel/TextHp");
+            // Over the spikes of the second section: they take 15 HP, or break on the shield,
+            // which is gone then; HP drains meanwhile.
+            int after = Shown(game.Run("wait 4", Hud), "HpPanel/TextHp");
+            Assert.InRange(before - after, shield ? 3 : 18, shield ? 5 : 20);
+        }
+    }
+
+    [Fact]
+    public void CoinsScoreAndCollectablesAreCountedAndTheMagnetPullsThemIn()
+    {
+        // 2001: a magnet in stock, used from the HUD's magnet button.
+        using (GameSession game = Returning(5, 2001))
+        {
+            game.Run(Level(1));
+            Assert.Equal(5, Shown(game.Run("wait 9", Hud), "BGGold/Text"));
+            // The magnet pulls in the three coins hanging over the spikes, out of reach on foot.
+            string pulled = game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonMagnet", "wait 3", Hud, "show Canvas/GameUI/Game/LeftPanel");
+            Assert.Equal(8, Shown(pulled, "BGGold/Text"));
+            Assert.Contains("ButtonMagnet/TextNum = 0", pulled);
+            Assert.Equal(50, Shown(game.Run("wait 12", Hud), "BGScore/Text"));
+        }
+        // Level 6's third section holds a basketball, one of the part's collectables (1010).
+        using (GameSession game = Returning(5))
+        {
+            game.Run(Level(6));
+            Assert.Contains("LayoutCollect/1010/Text = 1", game.Run("wait 25", "show Canvas/GameUI/Game/RightPanel"));
+        }
+    }
+
+    [Fact]
+    public void TheHudFollowsDistanceHpAndCoins()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.Run(Endless);
+            string first = game.Run(Hud);
+            string later = game.Run("wait 3", Hud);
+            Assert.InRange(Shown(later, "BGTarget/Panel2/Text") - Shown(first, "BGTarget/Panel2/Text"), 80, 100);
+            Assert.InRange(Shown(first, "HpPanel/TextHp") - Shown(later, "HpPanel/TextHp"), 2, 4);
+            Assert.True(Shown(later, "BGGold/Text") > Shown(first, "BGGold/Text"));
+            Assert.Matches(@"HpPanel/ImageHp fill = 0\.9", later);
+        }
+    }
+
+    [Fact]
+    public void TheTutorialStopsForJumpAndAttackThenEnds()
+    {
+        using (GameSession game = new GameSession())
+        {
+            // A first launch starts level 1 by itself.
+            Assert.Contains("Loading scene RunScene", game.Run("wait 14"));
+            string stop = game.Run("click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 12", "show Canvas/GameUI/Game/GuideMask",
+                "show Player", "wait 1", "show Player");
+            Assert.Contains("GuideMask: active", stop);
+            float x = Role(stop)[0];
+            Assert.Equal(x, Role(game.Run("wait 1", "show Player"))[0]);
+            // The jump stop's button (moved in over a second) jumps over the spikes.
+            int hp = Shown(game.Run(Hud), "HpPanel/TextHp");
+            string jumped = game.Run("click Canvas/GameUI/Game/GuideButton", "wait 2", Hud);
+            Assert.InRange(hp - Shown(jumped, "HpPanel/TextHp"), 1, 3);
+            // The attack stop: its button strikes the first bear.
+            string attacked = game.Run("wait 2.5", "show Canvas/GameUI/Game/GuideMask", "click Canvas/GameUI/Game/GuideButton", "wait 0.3", Hud);
+            Assert.Contains("GuideMask: active", attacked);
+            Assert.Contains("BGTarget/Panel1/Text = 1/3", attacked);
+            // The end stop gives the buttons back.
+            Assert.Contains("ButtonAtt: active", game.Run("wait 4", "show Canvas/GameUI/Game/BottomPanel/ButtonAtt"));
+        }
+    }
+
+    [Fact]
+    public void TheTutorialIgnoresOtherButtonsAndIsGoneOnceLevelOneIsPassed()
+    {
+        using (GameSession game = new GameSession())
+        {
+            float x = Role(game.Run("wait 14", "click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 13", "show Player"))[0];
+            // The menu button and the keys do nothing while the jump stop waits for its button.
+            string stop = game.Run("click Canvas/GameUI/Game/TopPanel/ButtonMenu", "key Space", "key A", "wait 1", "show Player",
+                "show Canvas/GameUI/MenuPanel");
+            Assert.Equal(x, Role(stop)[0]);
+            Assert.Contains("MenuPanel: inactive", stop);
+        }
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            string passed = game.Run("wait 14", "show Canvas/GameUI/Game/GuideMask", "show Player");
+            Assert.Contains("GuideMask: inactive", passed);
+            Assert.True(Role(passed)[0] > 80f);
+        }
+    }
+
+    [Fact]
+    public void LosingFocusDuringARunPausesItWithTheMenu()
+    {
+        using (GameSession game = Returning(1))
+        {
+            game.Run(Level(1));
+            string paused = game.Run("wait 2", "pause", "show Canvas/GameUI/MenuPanel", "show Player");
+            Assert.Contains("MenuPanel: active", paused);
+            Assert.Equal(Role(paused)[0], Role(game.Run("wait 2", "resume", "show Player"))[0]);
+        }
+    }
+
+    [Fact]
+    public void LosingFocusAtATutorialStopShowsNoMenu()
+    {
+        using (GameSession game = new GameSession())
+        {
+            string stop = game.Run("wait 14", "click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 13", "pause", "resume",
+                "show Canvas/GameUI/MenuPanel", "show Canvas/GameUI/Game/GuideMask");
+            Assert.Contains("MenuPanel: inactive", stop);
+            Assert.Contains("GuideMask: active", stop);
+        }
+    }
+}
