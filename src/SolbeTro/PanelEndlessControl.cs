@@ -193,16 +193,11 @@ namespace SolbeTro
         {
             // 原等级
             int levelLast = Singleton<DBMgr>.Instance.GetGameInfo("GameCurSelectLevel").ToInt();
-            // 增加经验
-            int addExp = info.exp;
-            // 原经验
-            int curExp = Singleton<DBMgr>.Instance.GetGameInfo("GameExp").ToInt();
-            // 新经验
-            int newExp = curExp + addExp;
+            // 新经验（结算时 ResultInfo.LoadInfoForEndless 已加上本局经验）
+            int newExp = Singleton<DBMgr>.Instance.GetGameInfo("GameExp").ToInt();
             // 球员等级
             int playerLevel = Singleton<DBMgr>.Instance.GetGameInfo("GameLevel").ToInt();
 
-            Singleton<DBMgr>.Instance.SaveGameInfo("GameExp", newExp.ToString());
             int resultLevel = 0;
             float resultPercent = 0.0f;
 

@@ -307,6 +307,9 @@ namespace SolbeTro
 			}
 
 			ItemUtil.Add (1, gold);
+			//获得经验值
+			int lastExp = DBMgr.Instance.GetGameInfo ("GameExp").ToInt ();
+			DBMgr.Instance.SaveGameInfo ("GameExp", (exp + lastExp).ToString ());
 
 			ItemUtil.Add (4, honor);
 
