@@ -104,13 +104,15 @@ public static class RunScene
     }
 
     /* The pop-ups over the run: PopWinManager's gift packs (by GiftPack.PrefabId 1..14: GiftBagProp's,
-       the boss space's half-time offer, the revive's resource offer), each window holding its
-       context and its view; GiftPack9 counts down before it shows its close button
-       (CountDownAndShow). A free pack shows what it gives on UIControllerMono's AwardsMono. */
+       the boss space's half-time offer, the revive's resource offer, the endless level-up's), each
+       window holding its context and its view; GiftPack9 counts down before it shows its close
+       button (CountDownAndShow); the level-up pack bought opens the level-up item award. A free
+       pack shows what it gives on UIControllerMono's AwardsMono. */
     private static void PopWins()
     {
         GameObject canvas = GameObject.Find("Canvas");
         PopWinManager manager = new GameObject("PopWinManager").AddComponent<PopWinManager>();
+        manager.AccountLevelUpItemAward = UiScene.Window(canvas, "PopWin/AccountLevelUpItemAward", null);
         manager.GiftPacks = new List<UIWindow>();
         for (int id = 1; id <= 14; id++)
         {

@@ -222,7 +222,7 @@ namespace SolbeTro
             if (!IsPay())
             {
                 MonoSingletonBase<AchievementCheckManager>.Instance.Check(EveryDayTaskType.FuHuo, 1);
-                MonoSingletonBase<AchievementCheckManager>.Instance.Check(EveryDayTaskType.FuHuo, 1);
+                MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.FuHuo, 1);
             }
         }
 

@@ -17,6 +17,8 @@ public class RunPropsTests
     private const string Hud = "show Canvas/GameUI/Game/TopPanel";
     private const string Bottom = "show Canvas/GameUI/Game/BottomPanel";
     private const string Left = "show Canvas/GameUI/Game/LeftPanel";
+    private const string Skill = "show Canvas/GameUI/Game/BottomPanel/RoleSkill/Image";
+    private const string PropSkill = "Canvas/GameUI/Game/BottomPanel/icontlcp";
 
     /* A returning player who has played today and passed the first 19 levels. */
     private static GameSession Returning()
@@ -43,6 +45,13 @@ public class RunPropsTests
     private static float[] Heights(string output)
     {
         return Regex.Matches(output, @"Player: active\s+position = \([-\d.]+, ([-\d.]+), [-\d.]+\)")
+            .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+    }
+
+    /* How far the role had run at each "show Player". */
+    private static float[] Xs(string output)
+    {
+        return Regex.Matches(output, @"Player: active\s+position = \(([-\d.]+), [-\d.]+, [-\d.]+\)")
             .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
     }
 
@@ -115,11 +124,11 @@ public class RunPropsTests
         using (GameSession game = Returning())
         {
             game.Run(Level(14));
-            string before = game.Run("wait 20", Hud);
-            string after = game.Run("wait 4", Hud);
+            string before = game.Run("wait 21", Hud);
+            string after = game.Run("wait 3", Hud);
             Assert.Equal(Shown(before, "BGGold/Text") + 1, Shown(after, "BGGold/Text"));
             // Only the HP drain (2 a second), no bear's blow.
-            Assert.InRange(Shown(before, "HpPanel/TextHp") - Shown(after, "HpPanel/TextHp"), 7, 9);
+            Assert.InRange(Shown(before, "HpPanel/TextHp") - Shown(after, "HpPanel/TextHp"), 5, 7);
         }
     }
 
@@ -167,6 +176,197 @@ public class RunPropsTests
             game.Run(Level(level));
             Assert.DoesNotContain(effect, game.Run("wait " + before.ToString(CultureInfo.InvariantCulture), show));
             Assert.Contains(effect, game.Run("wait " + (after - before).ToString(CultureInfo.InvariantCulture), show));
+        }
+    }
+
+    [Fact]
+    public void XPlaysThePartnerSkillThenItCoolsDown()
+    {
+        using (GameSession game = Returning())
+        {
+            // The first hero's partner at level 1.
+            game.Seed("ItemCount", "Count", "1", 21001);
+            game.Run(Level(2));
+            string ready = game.Run("wait 3", Skill, Hud);
+            Assert.Contains("RoleSkill/Image: inactive", ready);
+            // The partner's blow stops the run a while and rains coins; then the skill cools down.
+            string blow = game.Run("key X", "show Player", "wait 2", "show Player", "wait 2", "show Player", Skill, Hud);
+            float[] xs = Xs(blow);
+            Assert.Equal(xs[0], xs[1]);
+            Assert.True(xs[2] > xs[1]);
+            Assert.True(Shown(blow, "BGGold/Text") > Shown(ready, "BGGold/Text") + 20);
+            Assert.Contains("RoleSkill/Image: active", blow);
+            // X again while it cools: the run goes on, nothing is thrown.
+            string again = game.Run("key X", "show Player", "wait 1", "show Player", Skill);
+            Assert.True(Xs(again)[1] > Xs(again)[0]);
+            Assert.Contains("RoleSkill/Image: active", again);
+        }
+    }
+
+    [Fact]
+    public void WithoutAPartnerThereIsNoSkill()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Run(Level(2));
+            string x = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/ButtonSkill", "key X", "show Player", "wait 1", "show Player");
+            Assert.Contains("ButtonSkill: inactive", x);
+            Assert.True(Xs(x)[1] > Xs(x)[0]);
+        }
+    }
+
+    /* The partner plays its own skill too: the first hero's throws its spear at the bear ahead,
+       which falls before it reaches the role. */
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ThePartnerThrowsItsSpearAtTheBearAhead(bool partner)
+    {
+        using (GameSession game = Returning())
+        {
+            if (partner)
+            {
+                game.Seed("ItemCount", "Count", "1", 21001);
+            }
+            game.Run(Level(2));
+            int hp = Shown(game.Run("wait 30", Hud), "HpPanel/TextHp");
+            int lost = hp - Shown(game.Run("wait 5", Hud), "HpPanel/TextHp");
+            // The HP drain alone, or with the bear's blow (10).
+            Assert.True(partner ? lost < 8 : lost > 12, "HP lost " + lost);
+        }
+    }
+
+    /* Three pieces of one suit worn (Hat, Coat and Shoes 1, RoleDress.Type 24) give the prop
+       skill button; two do not. The dress page works the suit out. */
+    [Theory]
+    [InlineData("1|5|9|0", true)]
+    [InlineData("1|5|0|0", false)]
+    public void AFullSuitGivesItsPropSkillButton(string worn, bool suit)
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("PublicInfoList", "RoleDress", worn, 1);
+            foreach (int dress in new[] { 1, 5, 9 })
+            {
+                game.Seed("DressList", "Level", "1", dress);
+            }
+            game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
+            game.Run(Level(2));
+            string button = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/icontlcp");
+            Assert.Contains(suit ? "icontlcp: active" : "no context or object", button);
+        }
+    }
+
+    [Fact]
+    public void ThePropSkillHoldsHpForItsTimeThenCoolsDown()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("PublicInfoList", "RoleDress", "1|5|9|0", 1);
+            foreach (int dress in new[] { 1, 5, 9 })
+            {
+                game.Seed("DressList", "Level", "1", dress);
+            }
+            game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
+            game.Run(Level(2));
+            // The suit's Full Power: no HP drain for 10 seconds, shown on the HUD.
+            string used = game.Run("wait 3", "click " + PropSkill, "wait 1", Bottom, Hud);
+            Assert.Contains("Content/4204/Icon/Mask fill", used);
+            Assert.Equal(Shown(used, "HpPanel/TextHp"), Shown(game.Run("wait 3", Hud), "HpPanel/TextHp"));
+            // A second tap before it is ready again does nothing; it cools down after its time.
+            string again = game.Run("click " + PropSkill, "wait 5.5", "show " + PropSkill + "/Image/Image");
+            Assert.Contains("Image/Image: active", again);
+            Assert.Contains("Image/Image: inactive", game.Run("wait 1.5", "show " + PropSkill + "/Image/Image"));
+        }
+    }
+
+    [Fact]
+    public void AShieldAndAMagnetBoughtWithGemsInTheRun()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Run(Level(2));
+            string shield = game.Run("wait 3", "click Canvas/GameUI/Game/LeftPanel/ButtonShield", "show Player/ATM3_HuDun(xg)", Left);
+            Assert.Contains("ATM3_HuDun(xg): active", shield);
+            Assert.Equal("190", game.UserCell("GameInfo", "Gem"));
+            Assert.Contains("Player/XiFu: active", game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonMagnet", "show Player/XiFu"));
+            Assert.Equal("180", game.UserCell("GameInfo", "Gem"));
+            // A shield bought while one is up waits in stock for the next one, and is saved.
+            Assert.Equal(1, Shown(game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonShield", Left), "ButtonShield/TextNum"));
+            Assert.Equal("170", game.UserCell("GameInfo", "Gem"));
+            Assert.Equal("1", game.UserCell("ItemCount", "Count", 2000));
+        }
+    }
+
+    [Fact]
+    public void AMagnetInStockCostsNoGems()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("ItemCount", "Count", "2", 2001);
+            game.Run(Level(2));
+            Assert.Equal(2, Shown(game.Run("wait 3", Left), "ButtonMagnet/TextNum"));
+            string used = game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonMagnet", "show Player/XiFu", Left);
+            Assert.Contains("Player/XiFu: active", used);
+            Assert.Equal(1, Shown(used, "ButtonMagnet/TextNum"));
+            Assert.Equal("200", game.UserCell("GameInfo", "Gem"));
+            Assert.Equal("1", game.UserCell("ItemCount", "Count", 2001));
+        }
+    }
+
+    [Fact]
+    public void ShortOfGemsTheRunPausesOnAnOffer()
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("GameInfo", "Gem", "5");
+            game.Run(Level(2));
+            string offer = game.Run("wait 3", "click Canvas/GameUI/Game/LeftPanel/ButtonShield", "show Player", "wait 1", "show Player",
+                "show Player/ATM3_HuDun(xg)", "show Canvas/PopWin/GiftPack14");
+            Assert.Equal(Xs(offer)[0], Xs(offer)[1]);
+            Assert.Contains("ATM3_HuDun(xg): inactive", offer);
+            Assert.Contains("Canvas/PopWin/GiftPack14: active", offer);
+            Assert.Contains("title = " + GameSession.ConfigColumn("GiftPack", "Title")[13], offer);
+            Assert.Equal("5", game.UserCell("GameInfo", "Gem"));
+            // Closing the offer lets the run go on.
+            string on = game.Run("call Canvas/PopWin/GiftPack14.ClickClose", "show Player", "wait 1", "show Player");
+            Assert.True(Xs(on)[1] > Xs(on)[0]);
+        }
+    }
+
+    /* The hero's own bonus at level 10 (RoleData.Gift4: RoleSkill_score_add 10) adds to what the
+       partner's skill scores. */
+    [Theory]
+    [InlineData(1, 0)]
+    [InlineData(10, 10)]
+    public void TheHerosLevelBonusAddsToThePartnerSkill(int heroLevel, int score)
+    {
+        using (GameSession game = Returning())
+        {
+            game.Seed("PublicInfoList", "RoleLevel", heroLevel.ToString(), 1);
+            game.Seed("ItemCount", "Count", "1", 21001);
+            game.Run(Level(2));
+            Assert.Equal(score, Shown(game.Run("wait 3", "key X", "wait 4", Hud), "BGScore/Text"));
+        }
+    }
+
+    /* The worn costume's "Prop time" (RoleDress 13: 5% and 1% a level, at level 31 35%) lengthens
+       the magnet prop's ten seconds. */
+    [Theory]
+    [InlineData(0, false)]
+    [InlineData(31, true)]
+    public void ACostumesPropTimeLengthensTheMagnet(int costumeLevel, bool on)
+    {
+        using (GameSession game = Returning())
+        {
+            if (costumeLevel > 0)
+            {
+                game.Seed("PublicInfoList", "RoleDress", "0|0|0|13", 1);
+                game.Seed("DressList", "Level", costumeLevel.ToString(), 13);
+            }
+            game.Run(Level(2));
+            Assert.Contains("XiFu: active", game.Run("wait 23", "show Player/XiFu"));
+            Assert.Contains(on ? "XiFu: active" : "XiFu: inactive", game.Run("wait 10.5", "show Player/XiFu"));
         }
     }
 }

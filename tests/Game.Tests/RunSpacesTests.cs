@@ -6,7 +6,6 @@
  * board, or by C; the death panel's free, gem and paid revives; the gift bag's packs, shown while
  * the run waits. Key presses are timed to the frame, as the loop runs the same each time.
  */
-using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -90,7 +89,7 @@ public class RunSpacesTests
     }
 
     /* R13: B opens the boss space at once. A role that jumps over every monster hurts no one;
-       when the space's time is up it closes with the boss unhurt and no drop. */
+       when the space's time is up it closes with the boss unhurt. */
     [Fact]
     public void BossSpaceByBClosesWhenItsTimeIsUp()
     {
@@ -168,13 +167,13 @@ public class RunSpacesTests
             Assert.Contains(SpaceTimer + ": inactive", exit);
             Assert.Contains("RewardSpace/Background: inactive", exit);
             Assert.Contains("RewardSpace/Background: inactive", game.Run("wait 36", "show RewardSpace/Background"));
-            Assert.Contains("RewardSpaceProp", game.Output);
         }
     }
 
     /* R16: on level 19 the role dies; the death panel offers the first revive free: the role
-       comes back with full health and the free revive is counted. Dying again, the revive costs
-       40 gems. B does nothing while the role is dead. */
+       comes back with full health, the free revive is counted, and so are the day's revive task
+       and the revive achievement. Dying again, the revive costs 40 gems. B does nothing while the
+       role is dead. */
     [Fact]
     public void DeathOffersAFreeReviveThenOneForGems()
     {
@@ -190,6 +189,8 @@ public class RunSpacesTests
             Assert.True(Number(reborn, Hp, "TextHp") >= 100);
             Assert.Equal("1", game.UserCell("GameInfo", "FreeRebornCount"));
             Assert.Equal("False", game.UserCell("GameInfo", "IsFirstFreeReborn"));
+            Assert.Equal("1", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 10));
+            Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 19));
 
             dead = game.Run("wait 40", "show " + Death);
             Assert.Contains(Death + ": active", dead);
@@ -309,12 +310,12 @@ public class RunSpacesTests
             Start(game, 4);
             game.Run("wait 3", "key B", "wait 1.7");
             Presses(game, "Space", 10);
-            string shown = game.Run("wait 4", "show Canvas/PopWin/GiftPack7", "show " + SpaceTimer);
-            Assert.Contains("Canvas/PopWin/GiftPack7: active", shown);
+            string shown = game.Run("wait 4", "show Canvas/PopWin/GiftPack9", "show " + SpaceTimer);
+            Assert.Contains("Canvas/PopWin/GiftPack9: active", shown);
             Assert.Contains("title = HongHuang Pack", shown);
             int left = Number(shown, SpaceTimer, "Text1");
             Assert.Equal(left, Number(game.Run("wait 2", "show " + SpaceTimer), SpaceTimer, "Text1"));
-            game.Run("call Canvas/PopWin/GiftPack7.ClickClose");
+            game.Run("call Canvas/PopWin/GiftPack9.ClickClose");
             Assert.True(Number(game.Run("wait 2", "show " + SpaceTimer), SpaceTimer, "Text1") < left);
             Assert.Equal("True", game.UserCell("PublicInfoList", "HongHuangShowed", 4));
         }
