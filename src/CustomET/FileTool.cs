@@ -10,16 +10,11 @@ namespace CustomET
     public static class FileTool
     {
         /// <summary>
-        /// The file's text, or null when there is no such file.
+        /// The file's text.
         /// </summary>
         public static string ReadFile(string path)
         {
-            string fullPath = Path.Combine(Application.persistentDataPath, path);
-            if (!File.Exists(fullPath))
-            {
-                return null;
-            }
-            return File.ReadAllText(fullPath);
+            return File.ReadAllText(Path.Combine(Application.persistentDataPath, path));
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace SolbeTro
         public Transform Awards;
 
         public FinishCallBack finishCallBack;
-        bool isLock;
 
         
 
@@ -26,7 +25,6 @@ namespace SolbeTro
         public void Show(List<int> itemIds, List<int> itemCounts, bool useBlackBackGround = true, bool isMainMaskRayCast = true, bool isShowLock = false, bool isDelayHide = false)
         {
             base.Show();
-            isLock = isShowLock;
             MonoSingletonBase<EffectMgr>.Instance.CancelShowAwards();
 
             
@@ -44,26 +42,13 @@ namespace SolbeTro
             {
                 backGround.color = new Color(orgBackGroundColor.r, orgBackGroundColor.g, orgBackGroundColor.b, 0);
             }
-            // A locked show ignores taps until the reveal ends; a delayed hide closes 0.5 s after it.
-            MonoSingletonBase<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, () =>
-            {
-                isLock = false;
-                if (isDelayHide)
-                {
-                    Invoke("ClickClose", 0.5f);
-                }
-                else
-                {
-                    ClickClose();
-                }
-            });
+            MonoSingletonBase<EffectMgr>.Instance.ShowAwards(itemIds, itemCounts, this.transform, ClickClose);
             
 
         }
 
         public void ClickClose()
         {
-            if (isLock) return;
             gameObject.SetActive(false);
             MonoSingletonBase<EffectMgr>.Instance.CancelShowAwards();
             if (finishCallBack != null)

@@ -119,7 +119,6 @@ namespace SolbeTro
             }
             if (CanBuyAll)
             {
-                buttonReceive.interactable = false;
                 PayBuildPayManage.Instance.Pay(giftPackId, PayCallBack);
             }
             else
@@ -138,7 +137,6 @@ namespace SolbeTro
 
         public void PayCallBack(string result)
         {
-            buttonReceive.interactable = true;
             if (result != "Success")
             {
                 InfoCollectEvent.PayEvent(giftPackId, GiftInfo.Popup.Auto, result == "Cancel" ? GiftInfo.Buy.Cancel : GiftInfo.Buy.Fail);

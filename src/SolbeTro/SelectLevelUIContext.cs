@@ -1,9 +1,9 @@
 /*
  * The level-select page's Data Bind context, kept in ContextMgr.SelectLevel. It holds the 20
  * level slots of the part on show (filled by SelectLevelModel.UpdateLevelList), the chosen
- * level and the part with its award targets. Its buttons pick a level or a part, follow a level's suggested item, and start the chosen level (ToGo).
+ * level and the part with its award targets. Its buttons pick a level or a part and start the
+ * chosen level (ToGo); PayControl calls it to follow a level's suggested item.
  */
-using System.Collections.Generic;
 using CustomET;
 using Slash.Unity.DataBind.Core.Data;
 
@@ -239,7 +239,7 @@ namespace SolbeTro
         }
 
         /// <summary>
-        /// 购买建议礼包后：刷新本章节，重新选中该关卡，已拥有但未装备的建议道具则装备上
+        /// 刷新本章节，重新选中该关卡，已拥有但未装备的建议道具则装备上
         /// </summary>
         /// <param name="level">本章节内的关卡(1..20)</param>
         public void RefreshAndEquip(object level)

@@ -341,8 +341,8 @@ namespace SolbeTro
                 return;
             }
 
-            // The refresh check runs only when a RefreshController instance exists, and before the
-            // stack and Page change.
+            // The refresh check runs before the stack and Page change (Instance creates the
+            // controller when the scene has none).
             if (MonoSingletonBase<RefreshController>.Instance)
             {
                 MonoSingletonBase<RefreshController>.Instance.CheckRefresh();

@@ -10,17 +10,6 @@ using Xunit;
 
 public class AppAndMainTests
 {
-    private static GameSession Returning(bool guideOver = true)
-    {
-        GameSession game = new GameSession();
-        game.Seed("PublicInfoList", "AllLevelData", "3", 1);
-        if (guideOver)
-        {
-            game.Seed("GameInfo", "IsGuideOver", "1");
-        }
-        return game;
-    }
-
     /* The page shown after these commands. */
     private static string Page(GameSession game, params string[] lines)
     {
@@ -30,7 +19,7 @@ public class AppAndMainTests
     [Fact]
     public void LoadingBetweenScenesShowsProgressAndATipThenLoadsTheRun()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             string loading = game.Run("call UI.SetPage SelectLevelUI", "call SelectLevel.ToGo", "show LoadingUI/Image", "show LoadingUI/LoadingPanel");
             Assert.Contains("LoadingUI/Image: inactive", loading);
@@ -44,10 +33,10 @@ public class AppAndMainTests
     [Fact]
     public void BackFromARunOpensThePageHandedToLoadScene()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             game.Run("call UI.SetPage SelectLevelUI", "call SelectLevel.ToGo", "wait 5");
-            string back = game.Run("click Canvas/GameUI/Game/TopPanel/ButtonMenu", "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 5");
+            string back = game.Run(GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 5");
             Assert.Contains("Loading scene UI", back);
             Assert.DoesNotContain("page: MainUI", back);
             Assert.Contains("page: SelectLevelUI", back);
@@ -58,7 +47,7 @@ public class AppAndMainTests
     [Fact]
     public void PauseClosesTheStoresAndSavingGoesOnAfterResume()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             game.Run("call Main.rightBtn", "pause");
             Assert.Equal("2", game.UserCell("GameInfo", "CurRoleId"));
@@ -75,7 +64,7 @@ public class AppAndMainTests
     [Fact]
     public void BackKeyAsksTheActivityToExit()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             Assert.Contains("currentActivity.exitGame()", game.Run("key Escape"));
             Assert.Equal("Page = MainUI", Page(game));
@@ -100,7 +89,7 @@ public class AppAndMainTests
     [Fact]
     public void AReturningPlayerGetsTheMainPageAndTheEggBoxWithNoRun()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             string shown = game.Run("show Canvas/Cover", "show MainScene/Role", "show Canvas/ActivityEgg", "wait 4");
             Assert.Contains("Canvas/Cover: inactive", shown);
@@ -110,12 +99,16 @@ public class AppAndMainTests
         }
     }
 
+    /* A locked building's tip hides itself after a second. */
     [Fact]
-    public void TappingABuildingFliesToItsPageAndALockedOneSaysSo()
+    public void TappingABuildingFliesToItsPageAndALockedOneSaysSoForASecond()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
-            Assert.Contains("Text = 请先解锁！", game.Run("tap PartnerUI", "show Canvas/Win/Tip"));
+            string tip = game.Run("tap PartnerUI", "show Canvas/Win/Tip");
+            Assert.Contains("Canvas/Win/Tip: active", tip);
+            Assert.Contains("Text = 请先解锁！", tip);
+            Assert.Contains("Canvas/Win/Tip: inactive", game.Run("wait 1", "show Canvas/Win/Tip"));
             Assert.Equal("Page = MainUI", Page(game));
             Assert.Contains("page: DressUI", game.Run("tap DressUI", "wait 1"));
         }
@@ -124,7 +117,7 @@ public class AppAndMainTests
     [Fact]
     public void PagesGoBackInTurnAndGoToButtonsOpenTheirPages()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             game.Run("call UI.SetPage RoleUI", "call UI.SetPage SelectLevelUI", "call UI.SetPage SelectLevelUI");
             Assert.Equal("Page = RoleUI", Page(game, "call UI.ReturnLastPage"));
@@ -139,7 +132,7 @@ public class AppAndMainTests
     [Fact]
     public void SettingsSaveTheVolumesAndOfferMoreGamesAndAbout()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             string settings = game.Run("click Canvas/MainUI/Main/BtnSetting", "call UI.set_Gameyinyue 0.25", "call UI.set_Gameyinxiao 0.5",
                 "call Canvas/Setting.MoreGame", "click Canvas/Setting/BtnAbout", "show Canvas/Setting/About", "quit");
@@ -159,8 +152,9 @@ public class AppAndMainTests
     [Fact]
     public void TheGuideLeadsToTheDressesAndThenIntoLevelTwo()
     {
-        using (GameSession game = Returning(false))
+        using (GameSession game = GameSession.Returning(1))
         {
+            game.Seed("GameInfo", "IsGuideOver", "0");
             Assert.Contains("OpenPanel: active", game.Run("show Canvas/Guide/OpenPanel"));
             Assert.Contains("page: DressUI", game.Run("wait 3.5", "click Canvas/Guide/SelectGo(Clone)"));
             string run = game.Run("wait 1", "click Canvas/Guide/dressBtnOpen", "wait 8");
@@ -172,7 +166,7 @@ public class AppAndMainTests
     [Fact]
     public void TheGuideStaysAwayOnceOver()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             Assert.Contains("OpenPanel: inactive", game.Run("wait 1", "show Canvas/Guide/OpenPanel"));
         }
@@ -181,7 +175,7 @@ public class AppAndMainTests
     [Fact]
     public void ANewDressShowsItsInfoAndGoToOpensTheDressesClosingPopups()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             game.Seed("GameInfo", "Glory", "1000");
             Assert.Contains("Canvas/PopWin/GiftPack3: active", game.Run("show Canvas/PopWin/GiftPack3"));
@@ -193,19 +187,9 @@ public class AppAndMainTests
     }
 
     [Fact]
-    public void ATipHidesItselfAfterASecond()
-    {
-        using (GameSession game = Returning())
-        {
-            Assert.Contains("Canvas/Win/Tip: active", game.Run("tap PartnerUI", "show Canvas/Win/Tip"));
-            Assert.Contains("Canvas/Win/Tip: inactive", game.Run("wait 1", "show Canvas/Win/Tip"));
-        }
-    }
-
-    [Fact]
     public void TheMainPageMarqueeShowsTwoLinesOfTheTableAndRebuildsOnReturn()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(1))
         {
             string[] lines = GameSession.ConfigColumn("HourseRaceLamp", "Desc").ToArray();
             foreach (string shown in new[] { game.Run("show Canvas/MainUI/Main/HourseRaceLamp"),

@@ -9,25 +9,10 @@ using Xunit;
 
 public class EntriesAndPacksTests
 {
-    /* A returning player who has played today and passed the first `passed` levels with three
-       stars. */
-    private static GameSession Returning(int passed = 10)
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= passed; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
-        }
-        return game;
-    }
-
     [Fact]
     public void EnterARunFromBuyPlayUISpendsTheSelectedProps()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("PublicInfoList", "OpenPropCount", "2", 1);
             game.Seed("PublicInfoList", "OpenPropUISelectedState", "True", 1);
@@ -47,7 +32,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void EndlessEntryGoesThroughTheGloryShopToAnEndlessRun()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 8");
             Assert.Contains("page: GloryShopUI", output);
@@ -59,7 +44,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void EndlessEntryWithAHeroNotOwnedOffersTheHero()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("call Main.rightBtn", "call Main.IntoWujin", "show Main");
             Assert.Contains("BuyWin = True", output);
@@ -70,7 +55,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void FindGemEntryStartsAFindGemRunAndCountsIt()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("call Main.IntoFindGem", "show FindGem", "call FindGem.Items[1].OnClickBtn", "call OpenProp.InToGame", "wait 8");
             Assert.Contains("page: FindGemUI", output);
@@ -86,7 +71,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void FindGemEntryIsRefusedAfterTwoEntriesADay()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "FindGemCurCount", "2");
             string output = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "show Canvas/Win/Tip");
@@ -98,7 +83,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void StartLevelNFromTheLevelSelectPageCostsItsPower()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("call Main.IntoGame", "call SelectLevel.ClickLevel 5", "call SelectLevel.ToGo", "wait 8");
             Assert.Contains("page: SelectLevelUI", output);
@@ -115,7 +100,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void ShortOfPowerThePowerPackIsOfferedAndOnlyAPaidOneStartsTheLevel()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Power", "0");
             game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.Ticks.ToString());
@@ -134,36 +119,26 @@ public class EntriesAndPacksTests
         }
     }
 
-    [Fact]
-    public void AChapterAwardIsClaimedOnceItsTargetsAreReached()
+    /* A chapter's award is claimed once its targets (collectables 1010-1012: 20, 10 and 5) are
+       reached, and only once; short of them it grants nothing. */
+    [Theory]
+    [InlineData("5", "1", "2", "8000", "300")]
+    [InlineData("4", "0", "0", "3000", "200")]
+    public void AChapterAwardIsClaimedOnceWhenItsTargetsAreReached(string third, string before, string after, string gold, string gem)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("ItemCount", "Count", "20", 1010);
             game.Seed("ItemCount", "Count", "10", 1011);
-            game.Seed("ItemCount", "Count", "5", 1012);
-            Assert.Contains("awardsState = 1", game.Run("call Main.IntoGame", "show SelectLevel.CurPart"));
-            Assert.Contains("awardsState = 2", game.Run("call SelectLevel.CurPart.OpenGift", "wait 2", "show SelectLevel.CurPart"));
-            Assert.Equal("8000", game.UserCell("GameInfo", "Gold"));
-            Assert.Equal("300", game.UserCell("GameInfo", "Gem"));
-            Assert.Equal("2", game.UserCell("PublicInfoList", "PartAwardsState", 1));
-            // Claimed already: nothing more.
+            game.Seed("ItemCount", "Count", third, 1012);
+            Assert.Contains("awardsState = " + before, game.Run("call Main.IntoGame", "show SelectLevel.CurPart"));
+            Assert.Contains("awardsState = " + after, game.Run("call SelectLevel.CurPart.OpenGift", "wait 2", "show SelectLevel.CurPart"));
+            Assert.Equal(gold, game.UserCell("GameInfo", "Gold"));
+            Assert.Equal(gem, game.UserCell("GameInfo", "Gem"));
+            Assert.Equal(after, game.UserCell("PublicInfoList", "PartAwardsState", 1));
+            // Claimed already, or still short: nothing more.
             game.Run("call SelectLevel.CurPart.OpenGift", "wait 2");
-            Assert.Equal("8000", game.UserCell("GameInfo", "Gold"));
-        }
-    }
-
-    [Fact]
-    public void AChapterAwardShortOfItsTargetsGrantsNothing()
-    {
-        using (GameSession game = Returning())
-        {
-            game.Seed("ItemCount", "Count", "20", 1010);
-            game.Seed("ItemCount", "Count", "10", 1011);
-            game.Seed("ItemCount", "Count", "4", 1012);
-            Assert.Contains("awardsState = 0", game.Run("call Main.IntoGame", "show SelectLevel.CurPart", "call SelectLevel.CurPart.OpenGift", "wait 2"));
-            Assert.Equal("3000", game.UserCell("GameInfo", "Gold"));
-            Assert.Equal("0", game.UserCell("PublicInfoList", "PartAwardsState", 1));
+            Assert.Equal(gold, game.UserCell("GameInfo", "Gold"));
         }
     }
 
@@ -174,7 +149,7 @@ public class EntriesAndPacksTests
     {
         const string seat = "click Canvas/WorldWindowUI/WorldWindow/selectableButtons";
         const string costume = "click Canvas/WorldWindowDress/itemContent/WorldWindowDressItem(Clone)";
-        using (GameSession first = Returning())
+        using (GameSession first = GameSession.Returning())
         {
             for (int id = 1; id <= 3; id++)
             {
@@ -207,7 +182,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void WorldWindowExpeditionNeedsThreeCostumes()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "show Canvas/Win/Tip");
             Assert.Contains("沟通需3个时装作为祭品", output);
@@ -220,7 +195,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void AShopPackBoughtGrantsItsAwardsOnce()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("call UI.PushSetPage ShopUI", "show Shop", "call Shop.shopItems[3].ClickBuyBtn", "show Canvas/PopWin/GiftPack4");
             Assert.Contains("TeQuan Pack", output);
@@ -242,7 +217,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void AnAccountLevelUpOpensTheAwardChain()
     {
-        using (GameSession first = Returning())
+        using (GameSession first = GameSession.Returning())
         {
             first.Seed("GameInfo", "GameExp", "200");
             first.Seed("GameInfo", "GameExpTmp", "100");
@@ -267,7 +242,7 @@ public class EntriesAndPacksTests
     [Fact]
     public void TheActivityEggBoxPopsUpOnceOnTheMainPage()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             Assert.Contains("Canvas/ActivityEgg: active", game.Run("show Canvas/ActivityEgg"));
             string output = game.Run("click Canvas/ActivityEgg/CloseBtn", "call Main.IntoGame", "call UI.ReturnLastPage", "show Canvas/ActivityEgg");

@@ -10,12 +10,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using Microsoft.Data.Sqlite;
 
 public sealed class GameSession : IDisposable
 {
+    /* The run's mission tips' tap that begins a level's run, and its menu button. */
+    public const string MissionTips = "click Canvas/GameUI/Game/NodeMissionTips/Mask";
+    public const string Menu = "click Canvas/GameUI/Game/TopPanel/ButtonMenu";
+
     private static readonly string[] Own = { "Player", "Game", "Stubs" };
 
     private readonly AssemblyLoadContext context;
@@ -133,6 +138,28 @@ public sealed class GameSession : IDisposable
             command.Parameters.AddWithValue("$id", id.ToString());
             command.ExecuteNonQuery();
         }
+    }
+
+    /* A returning player's save: the guide over, played today, the first `passed` levels passed
+       with `stars` stars. Tests seed what more they need with Seed. */
+    public static GameSession Returning(int passed = 10, int stars = 3)
+    {
+        GameSession game = new GameSession();
+        game.Seed("GameInfo", "IsGuideOver", "1");
+        game.Seed("GameInfo", "IsFirstPlay", "False");
+        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
+        for (int level = 1; level <= passed; level++)
+        {
+            game.Seed("PublicInfoList", "AllLevelData", stars.ToString(), level);
+        }
+        return game;
+    }
+
+    /* The commands into a level from the level-select page, its run begun on the mission tips'
+       tap, then the given ones. */
+    public static string[] Level(int level, params string[] then)
+    {
+        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6", MissionTips }.Concat(then).ToArray();
     }
 
     /* A column of a table of the shipped game config database. */

@@ -5,30 +5,14 @@
  * the bonuses (hero stats, costume and suit bonuses), what is saved, and the offer or tip when the
  * money or pieces fall short.
  */
-using System;
 using Xunit;
 
 public class HeroGearTests
 {
-    /* A returning player who has played today and passed levels 1-3 (the costume, partner and
-       skateboard buildings are open). */
-    private static GameSession Returning()
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= 3; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
-        }
-        return game;
-    }
-
     [Fact]
     public void SwitchTheHeroFromTheSelectorTheHeroPageAndThePartnerPage()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             string output = game.Run("call UI.RoleSelects[4].Select", "show Role.Name");
             Assert.Contains("page: RoleUI", output);
@@ -51,7 +35,7 @@ public class HeroGearTests
     [InlineData(5, "Gem", "200", "GiftPack14")]
     public void UnlockAHeroWithGoldOrGemsElseTheOffer(int hero, string money, string left, string offer)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             string output = game.Run("call UI.RoleSelects[" + (hero - 1) + "].Select", "call Role.BuyBtn", "show Main.IsBuy", "show Canvas/PopWin/" + (offer ?? "GiftPack11"));
             Assert.Contains("Main.IsBuy = " + (offer != null), output);
@@ -64,7 +48,7 @@ public class HeroGearTests
     [Fact]
     public void LevelUpAHeroWithGoldOrAllTheWayWithThePaidPack()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             Assert.Contains("Power1 = 105", game.Run("call UI.SetPage RoleUI", "show Role"));
             string output = game.Run("call Role.UpOne", "show Role");
@@ -90,7 +74,7 @@ public class HeroGearTests
     [InlineData("400", "UpOne", "1", "GiftPack11")]
     public void HeroLevelUpRules(string gold, string button, string level, string offer)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("GameInfo", "Gold", gold);
             string output = game.Run("call UI.SetPage RoleUI", "call Role." + button, "show Role.Level", "show Canvas/PopWin/GiftPack11");
@@ -104,7 +88,7 @@ public class HeroGearTests
     [Fact]
     public void EquipAndRemoveCostumes()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("DressList", "Level", "1", 1);
             game.Seed("DressList", "Level", "1", 5);
@@ -121,7 +105,7 @@ public class HeroGearTests
     [Fact]
     public void ACostumeNotOwnedIsOnlyTriedOnAndTheFourthPartIsLocked()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("DressList", "Level", "1", 13);
             Assert.Contains("Dress.DressWears = 1 [2:Hat 2-1]", game.Run("tap DressUI", "wait 3", "call Dress.DressItems[1].TapDressItem", "show Dress.DressWears"));
@@ -137,7 +121,7 @@ public class HeroGearTests
     [Fact]
     public void UnlockACostumeWithGoldAndPiecesThenUpgradeItWithUniversalPieces()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("GameInfo", "DressPieceCount", "50");
             string output = game.Run("tap DressUI", "wait 3", "call Dress.DressItems[0].UpLevel", "show Dress.itemContext");
@@ -166,7 +150,7 @@ public class HeroGearTests
     [InlineData("3000", "0", "Text = 碎片不足！")]
     public void ACostumeUpgradeShortOfGoldOrPiecesIsRefused(string gold, string pieces, string shown)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("GameInfo", "Gold", gold);
             game.Seed("GameInfo", "DressPieceCount", pieces);
@@ -183,7 +167,7 @@ public class HeroGearTests
     [Fact]
     public void ASuitOfThreeCostumesGivesItsBonus()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             foreach (int id in new[] { 1, 5, 9 })
             {
@@ -200,7 +184,7 @@ public class HeroGearTests
     [Fact]
     public void UnlockAPartnerWithGemsLevelItWithGoldAndRaiseItsSkill()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Run("tap PartnerUI", "wait 3", "call Partner.ParterItems[0].UpLevel");
             Assert.Equal("150", game.UserCell("GameInfo", "Gem"));
@@ -230,7 +214,7 @@ public class HeroGearTests
     [InlineData(0, "1", "GiftPack11")]
     public void APartnerShortOfGemsOrGoldIsNotRaised(int index, string owned, string offer)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("GameInfo", "Gold", "100");
             game.Seed("ItemCount", "Count", owned, 21001 + index);
@@ -245,7 +229,7 @@ public class HeroGearTests
     [Fact]
     public void BuyASkateboardWithGemsAndSelectAnother()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(3))
         {
             game.Seed("ItemCount", "Count", "1", 40002);
             string output = game.Run("tap SkateUI", "wait 3", "call Skate.SkateItems[0].UpLevel", "show Skate.SkateItems[0].IsOpen", "show UI.Partner");

@@ -5,7 +5,6 @@
  * collectables and the magnet; the HUD; the tutorial on level 1; the pause when the app loses
  * focus. Each through the player's commands, as a new or a returning player plays them.
  */
-using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -13,32 +12,6 @@ using Xunit;
 public class RunBasicsTests
 {
     private const string Hud = "show Canvas/GameUI/Game/TopPanel";
-
-    /* A returning player who has played today, passed the first `passed` levels (the tutorial
-       with them) and holds one of each given item. */
-    private static GameSession Returning(int passed, params int[] items)
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= passed; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
-        }
-        foreach (int item in items)
-        {
-            game.Seed("ItemCount", "Count", "1", item);
-        }
-        return game;
-    }
-
-    /* Into a level from the level-select page, and the run begins on the mission tips' tap. */
-    private static string[] Level(int level)
-    {
-        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6",
-            "click Canvas/GameUI/Game/NodeMissionTips/Mask" };
-    }
 
     private static readonly string[] Endless = { "call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 6" };
 
@@ -65,7 +38,7 @@ public class RunBasicsTests
     {
         using (GameSession game = new GameSession())
         {
-            string[] entry = mode == "level" ? Level(1) : mode == "endless" ? Endless
+            string[] entry = mode == "level" ? GameSession.Level(1) : mode == "endless" ? Endless
                 : new[] { "call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 6" };
             Assert.Contains("Loading scene RunScene", game.Run(entry));
             float start = Role(game.Run("show Player"))[0];
@@ -84,16 +57,16 @@ public class RunBasicsTests
                 "show Canvas/GameUI/Game/NodeMissionTips", "key Space", "key A", "wait 2", "show Player");
             Assert.Contains("Panel/Text2 = 2." + GameSession.ConfigColumn("TaskInfo", "Dec")[0] + "3", tips);
             Assert.Equal(new[] { 0f, 0f }, Role(tips));
-            Assert.True(Role(game.Run("click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 1", "show Player"))[0] > 5f);
+            Assert.True(Role(game.Run(GameSession.MissionTips, "wait 1", "show Player"))[0] > 5f);
         }
     }
 
     [Fact]
     public void TheLevelStreamsInSectionBySectionToItsEnd()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             // Sections 1, 8, 2 and 9 of LevelRoadData: two coin lines, then coins and score, then
             // the last coin line and the win; the spikes' coins hang out of reach, the bears are
             // left alone.
@@ -107,9 +80,9 @@ public class RunBasicsTests
     [Fact]
     public void SpaceJumpsTwiceButNotThreeTimesAndTheButtonJumps()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             float single = Role(game.Run("wait 1", "key Space", "wait 0.3", "show Player"))[1];
             Assert.InRange(single, 1.5f, 2.4f);
             Assert.Equal(0f, Role(game.Run("wait 1", "show Player"))[1]);
@@ -122,40 +95,43 @@ public class RunBasicsTests
         }
     }
 
-    [Fact]
-    public void HoldingJumpOnABoardGlidesWhileMpLasts()
+    /* Holding jump on a worn board (40001, the first skateboard: GameInfo.Partner holds the board,
+       SkateModel.GetCurSkate) glides while MP lasts; without a board it does not glide. */
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void HoldingJumpGlidesOnABoardWhileMpLasts(bool board)
     {
-        // 40001: the first skateboard, worn (GameInfo.Partner holds the board, SkateModel.GetCurSkate).
-        using (GameSession game = Returning(0, 40001))
+        using (GameSession game = board ? GameSession.Returning(0) : new GameSession())
         {
-            game.Seed("GameInfo", "Partner", "40001");
-            game.Run(Endless);
-            string gliding = game.Run("hold Space", "wait 0.2", "release Space", "wait 0.2", "hold Space", "wait 1.5", "show Player", Hud);
-            Assert.True(Role(gliding)[1] > 3f);
-            Assert.Matches(@"MpPanel/ImageMp fill = 0\.[0-6]", gliding);
-            // With MP spent the glide ends and the role comes down, though jump is still held.
-            Assert.Equal(0f, Role(game.Run("wait 4", "show Player"))[1]);
-        }
-    }
-
-    [Fact]
-    public void WithoutABoardHoldingJumpDoesNotGlide()
-    {
-        using (GameSession game = new GameSession())
-        {
+            if (board)
+            {
+                game.Seed("ItemCount", "Count", "1", 40001);
+                game.Seed("GameInfo", "Partner", "40001");
+            }
             game.Run(Endless);
             string held = game.Run("hold Space", "wait 0.2", "release Space", "wait 0.2", "hold Space", "wait 1.5", "show Player", Hud);
-            Assert.Equal(0f, Role(held)[1]);
-            Assert.DoesNotContain("ImageMp fill", held);
+            if (board)
+            {
+                Assert.True(Role(held)[1] > 3f);
+                Assert.Matches(@"MpPanel/ImageMp fill = 0\.[0-6]", held);
+                // With MP spent the glide ends and the role comes down, though jump is still held.
+                Assert.Equal(0f, Role(game.Run("wait 4", "show Player"))[1]);
+            }
+            else
+            {
+                Assert.Equal(0f, Role(held)[1]);
+                Assert.DoesNotContain("ImageMp fill", held);
+            }
         }
     }
 
     [Fact]
     public void AttackKillsTheBearsInReachWithCombosAndDrops()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             // The three black bears of the second section, each struck as it comes in reach; the
             // second and third in the close (perfect) zone, a combo of two.
             string kills = game.Run("wait 13.3", "key A", "wait 0.8", "key A", "wait 0.8", "key A",
@@ -170,9 +146,9 @@ public class RunBasicsTests
     [Fact]
     public void AnAttackOutOfReachMissesAndTheBearHurts()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             // The second bear, three steps ahead (the first went by while the spikes' hurt still
             // guarded the role).
             float hp = Shown(game.Run("wait 13.9", Hud), "HpPanel/TextHp");
@@ -185,9 +161,9 @@ public class RunBasicsTests
     [Fact]
     public void JumpingOntoAMonsterTreadsOnIt()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             // Level 2 ends with monsters to tread on; the jump comes down on the first one and
             // bounces the role on.
             string tread = game.Run("wait 40.2", "key Space", "wait 1.6", Hud);
@@ -199,9 +175,9 @@ public class RunBasicsTests
     [Fact]
     public void RunningIntoAMonsterHurtsInsteadOfTreading()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             float hp = Shown(game.Run("wait 40", Hud), "HpPanel/TextHp");
             string hit = game.Run("wait 1.5", Hud);
             Assert.Contains("BGTarget/Panel1/Text = 0/3", hit);
@@ -212,9 +188,9 @@ public class RunBasicsTests
     [Fact]
     public void HpDrainsOverTimeAndAPitHurts()
     {
-        using (GameSession game = Returning(4))
+        using (GameSession game = GameSession.Returning(4))
         {
-            game.Run(Level(5));
+            game.Run(GameSession.Level(5));
             int start = Shown(game.Run(Hud), "HpPanel/TextHp");
             // About one HP a second as the role runs.
             int drained = Shown(game.Run("wait 5", Hud), "HpPanel/TextHp");
@@ -233,9 +209,13 @@ public class RunBasicsTests
     public void TheSpikesHurtUnlessAShieldTakesTheHit(bool shield)
     {
         // 2000: a shield in stock, raised as the run starts (RoleController.FisrtStartRun).
-        using (GameSession game = shield ? Returning(1, 2000) : Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            if (shield)
+            {
+                game.Seed("ItemCount", "Count", "1", 2000);
+            }
+            game.Run(GameSession.Level(1));
             Assert.Contains("ButtonShield/TextNum = 0", game.Run("show Canvas/GameUI/Game/LeftPanel"));
             Assert.Equal("0", game.UserCell("ItemCount", "Count", 2000));
             int before = Shown(game.Run("wait 9", Hud), "HpPanel/TextHp");
@@ -250,9 +230,10 @@ public class RunBasicsTests
     public void CoinsScoreAndCollectablesAreCountedAndTheMagnetPullsThemIn()
     {
         // 2001: a magnet in stock, used from the HUD's magnet button.
-        using (GameSession game = Returning(5, 2001))
+        using (GameSession game = GameSession.Returning(5))
         {
-            game.Run(Level(1));
+            game.Seed("ItemCount", "Count", "1", 2001);
+            game.Run(GameSession.Level(1));
             Assert.Equal(5, Shown(game.Run("wait 9", Hud), "BGGold/Text"));
             // The magnet pulls in the three coins hanging over the spikes, out of reach on foot.
             string pulled = game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonMagnet", "wait 3", Hud, "show Canvas/GameUI/Game/LeftPanel");
@@ -261,9 +242,9 @@ public class RunBasicsTests
             Assert.Equal(50, Shown(game.Run("wait 12", Hud), "BGScore/Text"));
         }
         // Level 6's third section holds a basketball, one of the part's collectables (1010).
-        using (GameSession game = Returning(5))
+        using (GameSession game = GameSession.Returning(5))
         {
-            game.Run(Level(6));
+            game.Run(GameSession.Level(6));
             Assert.Contains("LayoutCollect/1010/Text = 1", game.Run("wait 25", "show Canvas/GameUI/Game/RightPanel"));
         }
     }
@@ -290,7 +271,7 @@ public class RunBasicsTests
         {
             // A first launch starts level 1 by itself.
             Assert.Contains("Loading scene RunScene", game.Run("wait 14"));
-            string stop = game.Run("click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 12", "show Canvas/GameUI/Game/GuideMask",
+            string stop = game.Run(GameSession.MissionTips, "wait 12", "show Canvas/GameUI/Game/GuideMask",
                 "show Player", "wait 1", "show Player");
             Assert.Contains("GuideMask: active", stop);
             float x = Role(stop)[0];
@@ -313,16 +294,16 @@ public class RunBasicsTests
     {
         using (GameSession game = new GameSession())
         {
-            float x = Role(game.Run("wait 14", "click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 13", "show Player"))[0];
+            float x = Role(game.Run("wait 14", GameSession.MissionTips, "wait 13", "show Player"))[0];
             // The menu button and the keys do nothing while the jump stop waits for its button.
-            string stop = game.Run("click Canvas/GameUI/Game/TopPanel/ButtonMenu", "key Space", "key A", "wait 1", "show Player",
+            string stop = game.Run(GameSession.Menu, "key Space", "key A", "wait 1", "show Player",
                 "show Canvas/GameUI/MenuPanel");
             Assert.Equal(x, Role(stop)[0]);
             Assert.Contains("MenuPanel: inactive", stop);
         }
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             string passed = game.Run("wait 14", "show Canvas/GameUI/Game/GuideMask", "show Player");
             Assert.Contains("GuideMask: inactive", passed);
             Assert.True(Role(passed)[0] > 80f);
@@ -332,9 +313,9 @@ public class RunBasicsTests
     [Fact]
     public void LosingFocusDuringARunPausesItWithTheMenu()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1))
         {
-            game.Run(Level(1));
+            game.Run(GameSession.Level(1));
             string paused = game.Run("wait 2", "pause", "show Canvas/GameUI/MenuPanel", "show Player");
             Assert.Contains("MenuPanel: active", paused);
             Assert.Equal(Role(paused)[0], Role(game.Run("wait 2", "resume", "show Player"))[0]);
@@ -346,7 +327,7 @@ public class RunBasicsTests
     {
         using (GameSession game = new GameSession())
         {
-            string stop = game.Run("wait 14", "click Canvas/GameUI/Game/NodeMissionTips/Mask", "wait 13", "pause", "resume",
+            string stop = game.Run("wait 14", GameSession.MissionTips, "wait 13", "pause", "resume",
                 "show Canvas/GameUI/MenuPanel", "show Canvas/GameUI/Game/GuideMask");
             Assert.Contains("MenuPanel: inactive", stop);
             Assert.Contains("GuideMask: active", stop);

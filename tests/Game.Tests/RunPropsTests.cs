@@ -6,7 +6,6 @@
  * skill; a shield or a magnet bought with gems in the run; and the bonuses that scale them. Each
  * through the player's commands, by a returning player whose save opens the level.
  */
-using System;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -20,25 +19,17 @@ public class RunPropsTests
     private const string Skill = "show Canvas/GameUI/Game/BottomPanel/RoleSkill/Image";
     private const string PropSkill = "Canvas/GameUI/Game/BottomPanel/icontlcp";
 
-    /* A returning player who has played today and passed the first 19 levels. */
-    private static GameSession Returning()
+    /* Into level 2 wearing these costumes (of Hat, Coat and Shoes 1, all owned), once the dress
+       page has worked the suit out. */
+    private static void Wearing(GameSession game, string worn)
     {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= 19; level++)
+        game.Seed("PublicInfoList", "RoleDress", worn, 1);
+        foreach (int dress in new[] { 1, 5, 9 })
         {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
+            game.Seed("DressList", "Level", "1", dress);
         }
-        return game;
-    }
-
-    /* Into a level from the level-select page; the run begins on the mission tips' tap. */
-    private static string[] Level(int level)
-    {
-        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6",
-            "click Canvas/GameUI/Game/NodeMissionTips/Mask" };
+        game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
+        game.Run(GameSession.Level(2));
     }
 
     /* The heights of the role each "show Player" printed. */
@@ -62,18 +53,27 @@ public class RunPropsTests
         return int.Parse(all[all.Count - 1].Groups[1].Value);
     }
 
-    [Fact]
-    public void TheMagnetPropPullsForTenSecondsWithItsTimeShown()
+    /* The magnet prop pulls for ten seconds with its time shown; the worn costume's "Prop time"
+       (RoleDress 13: 5% and 1% a level, at level 31 35%) lengthens them. */
+    [Theory]
+    [InlineData(0, "10", "inactive")]
+    [InlineData(31, "10.5", "active")]
+    public void TheMagnetPropPullsForTenSecondsOrForItsPropTime(int costumeLevel, string later, string state)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(2));
+            if (costumeLevel > 0)
+            {
+                game.Seed("PublicInfoList", "RoleDress", "0|0|0|13", 1);
+                game.Seed("DressList", "Level", costumeLevel.ToString(), 13);
+            }
+            game.Run(GameSession.Level(2));
             string on = game.Run("wait 23", "show Player/XiFu", Bottom);
             Assert.Contains("Player/XiFu: active", on);
             Assert.Contains("Duration/Viewport/Content/2001/Icon/Mask fill", on);
-            string off = game.Run("wait 10", "show Player/XiFu", Bottom);
-            Assert.Contains("Player/XiFu: inactive", off);
-            Assert.DoesNotContain("Content/2001", off);
+            string after = game.Run("wait " + later, "show Player/XiFu", Bottom);
+            Assert.Contains("Player/XiFu: " + state, after);
+            Assert.Equal(state == "active", after.Contains("Content/2001"));
         }
     }
 
@@ -83,9 +83,9 @@ public class RunPropsTests
     [InlineData(6, 29, 33)]
     public void BloodAndDrugHealUpToTheMaximum(int level, double before, double after)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(level));
+            game.Run(GameSession.Level(level));
             Assert.InRange(Shown(game.Run("wait " + before.ToString(CultureInfo.InvariantCulture), Hud), "HpPanel/TextHp"), 40, 80);
             Assert.InRange(Shown(game.Run("wait " + (after - before).ToString(CultureInfo.InvariantCulture), Hud), "HpPanel/TextHp"), 100, 105);
         }
@@ -94,9 +94,9 @@ public class RunPropsTests
     [Fact]
     public void DoubleAttackFellsABearAtOneBlow()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(7));
+            game.Run(GameSession.Level(7));
             // The bear after the prop has 110 HP (SelectLevel.Monster1), more than one plain blow.
             string hit = game.Run("wait 22.9", "key A", "wait 0.5", Hud);
             Assert.Equal(50, Shown(hit, "BGScore/Text"));
@@ -110,9 +110,9 @@ public class RunPropsTests
     [InlineData(12)]
     public void HongHuangAndStormSweepTheBearAhead(int level)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(level));
+            game.Run(GameSession.Level(level));
             Assert.Equal(0, Shown(game.Run("wait 20", Hud), "BGScore/Text"));
             Assert.Equal(50, Shown(game.Run("wait 4", Hud), "BGScore/Text"));
         }
@@ -121,9 +121,9 @@ public class RunPropsTests
     [Fact]
     public void TheChangePropTurnsTheBearAheadIntoASilverCoin()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(14));
+            game.Run(GameSession.Level(14));
             string before = game.Run("wait 21", Hud);
             string after = game.Run("wait 3", Hud);
             Assert.Equal(Shown(before, "BGGold/Text") + 1, Shown(after, "BGGold/Text"));
@@ -135,9 +135,9 @@ public class RunPropsTests
     [Fact]
     public void TheSilkGivesAThirdJumpWhileTheRoleHoldsIt()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(15));
+            game.Run(GameSession.Level(15));
             // Away from the silk three presses jump only twice; at the silk the third lifts again.
             float[] plain = Heights(game.Run("wait 10", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player"));
             float[] silk = Heights(game.Run("wait 10.8", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player"));
@@ -149,9 +149,9 @@ public class RunPropsTests
     [Fact]
     public void TheSpringThrowsTheRoleUpAndAhead()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(16));
+            game.Run(GameSession.Level(16));
             float[] heights = Heights(game.Run("wait 21.5", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player"));
             Assert.True(heights.Max() > 2.5f, "highest " + heights.Max());
         }
@@ -171,9 +171,9 @@ public class RunPropsTests
     [InlineData(20, 15, 23.5, "show Player/JiaSu_Chan", "JiaSu_Chan: active")]
     public void APropShowsItsEffectOnceTaken(int level, double before, double after, string show, string effect)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(level));
+            game.Run(GameSession.Level(level));
             Assert.DoesNotContain(effect, game.Run("wait " + before.ToString(CultureInfo.InvariantCulture), show));
             Assert.Contains(effect, game.Run("wait " + (after - before).ToString(CultureInfo.InvariantCulture), show));
         }
@@ -182,11 +182,11 @@ public class RunPropsTests
     [Fact]
     public void XPlaysThePartnerSkillThenItCoolsDown()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
             // The first hero's partner at level 1.
             game.Seed("ItemCount", "Count", "1", 21001);
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             string ready = game.Run("wait 3", Skill, Hud);
             Assert.Contains("RoleSkill/Image: inactive", ready);
             // The partner's blow stops the run a while and rains coins; then the skill cools down.
@@ -195,6 +195,8 @@ public class RunPropsTests
             Assert.Equal(xs[0], xs[1]);
             Assert.True(xs[2] > xs[1]);
             Assert.True(Shown(blow, "BGGold/Text") > Shown(ready, "BGGold/Text") + 20);
+            // At hero level 1 no level bonus adds to the skill's score.
+            Assert.Equal(0, Shown(blow, "BGScore/Text"));
             Assert.Contains("RoleSkill/Image: active", blow);
             // X again while it cools: the run goes on, nothing is thrown.
             string again = game.Run("key X", "show Player", "wait 1", "show Player", Skill);
@@ -206,9 +208,9 @@ public class RunPropsTests
     [Fact]
     public void WithoutAPartnerThereIsNoSkill()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             string x = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/ButtonSkill", "key X", "show Player", "wait 1", "show Player");
             Assert.Contains("ButtonSkill: inactive", x);
             Assert.True(Xs(x)[1] > Xs(x)[0]);
@@ -222,13 +224,13 @@ public class RunPropsTests
     [InlineData(false)]
     public void ThePartnerThrowsItsSpearAtTheBearAhead(bool partner)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
             if (partner)
             {
                 game.Seed("ItemCount", "Count", "1", 21001);
             }
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             int hp = Shown(game.Run("wait 30", Hud), "HpPanel/TextHp");
             int lost = hp - Shown(game.Run("wait 5", Hud), "HpPanel/TextHp");
             // The HP drain alone, or with the bear's blow (10).
@@ -243,15 +245,9 @@ public class RunPropsTests
     [InlineData("1|5|0|0", false)]
     public void AFullSuitGivesItsPropSkillButton(string worn, bool suit)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Seed("PublicInfoList", "RoleDress", worn, 1);
-            foreach (int dress in new[] { 1, 5, 9 })
-            {
-                game.Seed("DressList", "Level", "1", dress);
-            }
-            game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
-            game.Run(Level(2));
+            Wearing(game, worn);
             string button = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/icontlcp");
             Assert.Contains(suit ? "icontlcp: active" : "no context or object", button);
         }
@@ -260,15 +256,9 @@ public class RunPropsTests
     [Fact]
     public void ThePropSkillHoldsHpForItsTimeThenCoolsDown()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Seed("PublicInfoList", "RoleDress", "1|5|9|0", 1);
-            foreach (int dress in new[] { 1, 5, 9 })
-            {
-                game.Seed("DressList", "Level", "1", dress);
-            }
-            game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
-            game.Run(Level(2));
+            Wearing(game, "1|5|9|0");
             // The suit's Full Power: no HP drain for 10 seconds, shown on the HUD.
             string used = game.Run("wait 3", "click " + PropSkill, "wait 1", Bottom, Hud);
             Assert.Contains("Content/4204/Icon/Mask fill", used);
@@ -283,9 +273,9 @@ public class RunPropsTests
     [Fact]
     public void AShieldAndAMagnetBoughtWithGemsInTheRun()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             string shield = game.Run("wait 3", "click Canvas/GameUI/Game/LeftPanel/ButtonShield", "show Player/ATM3_HuDun(xg)", Left);
             Assert.Contains("ATM3_HuDun(xg): active", shield);
             Assert.Equal("190", game.UserCell("GameInfo", "Gem"));
@@ -301,10 +291,10 @@ public class RunPropsTests
     [Fact]
     public void AMagnetInStockCostsNoGems()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
             game.Seed("ItemCount", "Count", "2", 2001);
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             Assert.Equal(2, Shown(game.Run("wait 3", Left), "ButtonMagnet/TextNum"));
             string used = game.Run("click Canvas/GameUI/Game/LeftPanel/ButtonMagnet", "show Player/XiFu", Left);
             Assert.Contains("Player/XiFu: active", used);
@@ -317,10 +307,10 @@ public class RunPropsTests
     [Fact]
     public void ShortOfGemsTheRunPausesOnAnOffer()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
             game.Seed("GameInfo", "Gem", "5");
-            game.Run(Level(2));
+            game.Run(GameSession.Level(2));
             string offer = game.Run("wait 3", "click Canvas/GameUI/Game/LeftPanel/ButtonShield", "show Player", "wait 1", "show Player",
                 "show Player/ATM3_HuDun(xg)", "show Canvas/PopWin/GiftPack14");
             Assert.Equal(Xs(offer)[0], Xs(offer)[1]);
@@ -335,38 +325,16 @@ public class RunPropsTests
     }
 
     /* The hero's own bonus at level 10 (RoleData.Gift4: RoleSkill_score_add 10) adds to what the
-       partner's skill scores. */
-    [Theory]
-    [InlineData(1, 0)]
-    [InlineData(10, 10)]
-    public void TheHerosLevelBonusAddsToThePartnerSkill(int heroLevel, int score)
+       partner's skill scores (nothing at level 1: XPlaysThePartnerSkillThenItCoolsDown). */
+    [Fact]
+    public void TheHerosLevelBonusAddsToThePartnerSkill()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            game.Seed("PublicInfoList", "RoleLevel", heroLevel.ToString(), 1);
+            game.Seed("PublicInfoList", "RoleLevel", "10", 1);
             game.Seed("ItemCount", "Count", "1", 21001);
-            game.Run(Level(2));
-            Assert.Equal(score, Shown(game.Run("wait 3", "key X", "wait 4", Hud), "BGScore/Text"));
-        }
-    }
-
-    /* The worn costume's "Prop time" (RoleDress 13: 5% and 1% a level, at level 31 35%) lengthens
-       the magnet prop's ten seconds. */
-    [Theory]
-    [InlineData(0, false)]
-    [InlineData(31, true)]
-    public void ACostumesPropTimeLengthensTheMagnet(int costumeLevel, bool on)
-    {
-        using (GameSession game = Returning())
-        {
-            if (costumeLevel > 0)
-            {
-                game.Seed("PublicInfoList", "RoleDress", "0|0|0|13", 1);
-                game.Seed("DressList", "Level", costumeLevel.ToString(), 13);
-            }
-            game.Run(Level(2));
-            Assert.Contains("XiFu: active", game.Run("wait 23", "show Player/XiFu"));
-            Assert.Contains(on ? "XiFu: active" : "XiFu: inactive", game.Run("wait 10.5", "show Player/XiFu"));
+            game.Run(GameSession.Level(2));
+            Assert.Equal(10, Shown(game.Run("wait 3", "key X", "wait 4", Hud), "BGScore/Text"));
         }
     }
 }

@@ -2,7 +2,8 @@
  * The ends of a run (R17-R21) and the page the player comes back to (S2): a level won (result,
  * stars, top score, rewards), a level lost (again, back), the endless and find-gem results, and the
  * run's menu (pause, resume, restart, back), each played from the level-select page or BuyPlayUI
- * by a returning player until the run ends by itself (the win prop, or HP run out).
+ * by a returning player (the levels before passed with one star) until the run ends by itself (the
+ * win prop, or HP run out).
  */
 using System;
 using System.Collections.Generic;
@@ -12,28 +13,7 @@ using Xunit;
 
 public class RunResultsTests
 {
-    private const string Mask = "click Canvas/GameUI/Game/NodeMissionTips/Mask";
-    private const string Menu = "click Canvas/GameUI/Game/TopPanel/ButtonMenu";
     private const string CloseDeath = "click Canvas/GameUI/DeathPanel/BGPanel/ButtonClose";
-
-    /* A returning player who has played today and passed the first `passed` levels. */
-    private static GameSession Returning(int passed)
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= passed; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "1", level);
-        }
-        return game;
-    }
-
-    private static string[] Play(int level, params string[] then)
-    {
-        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6", Mask }.Concat(then).ToArray();
-    }
 
     /* The number shown after "NAME = " (the first one). */
     private static int Value(string output, string name)
@@ -58,9 +38,9 @@ public class RunResultsTests
     [Fact]
     public void WinningALevelSavesItsResultAndGrantsItsRewards()
     {
-        using (GameSession game = Returning(5))
+        using (GameSession game = GameSession.Returning(5, 1))
         {
-            string result = game.Run(Play(6, "wait 80", "show Canvas/GameUI/Game/RightPanel/LayoutCollect",
+            string result = game.Run(GameSession.Level(6, "wait 80", "show Canvas/GameUI/Game/RightPanel/LayoutCollect",
                 "show Canvas/GameUI/ResultWinPanel", "show Canvas/GameUI/ResultWinPanel/Panel/LayoutStar/Star3"));
             Assert.Contains("Canvas/GameUI/ResultWinPanel: active", result);
             bool crown = result.Contains("Star3: active");
@@ -83,11 +63,11 @@ public class RunResultsTests
     [Fact]
     public void WinningALevelAgainKeepsTheBetterResultAndGivesNoFirstPassReward()
     {
-        using (GameSession game = Returning(2))
+        using (GameSession game = GameSession.Returning(2, 1))
         {
             game.Seed("PublicInfoList", "AllLevelData", "3", 2);
             game.Seed("PublicInfoList", "LevelTopScore", "5000", 2);
-            string result = game.Run(Play(2, "wait 70", "show Canvas/GameUI/ResultWinPanel",
+            string result = game.Run(GameSession.Level(2, "wait 70", "show Canvas/GameUI/ResultWinPanel",
                 "show Canvas/GameUI/ResultWinPanel/Panel/LayoutStar/Star3", "click Canvas/GameUI/ResultWinPanel/Panel/Button",
                 "click Canvas/GameUI/RewardPanel/Panel/ButtonBack", "wait 6"));
             // The board ranks the saved best, above every NPC of the level.
@@ -105,9 +85,9 @@ public class RunResultsTests
     [Fact]
     public void LosingALevelOffersAgainAndBack()
     {
-        using (GameSession game = Returning(8))
+        using (GameSession game = GameSession.Returning(8, 1))
         {
-            string lost = game.Run(Play(9, "wait 70", CloseDeath, "show Canvas/GameUI/ResultLosePanel",
+            string lost = game.Run(GameSession.Level(9, "wait 70", CloseDeath, "show Canvas/GameUI/ResultLosePanel",
                 "show Canvas/GameUI/ResultLosePanel/BGPanel/ButtonQSX", "click Canvas/GameUI/ResultLosePanel/BGPanel/ButtonAgain", "wait 6"));
             Assert.Contains("失败关卡：9", lost);
             Assert.Contains("Canvas/GameUI/ResultLosePanel: active", lost);
@@ -116,7 +96,7 @@ public class RunResultsTests
             Assert.Contains("开始关卡：9", lost.Substring(lost.IndexOf("失败关卡", StringComparison.Ordinal)));
             int power = 10 - int.Parse(GameSession.ConfigColumn("SelectLevel", "Power")[8]);
             Assert.Equal(power.ToString(), game.UserCell("GameInfo", "Power"));
-            string back = game.Run(Mask, "wait 70", CloseDeath, "click Canvas/GameUI/ResultLosePanel/BGPanel/ButtonBack", "wait 6");
+            string back = game.Run(GameSession.MissionTips, "wait 70", CloseDeath, "click Canvas/GameUI/ResultLosePanel/BGPanel/ButtonBack", "wait 6");
             Assert.Contains("page: SelectLevelUI", back);
             Assert.Equal("0", game.UserCell("PublicInfoList", "AllLevelData", 9));
         }
@@ -125,7 +105,7 @@ public class RunResultsTests
     [Fact]
     public void EndlessResultSavesBestsGoldGloryAndExperienceOnce()
     {
-        using (GameSession game = Returning(10))
+        using (GameSession game = GameSession.Returning(10, 1))
         {
             game.Seed("GameInfo", "GameExp", "100");
             game.Seed("GameInfo", "HighestWuJinDistance", "99999");
@@ -147,7 +127,7 @@ public class RunResultsTests
     [Fact]
     public void FindGemResultShowsAndGoesBackToBuyPlayUI()
     {
-        using (GameSession game = Returning(10))
+        using (GameSession game = GameSession.Returning(10, 1))
         {
             string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 180",
                 CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
@@ -160,17 +140,17 @@ public class RunResultsTests
     [Fact]
     public void MenuPausesResumesRestartsForPowerAndGoesBack()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1, 1))
         {
-            string paused = game.Run(Play(2, "wait 3", Menu, "show Canvas/GameUI/MenuPanel", "show Player", "wait 3", "show Player"));
+            string paused = game.Run(GameSession.Level(2, "wait 3", GameSession.Menu, "show Canvas/GameUI/MenuPanel", "show Player", "wait 3", "show Player"));
             Assert.Contains("Canvas/GameUI/MenuPanel: active", paused);
             float at = RoleX(paused);
             Assert.Equal(at, RoleX(paused.Substring(0, paused.LastIndexOf("position", StringComparison.Ordinal))));
             Assert.True(RoleX(game.Run("click Canvas/GameUI/MenuPanel/BGPanel/ButtonResume", "wait 3", "show Player")) > at + 5f);
-            string restarted = game.Run(Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 6");
+            string restarted = game.Run(GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 6");
             Assert.Contains("开始关卡：2", restarted);
             Assert.Equal("8", game.UserCell("GameInfo", "Power"));
-            string back = game.Run(Mask, "wait 2", Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 6");
+            string back = game.Run(GameSession.MissionTips, "wait 2", GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 6");
             Assert.Contains("page: SelectLevelUI", back);
             Assert.Equal("0", game.UserCell("PublicInfoList", "AllLevelData", 2));
         }
@@ -179,11 +159,11 @@ public class RunResultsTests
     [Fact]
     public void RestartShortOfPowerTellsSoAndStaysPaused()
     {
-        using (GameSession game = Returning(1))
+        using (GameSession game = GameSession.Returning(1, 1))
         {
             game.Seed("GameInfo", "Power", "1");
             game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.Ticks.ToString());
-            string output = game.Run(Play(2, "wait 3", Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 0.5",
+            string output = game.Run(GameSession.Level(2, "wait 3", GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 0.5",
                 "show Canvas/Win/Tip", "show Canvas/GameUI/MenuPanel"));
             Assert.Contains("Text = 体力不足", output);
             Assert.Contains("Canvas/GameUI/MenuPanel: active", output);

@@ -21,30 +21,6 @@ public class RunSpacesTests
     private const string Death = "Canvas/GameUI/DeathPanel";
     private const string Reborn = Death + "/BGPanel/ButtonReborn";
 
-    /* A returning player (the guide over, levels 1 to 19 passed) with these GameInfo values. */
-    private static GameSession Returning(params string[] gameInfo)
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        for (int i = 0; i < gameInfo.Length; i += 2)
-        {
-            game.Seed("GameInfo", gameInfo[i], gameInfo[i + 1]);
-        }
-        for (int level = 1; level <= 19; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
-        }
-        return game;
-    }
-
-    /* Starts the level from the level-select page; the run is on once the mission tips close. */
-    private static string Start(GameSession game, int level)
-    {
-        return game.Run("call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6",
-            "click " + Hud + "NodeMissionTips/Mask");
-    }
-
     /* The number that a HUD text shows in the output of `show PATH` ("Text = 37", "Text = X15"). */
     private static int Number(string shown, string path, string text = "Text")
     {
@@ -71,9 +47,9 @@ public class RunSpacesTests
     [Fact]
     public void BossSpacePropOpensTheBossAndPerfectKillsKnockItDown()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 4);
+            game.Run(GameSession.Level(4));
             Assert.Contains(SpaceTimer + ": inactive", game.Run("wait 39", "show " + SpaceTimer));
             string boss = game.Run("wait 5.16", "show " + BossHp, "show BossSpace/Background", "show " + SpaceTimer, "show " + Gold);
             Assert.Equal(15, Number(boss, BossHp));
@@ -93,10 +69,9 @@ public class RunSpacesTests
     [Fact]
     public void BossSpaceByBClosesWhenItsTimeIsUp()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 2);
-            game.Run("wait 3", "key B", "wait 1.7");
+            game.Run(GameSession.Level(2, "wait 3", "key B", "wait 1.7"));
             Presses(game, "Space", 20);
             string boss = game.Run("show " + BossHp, "show " + SpaceTimer);
             Assert.Equal(15, Number(boss, BossHp));
@@ -114,9 +89,9 @@ public class RunSpacesTests
     [Fact]
     public void EnlargeSpaceIceBreaksUnderAttacksAndTheSpaceClosesInTime()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 7);
+            game.Run(GameSession.Level(7));
             string enter = game.Run("wait 34", "show " + SpaceTimer, "show EnlargeSpace/Background", "show " + Gold);
             Assert.Contains(SpaceTimer + ": active", enter);
             Assert.Contains("EnlargeSpace/Background: active", enter);
@@ -140,10 +115,11 @@ public class RunSpacesTests
     [Fact]
     public void ThreeSeedsWithAFlyingBoardOpenTheRewardSpace()
     {
-        using (GameSession game = Returning("Partner", "40003"))
+        using (GameSession game = GameSession.Returning(19))
         {
+            game.Seed("GameInfo", "Partner", "40003");
             game.Seed("ItemCount", "Count", "1", 40003);
-            Start(game, 9);
+            game.Run(GameSession.Level(9));
             string enter = game.Run("wait 36", "show " + SpaceTimer, "show RewardSpace/Background", "show " + Gold);
             Assert.Contains(SpaceTimer + ": active", enter);
             Assert.Contains("RewardSpace/Background: active", enter);
@@ -157,9 +133,9 @@ public class RunSpacesTests
     [Fact]
     public void COpensTheRewardSpaceUntilItsTimeIsUpAndSeedsAloneOpenNothing()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 9);
+            game.Run(GameSession.Level(9));
             string enter = game.Run("wait 3", "key C", "wait 2", "show " + SpaceTimer, "show RewardSpace/Background");
             Assert.Contains(SpaceTimer + ": active", enter);
             Assert.Contains("RewardSpace/Background: active", enter);
@@ -177,9 +153,9 @@ public class RunSpacesTests
     [Fact]
     public void DeathOffersAFreeReviveThenOneForGems()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 19);
+            game.Run(GameSession.Level(19));
             string dead = game.Run("wait 33", "show " + Death, "key B", "show BossSpace/Background");
             Assert.Contains(Death + ": active", dead);
             Assert.Contains("ButtonReborn/Text = Free revive", dead);
@@ -205,9 +181,12 @@ public class RunSpacesTests
     [Fact]
     public void ShortOfGemsTheReviveOffersTheGemPackAndClosingEndsTheRun()
     {
-        using (GameSession game = Returning("FreeRebornCount", "1", "IsFirstFreeReborn", "False", "Gem", "10"))
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 19);
+            game.Seed("GameInfo", "FreeRebornCount", "1");
+            game.Seed("GameInfo", "IsFirstFreeReborn", "False");
+            game.Seed("GameInfo", "Gem", "10");
+            game.Run(GameSession.Level(19));
             string offer = game.Run("wait 33", "click " + Reborn, "show " + Death, "show Canvas/PopWin/GiftPack14");
             Assert.Contains(Death + ": active", offer);
             Assert.Contains("Canvas/PopWin/GiftPack14: active", offer);
@@ -225,12 +204,14 @@ public class RunSpacesTests
     [Fact]
     public void APaidReviveRevivesOnlyWhenPaid()
     {
-        using (GameSession game = Returning("FreeRebornCount", "1", "IsFirstFreeReborn", "False"))
+        using (GameSession game = GameSession.Returning(19))
         {
+            game.Seed("GameInfo", "FreeRebornCount", "1");
+            game.Seed("GameInfo", "IsFirstFreeReborn", "False");
             game.Boot();
             string settings = File.ReadAllText(Path.Combine(GameSession.AssetsPath(), "Resources", "PayControl.txt"));
             game.SendMessage("PayManage", "PayControlCallBack", settings.Replace("\"chargeType\": 2", "\"chargeType\": 1"));
-            Start(game, 19);
+            game.Run(GameSession.Level(19));
             string unpaid = game.Run("wait 33", "click " + Reborn, "wait 2", "show " + Death);
             Assert.Contains("pay result: Fail", unpaid);
             Assert.Contains(Death + ": active", unpaid);
@@ -248,9 +229,9 @@ public class RunSpacesTests
     [Fact]
     public void TheGiftBagOffersAFreePackWhileTheRunWaits()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 3);
+            game.Run(GameSession.Level(3));
             string shown = game.Run("wait 34", "show Canvas/PopWin/GiftPack9", "show " + Distance);
             Assert.Contains("Canvas/PopWin/GiftPack9: active", shown);
             Assert.Contains("getBtnText = Get it free", shown);
@@ -269,10 +250,10 @@ public class RunSpacesTests
     [Fact]
     public void AFreePackTakenIsNotOfferedAgain()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
             game.Seed("PublicInfoList", "LeiShenFreeGetted", "True", 3);
-            Start(game, 3);
+            game.Run(GameSession.Level(3));
             Assert.Contains("Canvas/PopWin/GiftPack9: inactive", game.Run("wait 36", "show Canvas/PopWin/GiftPack9"));
         }
     }
@@ -283,9 +264,9 @@ public class RunSpacesTests
     [Fact]
     public void TheGiftBagsPaidPackGrantsOnlyWhenPaid()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 5);
+            game.Run(GameSession.Level(5));
             string unpaid = game.Run("wait 34", "call Canvas/PopWin/GiftPack9.ClickGetBtn", "wait 2", "show Canvas/PopWin/GiftPack9");
             Assert.Contains("pay result: Fail", unpaid);
             Assert.Contains("Canvas/PopWin/GiftPack9: active", unpaid);
@@ -305,10 +286,9 @@ public class RunSpacesTests
     [Fact]
     public void TheBossSpacesHalfTimePackHoldsItsTimer()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning(19))
         {
-            Start(game, 4);
-            game.Run("wait 3", "key B", "wait 1.7");
+            game.Run(GameSession.Level(4, "wait 3", "key B", "wait 1.7"));
             Presses(game, "Space", 10);
             string shown = game.Run("wait 4", "show Canvas/PopWin/GiftPack9", "show " + SpaceTimer);
             Assert.Contains("Canvas/PopWin/GiftPack9: active", shown);

@@ -11,20 +11,6 @@ using Xunit;
 
 public class ShopsAndTasksTests
 {
-    /* A returning player who has played today and passed the first ten levels. */
-    private static GameSession Returning()
-    {
-        GameSession game = new GameSession();
-        game.Seed("GameInfo", "IsGuideOver", "1");
-        game.Seed("GameInfo", "IsFirstPlay", "False");
-        game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.Ticks.ToString());
-        for (int level = 1; level <= 10; level++)
-        {
-            game.Seed("PublicInfoList", "AllLevelData", "3", level);
-        }
-        return game;
-    }
-
     /* The last value that show printed for that property. */
     private static string Value(string output, string name)
     {
@@ -35,7 +21,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DiceFreeDrawStartsItsTimerThenTheDrawIsPaid()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string free = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("page: DressDiceUI", free);
@@ -53,7 +39,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DiceFreeDrawComesBackWhenItsTimerHasRun()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("DiceData", "CurFree", "1", 1);
             game.Seed("DiceData", "LastTime", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1801).ToString(), 1);
@@ -67,7 +53,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DiceTenDrawGivesOwnedDressesAsPiecesAndOneRareDress()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Gem", "1000");
             game.Seed("DiceData", "IsFirst", "False", 3);
@@ -92,7 +78,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void LuckPoolDrawSpendsTheLuckAndUsesTheSharedFreeDrawOnce()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Luck", "100");
             string output = game.Run("tap DressDiceUI", "wait 2", "show DiceDress", "call DiceDress.LuckitemList[0].ToBuy", "wait 4",
@@ -112,7 +98,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DiceTabsSwitchBetweenTheDressAndPartnerDraws()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("tap DressDiceUI", "wait 2", "call Canvas/DressDiceUI/Tabs.ToPartner", "show DicePartner", "call Canvas/PartnerDiceUI/Tabs.ToDress");
             Assert.Contains("page: PartnerDiceUI", output);
@@ -124,7 +110,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DailyTaskClaimFillsActivityAndOpensTheFirstChest()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "0", 5);
             game.Seed("PublicInfoList", "EveryDayTaskTypeCurNum", "1", 5);
@@ -147,7 +133,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DailyTaskRefreshCostsAGemAndKeepsClaimedTasks()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "2", 5);
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
@@ -163,7 +149,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void AchievementClaimGivesItsAwardsOnce()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("PublicInfoList", "AchievementTypeCurNum", "1", 11);
             game.Seed("PublicInfoList", "AchievementCurState", "0", 21);
@@ -183,7 +169,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void GloryShopBuyStaysBoughtUntilTheDayItemsRefresh()
     {
-        using (GameSession first = Returning())
+        using (GameSession first = GameSession.Returning())
         {
             string output = first.Run("call Main.IntoWujin", "show GloryShop.DayItems[0]", "call GloryShop.DayItems[0].ClickBuyBtn", "show GloryShop");
             Assert.Contains("page: GloryShopUI", output);
@@ -208,7 +194,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void GloryShopDayRefreshCostsThreeGems()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Gem", "3");
             string output = game.Run("call Main.IntoWujin", "call GloryShop.ClickDayRefreshBtn", "show UI", "call GloryShop.ClickDayRefreshBtn", "show Canvas/Win/Tip", "show GloryShop");
@@ -221,7 +207,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void OpeningPropIsBoughtAndToggled()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("tap BuyPlayUI", "wait 2", "call OpenProp.Items[0].ClickBuyBtn", "call OpenProp.Items[1].ClickBuyBtn",
                 "call OpenProp.Items[1].ClickCheckIsUsingBtn", "show UI", "show OpenProp.Items[1]");
@@ -242,7 +228,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void MysteryOpeningPropPicksOneBonus()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Gem", "1000");
             string output = game.Run("tap BuyPlayUI", "wait 2", "call OpenProp.Items[0].ClickBuyBtn", "show UI", "show OpenProp.Items[0]");
@@ -257,7 +243,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void AccountSkillUpgradesWithGoldUntilTheAccountLevelIsTooLow()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             string output = game.Run("tap BuyPlayUI", "wait 2", "call BuyPlayAccountSkill.AccountSkillContext.ClickUpGradeBtn",
                 "show BuyPlayAccountSkill.AccountSkillContext.accountSkillSelected", "show UI");
@@ -275,7 +261,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void TreasureChestOpensForGoldAndNeedsAChest()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("ItemCount", "Count", "2", 900001);
             const string chests = "Canvas/WorldWindowUI/WorldWindow/TreasureChestsMono";
@@ -289,38 +275,32 @@ public class ShopsAndTasksTests
         }
     }
 
-    [Fact]
-    public void PowerComesBackOneEveryFiveMinutes()
+    /* Power comes back one every five minutes since the last one came (12 minutes ago: two, the
+       next in three minutes, saved once it has come), but only up to its limit. */
+    [Theory]
+    [InlineData("5", 12, "7", "03:00", "8")]
+    [InlineData("9", 60, "10", null, "10")]
+    public void PowerComesBackOneEveryFiveMinutesUpToItsLimit(string power, int minutesAgo, string now, string next, string saved)
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
-            game.Seed("GameInfo", "Power", "5");
-            game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddMinutes(-12).Ticks.ToString());
+            game.Seed("GameInfo", "Power", power);
+            game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddMinutes(-minutesAgo).Ticks.ToString());
             string output = game.Run("show UI", "show Canvas/MainUI/Power");
-            Assert.Equal("7", Value(output, "Power"));
-            Assert.Equal("03:00", Value(output, "  TimeRemain"));
-            Assert.Equal("8", Value(game.Run("wait 200", "show UI"), "Power"));
-            Assert.Equal("8", game.UserCell("GameInfo", "Power"));
-        }
-    }
-
-    [Fact]
-    public void PowerComesBackOnlyUpToItsLimit()
-    {
-        using (GameSession game = Returning())
-        {
-            game.Seed("GameInfo", "Power", "9");
-            game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddHours(-1).Ticks.ToString());
-            string output = game.Run("show UI", "show Canvas/MainUI/Power");
-            Assert.Equal("10", Value(output, "Power"));
-            Assert.Equal("10", game.UserCell("GameInfo", "Power"));
+            Assert.Equal(now, Value(output, "Power"));
+            if (next != null)
+            {
+                Assert.Equal(next, Value(output, "  TimeRemain"));
+                Assert.Equal(saved, Value(game.Run("wait 200", "show UI"), "Power"));
+            }
+            Assert.Equal(saved, game.UserCell("GameInfo", "Power"));
         }
     }
 
     [Fact]
     public void PowerShopSellsAtHalfPriceThenOffersGems()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "Gem", "15");
             const string buy = "click Canvas/PowerShop/itemContent/PowerShopItem(Clone)/BuyBtn";
@@ -338,7 +318,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void DrawsAndSpendingCountTowardTasksAndAchievements()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 5);
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
@@ -358,7 +338,7 @@ public class ShopsAndTasksTests
     [Fact]
     public void NewDayResetsTasksChestsAndHalfPriceAndCountsTheLogin()
     {
-        using (GameSession game = Returning())
+        using (GameSession game = GameSession.Returning())
         {
             game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.AddDays(-1).Ticks.ToString());
             game.Seed("GameInfo", "EveryDayTaskActivity", "40");
