@@ -110,6 +110,9 @@ public static class RunPrefabs
             case "MiddleLoveScoreProp":
                 Score(prefab, ScoreProp.ScorePropType.Middle_ColorfulCube, 12);
                 break;
+            case "ColorfulStarScoreProp":
+                Score(prefab, ScoreProp.ScorePropType.Large_ColorfulStar, 14);
+                break;
             case "CollectionProp":
                 // CollectionProp.GetItem counts its Type toward the part's targets (PartLevel 1: 1010).
                 Collectable<CollectionProp>(prefab).Type = CollectionProp.PropType.Basketball;

@@ -247,6 +247,13 @@ public class RunBasicsTests
             game.Run(GameSession.Level(6));
             Assert.Contains("LayoutCollect/1010/Text = 1", game.Run("wait 25", "show Canvas/GameUI/Game/RightPanel"));
         }
+        // Level 5's mission counts the colorful stars of its last sections (its gift bag closed).
+        using (GameSession game = GameSession.Returning(4))
+        {
+            game.Run(GameSession.Level(5));
+            game.Run("wait 34", "call Canvas/PopWin/GiftPack9.ClickClose");
+            Assert.Contains("BGTarget/Panel1/Text = 6/4", game.Run("wait 37", Hud));
+        }
     }
 
     [Fact]
