@@ -53,7 +53,7 @@ public class PowerMono : MonoBehaviour {
 				ItemUtil.Add(powerItemId, diffPower);
 			}
 
-			DBMgr.Instance.SaveGameInfo ("PowerLastAddTime", System.DateTime.Now.AddSeconds(remainSecond).Ticks.ToString());
+			DBMgr.Instance.SaveGameInfo ("PowerLastAddTime", System.DateTime.Now.AddSeconds(-remainSecond).Ticks.ToString());
 		}
 
 		//倒时

@@ -276,7 +276,8 @@ public class ShopsAndTasksTests
     }
 
     /* Power comes back one every five minutes since the last one came (12 minutes ago: two, the
-       next in three minutes, saved once it has come), but only up to its limit. */
+       next in three minutes, saved once it has come, the next start counting on from the same
+       point), but only up to its limit. */
     [Theory]
     [InlineData("5", 12, "7", "03:00", "8")]
     [InlineData("9", 60, "10", null, "10")]
@@ -291,9 +292,16 @@ public class ShopsAndTasksTests
             if (next != null)
             {
                 Assert.Equal(next, Value(output, "  TimeRemain"));
-                Assert.Equal(saved, Value(game.Run("wait 200", "show UI"), "Power"));
+                using (GameSession restarted = game.Restart())
+                {
+                    Assert.Equal(saved, Value(restarted.Run("wait 200", "show UI"), "Power"));
+                    Assert.Equal(saved, restarted.UserCell("GameInfo", "Power"));
+                }
             }
-            Assert.Equal(saved, game.UserCell("GameInfo", "Power"));
+            else
+            {
+                Assert.Equal(saved, game.UserCell("GameInfo", "Power"));
+            }
         }
     }
 
