@@ -163,7 +163,7 @@ namespace SolbeTro
                 }
                 context.TapDressItem();
                 context.isOpen = true;
-                ContextMgr.Instance.Dress.TapItem(context);
+                ContextMgr.Instance.Dress.UpdateCurDress(DressModel.Instance.DressList[context.Id - 1]);
             }
         }
     }

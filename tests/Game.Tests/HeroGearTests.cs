@@ -132,8 +132,9 @@ public class HeroGearTests
             Assert.Equal("0", game.UserCell("DressList", "PieceCount", 1));
             Assert.Equal("1|0|0|0", game.UserCell("PublicInfoList", "RoleDress", 1));
 
-            // Level 2 wants 20 hat pieces; none left, so 40 universal pieces are asked for.
-            output = game.Run("call Dress.DressItems[0].UpLevel", "show Canvas/Win/ItemCost");
+            // Level 2, from the costume selected by the unlock, wants 20 hat pieces; none left, so
+            // 40 universal pieces are asked for.
+            output = game.Run("call Dress.itemContext.UpLevel", "show Canvas/Win/ItemCost");
             Assert.Contains("Count = 40", output);
             output = game.Run("call Canvas/Win/ItemCost.ToGo", "show Dress.itemContext");
             Assert.Contains("Level = 2", output);
