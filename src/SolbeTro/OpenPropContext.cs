@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine;
 
@@ -31,10 +32,10 @@ namespace SolbeTro
         /// </summary>
         public void InToGame()
         {
-            if (GlobalVarMgr.CurFightType != FightType.findGem)
-            {
-                GlobalVarMgr.CurFightType = FightType.overLess;
-            }
+            // Only an entry that FindGemUI accepted opens this page over it: that one gives a
+            // find-gem run, any other way here an endless one.
+            Stack<string> lastPages = MonoSingletonBase<ContextMgr>.Instance.UI.lastPages;
+            GlobalVarMgr.CurFightType = lastPages.Count > 0 && lastPages.Peek() == "FindGemUI" ? FightType.findGem : FightType.overLess;
             IntoGameUtil.DealWithIntoGame();
             
             LoadSceneManager.LoadScene(LoadingType.type_runScene, "");

@@ -65,9 +65,14 @@ public class EntriesAndPacksTests
             Assert.DoesNotContain("Endless_Enter", output);
             Assert.Equal("2", game.UserCell("GameInfo", "FindGemType"));
             Assert.Equal("1", game.UserCell("GameInfo", "FindGemCurCount"));
+            // The run's menu goes back to BuyPlayUI, from where the next run is an endless one.
+            output = game.Run(GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 6", "call OpenProp.InToGame", "wait 8");
+            Assert.Contains("Endless_Enter", output);
+            Assert.Equal("1", game.UserCell("GameInfo", "FindGemCurCount"));
         }
     }
 
+    /* Refused, the entry leaves no find-gem run behind: the extreme building then gives an endless one. */
     [Fact]
     public void FindGemEntryIsRefusedAfterTwoEntriesADay()
     {
@@ -77,6 +82,9 @@ public class EntriesAndPacksTests
             string output = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "show Canvas/Win/Tip");
             Assert.Contains("今天进入次数已满", output);
             Assert.DoesNotContain("page: BuyPlayUI", output);
+            output = game.Run("call UI.ReturnLastPage", "wait 2", "tap BuyPlayUI", "wait 2", "call OpenProp.InToGame", "wait 8");
+            Assert.Contains("Endless_Enter", output);
+            Assert.Equal("2", game.UserCell("GameInfo", "FindGemCurCount"));
         }
     }
 
