@@ -248,7 +248,7 @@ public class EntriesAndPacksTests
     }
 
     [Fact]
-    public void TheActivityEggBoxPopsUpOnceOnTheMainPage()
+    public void TheActivityEggBoxPopsUpOnceADay()
     {
         using (GameSession game = GameSession.Returning())
         {
@@ -256,6 +256,16 @@ public class EntriesAndPacksTests
             string output = game.Run("click Canvas/ActivityEgg/CloseBtn", "call Main.IntoGame", "call UI.ReturnLastPage", "show Canvas/ActivityEgg");
             Assert.Contains("page: MainUI", output);
             Assert.Contains("Canvas/ActivityEgg: inactive", output);
+            // Not at the next start the same day; again at the first start of the next day.
+            using (GameSession next = game.Restart())
+            {
+                Assert.Contains("Canvas/ActivityEgg: inactive", next.Run("show Canvas/ActivityEgg"));
+                using (GameSession tomorrow = next.Restart())
+                {
+                    tomorrow.Seed("GameInfo", "LastRefreshTime", DateTime.Now.AddDays(-1).Ticks.ToString());
+                    Assert.Contains("Canvas/ActivityEgg: active", tomorrow.Run("show Canvas/ActivityEgg"));
+                }
+            }
         }
     }
 }
