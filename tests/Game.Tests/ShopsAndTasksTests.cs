@@ -279,9 +279,9 @@ public class ShopsAndTasksTests
        next in three minutes, saved once it has come, the next start counting on from the same
        point), but only up to its limit. */
     [Theory]
-    [InlineData("5", 12, "7", "03:00", "8")]
-    [InlineData("9", 60, "10", null, "10")]
-    public void PowerComesBackOneEveryFiveMinutesUpToItsLimit(string power, int minutesAgo, string now, string next, string saved)
+    [InlineData("5", 12, "7", 180, "8")]
+    [InlineData("9", 60, "10", 0, "10")]
+    public void PowerComesBackOneEveryFiveMinutesUpToItsLimit(string power, int minutesAgo, string now, int next, string saved)
     {
         using (GameSession game = GameSession.Returning())
         {
@@ -289,9 +289,11 @@ public class ShopsAndTasksTests
             game.Seed("GameInfo", "PowerLastAddTime", DateTime.Now.AddMinutes(-minutesAgo).Ticks.ToString());
             string output = game.Run("show UI", "show Canvas/MainUI/Power");
             Assert.Equal(now, Value(output, "Power"));
-            if (next != null)
+            if (next > 0)
             {
-                Assert.Equal(next, Value(output, "  TimeRemain"));
+                // The seconds the boot took in real time are already gone from the countdown.
+                string[] shown = Value(output, "  TimeRemain").Split(':');
+                Assert.InRange(int.Parse(shown[0]) * 60 + int.Parse(shown[1]), next - 10, next);
                 using (GameSession restarted = game.Restart())
                 {
                     Assert.Equal(saved, Value(restarted.Run("wait 200", "show UI"), "Power"));
