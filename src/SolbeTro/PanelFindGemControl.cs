@@ -9,7 +9,7 @@ namespace SolbeTro
 		GameObject layoutItem;
 		Button button;
 		Text textGold,textExp,textTrophy,textGoldPercent,textExpPercent,textTrophyPercent;
-		FindGemInfo info = new FindGemInfo();
+		ResultInfo info = new ResultInfo();
 		void Awake()
 		{
 			Instance = this;
@@ -28,12 +28,13 @@ namespace SolbeTro
 
 		public void setInfo()
 		{
-			textGold.text = info.listPlus [0] [0].ToString ();
-			textExp.text = info.listPlus [1] [0].ToString ();
-			textTrophy.text = info.listPlus [2] [0].ToString ();
-			textGoldPercent.text = (info.listPlus [0] [1]*100f).ToString ()+"%";
-			textExpPercent.text =  (info.listPlus [1] [1]*100f).ToString ()+"%";
-			textTrophyPercent.text = (info.listPlus [2] [1]*100f).ToString ()+"%";
+			info.LoadInfoForFindGem ();
+			textGold.text = info.gold.ToString ();
+			textExp.text = info.exp.ToString ();
+			textTrophy.text = info.honor.ToString ();
+			textGoldPercent.text = (info.goldPercent*100f).ToString ()+"%";
+			textExpPercent.text =  (info.expPercent*100f).ToString ()+"%";
+			textTrophyPercent.text = (info.honorPercent*100f).ToString ()+"%";
 
 		}
 		void Start()

@@ -125,14 +125,19 @@ public class RunResultsTests
     }
 
     [Fact]
-    public void FindGemResultShowsAndGoesBackToBuyPlayUI()
+    public void FindGemResultShowsWhatTheRunEarnedAndGoesBackToBuyPlayUI()
     {
         using (GameSession game = GameSession.Returning(10, 1))
         {
             string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 180",
-                CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
+                "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
             Assert.DoesNotContain("Endless_Exit", result);
             Assert.Contains("Canvas/GameUI/ResultXunBaoPanel: active", result);
+            // The run's gold as the HUD counted it, experience by distance and glory by score.
+            Assert.True(Value(result, "BGGold/Text") > 0);
+            Assert.Equal(Value(result, "BGGold/Text"), Value(result, "ItemGold/Text"));
+            Assert.Equal(Value(result, "Panel2/Text") / 10 + 10, Value(result, "ItemExp/Text"));
+            Assert.Equal(Value(result, "BGScore/Text") / 100 + 10, Value(result, "ItemTrophy/Text"));
             Assert.Contains("page: BuyPlayUI", result);
         }
     }
