@@ -49,6 +49,7 @@ namespace SolbeTro
 			Dictionary<int, float> dataDress = Singleton<DressModel>.Instance.GetPropertyAdd ();
 			Dictionary<int, float> dataPartner = Singleton<PartnerModel>.Instance.GetPropertyAdd ();
 			Dictionary<int, float> dataProp = Singleton<OpenPropModel>.Instance.GetPropertyAdd ();
+			Dictionary<int, float> dataAccount = Singleton<AccountSkillModel>.Instance.GetPropertyAdd ();
 
 
 
@@ -99,7 +100,7 @@ namespace SolbeTro
 			float plusBreakScore = bossRole + bossDress;
 
 			//最终结算
-			scorePercent = scoreRole + scoreDress + scorePartner + scoreProp;	
+			scorePercent = scoreRole + scoreDress + scorePartner + scoreProp + getDictionaryNum (dataAccount, 1) / 100f;	
 			plusPickup = MonoSingletonBase<GameInfo>.Instance.AccountCheck.PickupScore;
 			//加上怪物击杀数量
 			plusKill = MonoSingletonBase<GameInfo>.Instance.AccountCheck.KillMonsScore; 	
@@ -127,13 +128,13 @@ namespace SolbeTro
 
 			//最终分值乘算
 
-			goldPercent = goldRole + goldDress + goldPartner + goldProp;
+			goldPercent = goldRole + goldDress + goldPartner + goldProp + getDictionaryNum (dataAccount, 2) / 100f;
 			gold = (int)(MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurCoin * (1 + goldPercent));
 
 
 			metre = (int)MonoSingletonBase<GameInfo>.Instance.Distance;
 
-			expPercent = expRole + expDress + expPartner + expProp;
+			expPercent = expRole + expDress + expPartner + expProp + getDictionaryNum (dataAccount, 3) / 100f;
 			exp = (int)((metre / 10 + 10) * (1 + expPercent));
 
 			honorPercent = hornorRole + hornorDress + hornorPartner + hornorProp;

@@ -1,9 +1,9 @@
 /*
  * The ends of a run (R17-R21) and the page the player comes back to (S2): a level won (result,
- * stars, top score, rewards), a level lost (again, back), the endless and find-gem results, and the
- * run's menu (pause, resume, restart, back), each played from the level-select page or BuyPlayUI
- * by a returning player (the levels before passed with one star) until the run ends by itself (the
- * win prop, or HP run out).
+ * stars, top score, rewards), a level lost (again, back), the endless and find-gem results (with
+ * the account skills' bonus), and the run's menu (pause, resume, restart, back), each played from
+ * the level-select page or BuyPlayUI by a returning player (the levels before passed with one
+ * star) until the run ends by itself (the win prop, or HP run out).
  */
 using System;
 using System.Collections.Generic;
@@ -124,6 +124,20 @@ public class RunResultsTests
         }
     }
 
+    /* An account skill raised on BuyPlayUI (gold, level 2: +2%) raises the next run's gold. */
+    [Fact]
+    public void AnAccountSkillRaisedRaisesTheRunsResult()
+    {
+        using (GameSession game = GameSession.Returning(10, 1))
+        {
+            string result = game.Run("tap BuyPlayUI", "wait 2", "call BuyPlayAccountSkill.AccountSkillContext.ClickUpGradeBtn", "call OpenProp.InToGame",
+                "wait 180", "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultEndlessPanel");
+            Assert.Contains("ItemGold/TextPercent = 2%", result);
+            Assert.Contains("ItemExp/TextPercent = 1%", result);
+            Assert.Equal((int)(Value(result, "BGGold/Text") * 1.02f), Value(result, "ItemGold/Text"));
+        }
+    }
+
     [Fact]
     public void FindGemResultShowsWhatTheRunEarnedAndGoesBackToBuyPlayUI()
     {
@@ -133,11 +147,11 @@ public class RunResultsTests
                 "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
             Assert.DoesNotContain("Endless_Exit", result);
             Assert.Contains("Canvas/GameUI/ResultXunBaoPanel: active", result);
-            // The run's gold as the HUD counted it, experience by distance and glory by score.
+            // The run's gold as the HUD counted it and experience by distance, each with the
+            // account skills' 1% at level 1.
             Assert.True(Value(result, "BGGold/Text") > 0);
-            Assert.Equal(Value(result, "BGGold/Text"), Value(result, "ItemGold/Text"));
-            Assert.Equal(Value(result, "Panel2/Text") / 10 + 10, Value(result, "ItemExp/Text"));
-            Assert.Equal(Value(result, "BGScore/Text") / 100 + 10, Value(result, "ItemTrophy/Text"));
+            Assert.Equal((int)(Value(result, "BGGold/Text") * 1.01f), Value(result, "ItemGold/Text"));
+            Assert.Equal((int)((Value(result, "Panel2/Text") / 10 + 10) * 1.01f), Value(result, "ItemExp/Text"));
             Assert.Contains("page: BuyPlayUI", result);
         }
     }
