@@ -35,15 +35,7 @@ namespace SolbeTro
 
             maxRoleHp = ContextMgr.Instance.Role.Power1;
             Debug.Log(ContextMgr.Instance.Role.Power1);
-            var atempDC = Singleton<OpenPropModel>.Instance.GetPropertyAdd();
-            if (atempDC.ContainsKey(31))
-            {
-                maxExtraHp = atempDC[31];
-            }
-            else
-            {
-                maxExtraHp = 0;
-            }
+            maxExtraHp = GameInfo.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Addition_hp);
             maxMp = 10 * (1 + GameInfo.Instance.PropertyAdd.GetPercentAdd(PropertyAddType.Addition_maxmp));
             FlySeedCount = 0;
             if (GlobalVarMgr.CurFightType == FightType.common)

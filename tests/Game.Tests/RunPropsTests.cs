@@ -337,4 +337,16 @@ public class RunPropsTests
             Assert.Equal(10, Shown(game.Run("wait 3", "key X", "wait 4", Hud), "BGScore/Text"));
         }
     }
+
+    /* Hero 2's own bonus at level 10 (RoleData.Gift4: Addition_hp 10) adds to its own HP (160). */
+    [Fact]
+    public void HeroTwosLevelBonusRaisesTheRunsHp()
+    {
+        using (GameSession game = GameSession.Returning(1))
+        {
+            game.Seed("GameInfo", "CurRoleId", "2");
+            game.Seed("PublicInfoList", "RoleLevel", "10", 2);
+            Assert.InRange(Shown(game.Run(GameSession.Level(2, Hud)), "HpPanel/TextHp"), 168, 170);
+        }
+    }
 }
