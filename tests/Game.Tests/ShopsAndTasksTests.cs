@@ -95,6 +95,25 @@ public class ShopsAndTasksTests
         }
     }
 
+    /* The dress draws give luck now and then (DiceInfo pools: item 5, 10 luck), up to the 100
+       that open the luck pool. */
+    [Fact]
+    public void DressDrawsGatherLuckTillTheLuckPoolOpens()
+    {
+        using (GameSession game = GameSession.Returning())
+        {
+            game.Seed("GameInfo", "Gem", "18000");
+            game.Run("tap DressDiceUI", "wait 2");
+            for (int draws = 0; draws < 20 && game.UserCell("GameInfo", "Luck") != "100"; draws++)
+            {
+                game.Run("call DiceDress.ItemList[2].ToBuy", "wait 6");
+            }
+            string output = game.Run("call DiceDress.ToCheck", "show DiceDress", "show UI");
+            Assert.Equal("True", Value(output, "IsLuck"));
+            Assert.Equal("100", Value(output, "Luck"));
+        }
+    }
+
     [Fact]
     public void DiceTabsSwitchBetweenTheDressAndPartnerDraws()
     {
