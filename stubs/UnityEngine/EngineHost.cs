@@ -143,8 +143,9 @@ namespace UnityEngine
             Input.pendingUp.Add(key);
         }
 
-        /* A tap on a UI object: pointer down, up and click to its handlers, then its Button's onClick;
-           on an object with a collider, OnMouseDown to its scripts. */
+        /* A tap on a UI object: pointer down, up and click to its handlers, in the order of its
+           components, as the event system sends them (its Button's onClick among them); on an
+           object with a collider, OnMouseDown to its scripts. */
         public static void Click(GameObject target)
         {
             if (target == null || !target.activeInHierarchy)
@@ -162,12 +163,15 @@ namespace UnityEngine
             }
             foreach (Component c in target.components.ToArray())
             {
-                Try(() => (c as EventSystems.IPointerClickHandler)?.OnPointerClick(data));
-            }
-            UI.Button button = target.FindComponent(typeof(UI.Button)) as UI.Button;
-            if (button != null && button.interactable && button.isActiveAndEnabled)
-            {
-                Try(() => button.onClick.Invoke());
+                UI.Button button = c as UI.Button;
+                if (button == null)
+                {
+                    Try(() => (c as EventSystems.IPointerClickHandler)?.OnPointerClick(data));
+                }
+                else if (button.interactable && button.isActiveAndEnabled)
+                {
+                    Try(() => button.onClick.Invoke());
+                }
             }
             if (target.FindComponent(typeof(Collider)) is Collider collider && collider.enabled)
             {
