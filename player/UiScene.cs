@@ -92,7 +92,7 @@ public static class UiScene
         new GameObject("SceneInMgr").AddComponent<SceneInMgr>();
         new GameObject("TimeCountMgr").AddComponent<TimeCountMgr>();
         new GameObject("AchievementCheckManager").AddComponent<AchievementCheckManager>();
-        Guide(canvas);
+        Guide(canvas, controller);
         Settings(canvas);
     }
 
@@ -174,7 +174,8 @@ public static class UiScene
     }
 
     /* The lists whose items have their own view script: the achievements and the daily tasks,
-       each item with its claim button, shown while the item's award waits to be claimed. */
+       each item with its claim button, shown while the item's award waits to be claimed; the
+       costumes, each selecting its costume when tapped; the partners and the skateboards. */
     private static void Lists(GameObject canvas)
     {
         ContextMgr contexts = MonoSingletonBase<ContextMgr>.Instance;
@@ -190,10 +191,18 @@ public static class UiScene
         {
             EveryDayTaskItemMono item = view.AddComponent<EveryDayTaskItemMono>();
             item.contextHolder = view.GetComponent<ContextHolder>();
+            // The claim button, named as the guide finds it.
+            item.GetBtton = Child(view, "GetBtn").transform;
             GameObject get = Fill(item, 1).GetBtton.gameObject;
             OnClick(get, item.ClickGetBtn);
             context.RegisterListener("eveyDayTaskState", state => get.SetActive((EveryDayTaskState)state == EveryDayTaskState.FinishNotGeted));
         });
+        Items(Child(canvas, "DressUI/Items"), contexts.Dress.DressItems, (view, context) =>
+        {
+            OnClick(view, () => contexts.Dress.TapItem((DressItemContext)view.GetComponent<ContextHolder>().Context));
+        });
+        Items(Child(canvas, "PartnerUI/Items"), contexts.Partner.ParterItems, (view, context) => { });
+        Items(Child(canvas, "SkateUI/Items"), contexts.Skate.SkateItems, (view, context) => { });
     }
 
     /* A list's item views, as Data Bind's items setter makes them from the list's item prefab: a
@@ -257,14 +266,42 @@ public static class UiScene
     }
 
     /* The new-player guide over the pages: its mask (HighlightMask clones the mask, hand and
-       placeholder target it holds) and the guide's targets, blank. */
-    private static void Guide(GameObject canvas)
+       placeholder target it holds) and the guide's targets, the objects of the pages it points
+       at: the costume page's open and wear buttons (for the selected costume), its tab of part 3
+       and its item list; the partner and skateboard lists; the daily tasks (a task's claim button)
+       and their first activity award; the part's gift on the level page and the award window's
+       confirm button; the world window's three costume seats, the costume picker's list and the
+       expedition button. */
+    private static void Guide(GameObject canvas, UIControllerMono c)
     {
         GameObject guide = Child(canvas, "Guide");
         HighlightMask mask = Fill(guide.AddComponent<HighlightMask>(), 1);
         GuideControl control = guide.AddComponent<GuideControl>();
         control.scHighlightMask = mask;
-        Fill(control, 1);
+        ContextMgr contexts = MonoSingletonBase<ContextMgr>.Instance;
+        control.dressBtnOpen = Button(canvas, "DressUI/OpenBtn", () => contexts.Dress.itemContext.UpLevel());
+        control.dressBtnDress = Button(canvas, "DressUI/DressBtn", () => contexts.Dress.itemContext.TapDressItem());
+        control.goHand = Button(canvas, "DressUI/Part3", () => contexts.Dress.TapDress(3));
+        control.dressContent = Child(canvas, "DressUI/Items");
+        control.partnerContent = Child(canvas, "PartnerUI/Items");
+        control.skateContent = Child(canvas, "SkateUI/Items");
+        control.achievementContent = Child(canvas, "AchievementUI/EveryDayTask/Items");
+        control.achievementAward = Button(canvas, "AchievementUI/EveryDayTask/ActivityAward1", () => contexts.EveryDayTask.ClickGetActivityBtn1());
+        control.selectGift = Button(canvas, "SelectLevelUI/SelectLevel/Gift", () => contexts.SelectLevel.CurPart.OpenGift());
+        control.goSure = Child(c.AwardsSpecialMono.gameObject, "ConformBtn");
+        control.worldWindowItem1 = c.WorldWindowMono.selectableButtons[0].gameObject;
+        control.worldWindowItem2 = c.WorldWindowMono.selectableButtons[1].gameObject;
+        control.worldWindowItem3 = c.WorldWindowMono.selectableButtons[2].gameObject;
+        control.worldWindowContent = c.WorldWindowDressMono.itemContent.gameObject;
+        control.buttonExplore = c.WorldWindowMono.btn.gameObject;
+    }
+
+    /* A button at that path whose On Click calls that method. */
+    private static GameObject Button(GameObject canvas, string path, UnityAction call)
+    {
+        GameObject button = Child(canvas, path);
+        OnClick(button, call);
+        return button;
     }
 
     /* The main scene: the buildings (tapped by EasyTouch, so they have colliders), the camera

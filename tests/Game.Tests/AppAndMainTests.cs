@@ -149,18 +149,55 @@ public class AppAndMainTests
         }
     }
 
+    /* The guide, tapped through part by part as each opens (the levels before it passed): the
+       costumes (hat 1-1 opened and worn, then level 2), the partner (the first one, for the gems
+       it hands over), the skateboard and the daily task it finishes (claimed, then the first
+       activity award), the world window (three costumes seated, the expedition begun): over. */
     [Fact]
-    public void TheGuideLeadsToTheDressesAndThenIntoLevelTwo()
+    public void TheGuideIsTappedThroughEachPartUntilItIsOver()
     {
-        using (GameSession game = GameSession.Returning(1))
+        const string hand = "click Canvas/Guide/SelectGo(Clone)";
+        const string seat = "click Canvas/WorldWindowUI/WorldWindow/selectableButtons";
+        const string costume = "click Canvas/WorldWindowDress/itemContent/WorldWindowDressItem(Clone)";
+        using (GameSession game = Guiding(1))
         {
-            game.Seed("GameInfo", "IsGuideOver", "0");
-            Assert.Contains("OpenPanel: active", game.Run("show Canvas/Guide/OpenPanel"));
-            Assert.Contains("page: DressUI", game.Run("wait 3.5", "click Canvas/Guide/SelectGo(Clone)"));
-            string run = game.Run("wait 1", "click Canvas/Guide/dressBtnOpen", "wait 8");
-            Assert.Contains("开始关卡：2", run);
-            Assert.Equal("2", game.UserCell("GameInfo", "GameCurSelectLevel"));
+            Assert.Contains("page: DressUI", game.Run("wait 3.5", hand));
+            Assert.Contains("开始关卡：2", game.Run("wait 1", "click Canvas/DressUI/OpenBtn", "wait 8"));
+            Assert.Equal("1", game.UserCell("DressList", "Level", 1));
+            Assert.Equal("1|0|0|0", game.UserCell("PublicInfoList", "RoleDress", 1));
         }
+        using (GameSession game = Guiding(2))
+        {
+            Assert.Contains("page: PartnerUI", game.Run("wait 5.5", hand, "wait 4", hand));
+            Assert.Equal("1", game.UserCell("ItemCount", "Count", 21001));
+            Assert.Equal("200", game.UserCell("GameInfo", "Gem"));
+        }
+        using (GameSession game = Guiding(3))
+        {
+            game.Run("wait 5.5", hand, "wait 1", "click Canvas/SkateUI/Items/Item2", "call UI.ReturnLastPage", "wait 1", hand, "wait 1",
+                "click Canvas/AchievementUI/EveryDayTask/Items/Item0/GetBtn", "wait 2", "click Canvas/AchievementUI/EveryDayTask/ActivityAward1");
+            Assert.Equal("1", game.UserCell("ItemCount", "Count", 40001));
+            Assert.Equal("25", game.UserCell("GameInfo", "EveryDayTaskActivity"));
+            Assert.Equal("True", game.UserCell("GameInfo", "EveryDaySpecailTaskActivityAwardsGetted"));
+        }
+        using (GameSession game = Guiding(5))
+        {
+            for (int id = 1; id <= 4; id++)
+            {
+                game.Seed("DressList", "Level", "1", id);
+            }
+            game.Run("wait 3.5", hand, "wait 1", seat + "0", "wait 1", costume, "wait 1", seat + "1", "wait 1", costume, "wait 1", seat + "2", "wait 1", costume,
+                "wait 1", "click Canvas/WorldWindowUI/WorldWindow/btn");
+            Assert.Equal("1", game.UserCell("GameInfo", "IsGuideOver"));
+        }
+    }
+
+    /* A returning player's save, the first `passed` levels passed, with the guide not over. */
+    private static GameSession Guiding(int passed)
+    {
+        GameSession game = GameSession.Returning(passed);
+        game.Seed("GameInfo", "IsGuideOver", "0");
+        return game;
     }
 
     [Fact]

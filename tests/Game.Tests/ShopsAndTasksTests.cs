@@ -115,7 +115,7 @@ public class ShopsAndTasksTests
             game.Seed("PublicInfoList", "EveryDayTaskCurState", "0", 5);
             game.Seed("PublicInfoList", "EveryDayTaskTypeCurNum", "1", 5);
             string output = game.Run("tap AchievementUI", "wait 2", "show EveryDayTask.Items[0]",
-                "click Canvas/AchievementUI/EveryDayTask/Items/Item0/GetBtton", "wait 2", "show UI", "show EveryDayTask");
+                "click Canvas/AchievementUI/EveryDayTask/Items/Item0/GetBtn", "wait 2", "show UI", "show EveryDayTask");
             Assert.Contains("missionDesc = Open a dress box 1", output);
             Assert.Equal("4000", Value(output, "Gold"));
             Assert.Equal("210", Value(output, "Gem"));
