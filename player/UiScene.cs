@@ -13,6 +13,8 @@ using System.Reflection;
 using Devdog.InventorySystem.UI;
 using Slash.Unity.DataBind.Core.Data;
 using Slash.Unity.DataBind.Core.Presentation;
+using Slash.Unity.DataBind.Foundation.Providers.Formatters;
+using Slash.Unity.DataBind.UI.Unity.Setters;
 using SolbeTro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -93,6 +95,7 @@ public static class UiScene
         new GameObject("TimeCountMgr").AddComponent<TimeCountMgr>();
         new GameObject("AchievementCheckManager").AddComponent<AchievementCheckManager>();
         Guide(canvas, controller);
+        Displays(canvas);
         Settings(canvas);
     }
 
@@ -175,7 +178,8 @@ public static class UiScene
 
     /* The lists whose items have their own view script: the achievements and the daily tasks,
        each item with its claim button, shown while the item's award waits to be claimed; the
-       costumes, each selecting its costume when tapped; the partners and the skateboards. */
+       costumes, each selecting its costume when tapped; the partners and the skateboards, each
+       with its effect (ShowEffect plays it for the item's Id) and showing its 3D model. */
     private static void Lists(GameObject canvas)
     {
         ContextMgr contexts = MonoSingletonBase<ContextMgr>.Instance;
@@ -201,8 +205,58 @@ public static class UiScene
         {
             OnClick(view, () => contexts.Dress.TapItem((DressItemContext)view.GetComponent<ContextHolder>().Context));
         });
-        Items(Child(canvas, "PartnerUI/Items"), contexts.Partner.ParterItems, (view, context) => { });
-        Items(Child(canvas, "SkateUI/Items"), contexts.Skate.SkateItems, (view, context) => { });
+        Items(Child(canvas, "PartnerUI/Items"), contexts.Partner.ParterItems, (view, context) =>
+        {
+            Effect(view);
+            Model(view, true).Value = context.Id;
+        });
+        Items(Child(canvas, "SkateUI/Items"), contexts.Skate.SkateItems, (view, context) =>
+        {
+            Effect(view);
+            Model(view, true).Value = context.Id;
+        });
+    }
+
+    /* The pages' displays: the effect that plays on a hero bought or levelled up (the main and
+       hero pages) and on a costume opened or upgraded (the costume page); the hero page's portrait
+       and its hero's 3D model (Role.Model). */
+    private static void Displays(GameObject canvas)
+    {
+        Effect(Child(canvas, "MainUI"));
+        Effect(Child(canvas, "RoleUI"));
+        Effect(Child(canvas, "DressUI"));
+        Child(canvas, "RoleUI/Portrait").AddComponent<SetRoleSprite>();
+        RoleUIContext role = MonoSingletonBase<ContextMgr>.Instance.Role;
+        DataBinding model = Model(Child(canvas, "RoleUI/Model"), false);
+        model.Value = role.Model;
+        role.RegisterListener("Model", name => model.Value = name);
+    }
+
+    /* ShowEffect on that object, its effect (EffectObj) hidden until an event plays it. */
+    private static void Effect(GameObject holder)
+    {
+        Fill(holder.AddComponent<ShowEffect>(), 1).EffectObj.SetActive(false);
+    }
+
+    /* A RawImage showing a 3D model: UI3DModel renders (with a camera named after the holder,
+       `HolderTo2DCamera/Model`) the model that its UI3DNameSetter names. The setter is bound, as
+       the scene serialized it before it wakes, to the model's name or, through
+       ItemIdToModelFormatter, to an item id: the binding returned. */
+    private static DataBinding Model(GameObject holder, bool itemId)
+    {
+        holder.SetActive(false);
+        holder.AddComponent<UI3DModel>();
+        UI3DNameSetter setter = holder.AddComponent<UI3DNameSetter>();
+        setter.Data = new DataBinding();
+        DataBinding bound = setter.Data;
+        if (itemId)
+        {
+            ItemIdToModelFormatter formatter = holder.AddComponent<ItemIdToModelFormatter>();
+            formatter.Argument = bound = new DataBinding();
+            bound.ValueChanged += id => setter.Data.Value = formatter.Value;
+        }
+        holder.SetActive(true);
+        return bound;
     }
 
     /* A list's item views, as Data Bind's items setter makes them from the list's item prefab: a

@@ -247,4 +247,23 @@ public class HeroGearTests
             Assert.Equal("0", game.UserCell("ItemCount", "Count", 40005));
         }
     }
+
+    /* The hero page shows its hero's model and flashes its effect for a second on a level-up; the
+       partner page shows each partner's model and flashes the effect of the partner bought only. */
+    [Fact]
+    public void TheHeroAndPartnerPagesShowTheirModelsAndFlashTheirEffects()
+    {
+        using (GameSession game = GameSession.Returning(3))
+        {
+            string hero = game.Run("call UI.SetPage RoleUI", "call Role.UpOne", "show Canvas/RoleUI/EffectObj", "show ModelTo2DCamera/Hero1", "wait 1", "show Canvas/RoleUI/EffectObj");
+            Assert.Contains("Canvas/RoleUI/EffectObj: active", hero);
+            Assert.Contains("ModelTo2DCamera/Hero1: active", hero);
+            Assert.Contains("Canvas/RoleUI/EffectObj: inactive", hero);
+            string partner = game.Run("call UI.SetPage PartnerUI", "call Partner.ParterItems[1].UpLevel", "show Canvas/PartnerUI/Items/Item1/EffectObj",
+                "show Canvas/PartnerUI/Items/Item0/EffectObj", "show Item1To2DCamera/Partner2");
+            Assert.Contains("Item1/EffectObj: active", partner);
+            Assert.Contains("Item0/EffectObj: inactive", partner);
+            Assert.Contains("Item1To2DCamera/Partner2: active", partner);
+        }
+    }
 }
