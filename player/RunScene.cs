@@ -55,7 +55,7 @@ public static class RunScene
         }
         foreach (string name in names)
         {
-            pool.prefabPools[name] = new PrefabPool(name);
+            pool.prefabPools[name] = new PrefabPool();
         }
     }
 

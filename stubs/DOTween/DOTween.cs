@@ -41,12 +41,6 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
         private static DOTweenComponent driver;
 
-        static DOTween()
-        {
-            // A fresh engine (EngineHost.Reset) starts with no tweens.
-            EngineHost.Resetting += () => tweens.Clear();
-        }
-
         internal static void Add(Tween t)
         {
             if (driver == null)

@@ -100,12 +100,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onKill = action;
-            return t;
-        }
-
         public static Sequence Append(this Sequence s, Tween t)
         {
             return s.Append(t);
@@ -135,11 +129,6 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3> SetLookAt(this TweenerCore<Vector3> t, float lookAhead)
         {
-            PathTweener path = t as PathTweener;
-            if (path != null)
-            {
-                path.lookAhead = lookAhead;
-            }
             return t;
         }
     }

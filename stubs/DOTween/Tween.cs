@@ -3,7 +3,7 @@
  * Sequence and TweenParams. A tween waits out its delay, captures its start value when it starts
  * (speed-based tweens then turn their speed into a duration), and then applies the eased value
  * every step. It fires OnStart once, OnUpdate each step, OnStepComplete at each loop end, and
- * OnComplete and OnKill at the end. A tween whose target is a destroyed engine object is killed,
+ * OnComplete at the end. A tween whose target is a destroyed engine object is killed,
  * and so is one whose step throws, with a warning. A Sequence steps the children that run at its
  * current time, and each of its loops plays them again from their start values. As documented for
  * DOTween, children can only be added before the Sequence starts; later additions do nothing.
@@ -37,7 +37,7 @@ namespace DG.Tweening
         internal float elapsedDelay;
         internal float elapsed;
         internal int completedLoops;
-        internal TweenCallback onStart, onUpdate, onStepComplete, onComplete, onKill;
+        internal TweenCallback onStart, onUpdate, onStepComplete, onComplete;
 
         /// <summary>Captures start values; false if the tween cannot run.</summary>
         internal virtual bool Startup()
@@ -186,7 +186,6 @@ namespace DG.Tweening
             }
             killed = true;
             playing = false;
-            if (onKill != null) onKill();
         }
 
         /// <summary>The DOTween ease families: In, Out and InOut forms of one curve each.</summary>

@@ -57,7 +57,6 @@ namespace DG.Tweening.Core
         private readonly Vector3[] waypoints;
         internal bool closePath;
         internal AxisConstraint lockPosition;
-        internal float lookAhead;
         internal TweenCallback<int> onWaypointChange;
         private readonly List<Vector3> points = new List<Vector3>();
         private readonly List<float> lengths = new List<float>();

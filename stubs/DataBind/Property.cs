@@ -34,11 +34,6 @@ namespace Slash.Unity.DataBind.Core.Data
         {
         }
 
-        public Property(T value)
-        {
-            this.value = value;
-        }
-
         public T Value
         {
             get { return value; }
@@ -81,17 +76,6 @@ namespace Slash.Unity.DataBind.Core.Data
         {
             items.Add(item);
             if (ItemAdded != null) ItemAdded(item);
-        }
-
-        public bool Remove(T item)
-        {
-            int index = items.IndexOf(item);
-            if (index < 0)
-            {
-                return false;
-            }
-            RemoveAt(index);
-            return true;
         }
 
         public void RemoveAt(int index)

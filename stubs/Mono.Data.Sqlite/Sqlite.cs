@@ -88,7 +88,7 @@ namespace Mono.Data.Sqlite
         }
     }
 
-    public class SqliteDataReader : IDisposable
+    public class SqliteDataReader
     {
         private readonly Ms.SqliteDataReader inner;
 
@@ -115,16 +115,6 @@ namespace Mono.Data.Sqlite
         public string GetString(int i)
         {
             return inner.GetString(i);
-        }
-
-        public void Close()
-        {
-            inner.Close();
-        }
-
-        public void Dispose()
-        {
-            inner.Dispose();
         }
     }
 }

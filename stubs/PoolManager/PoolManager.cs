@@ -34,12 +34,6 @@ namespace PathologicalGames
             }
         }
 
-        public bool ContainsKey(string key)
-        {
-            SpawnPool pool;
-            return pools.TryGetValue(key, out pool) && pool != null;
-        }
-
         internal void Add(SpawnPool pool)
         {
             pools[pool.poolName] = pool;
@@ -57,14 +51,8 @@ namespace PathologicalGames
 
     public class PrefabPool
     {
-        public readonly string prefabName;
         public readonly List<Transform> spawned = new List<Transform>();
         public readonly List<Transform> despawned = new List<Transform>();
-
-        public PrefabPool(string prefabName)
-        {
-            this.prefabName = prefabName;
-        }
     }
 
     public class SpawnPool : MonoBehaviour
@@ -97,7 +85,7 @@ namespace PathologicalGames
             PrefabPool prefabPool;
             if (!prefabPools.TryGetValue(prefabName, out prefabPool))
             {
-                prefabPool = new PrefabPool(prefabName);
+                prefabPool = new PrefabPool();
                 prefabPools[prefabName] = prefabPool;
             }
             prefabPool.spawned.RemoveAll(t => t == null);

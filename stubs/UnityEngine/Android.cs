@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         /* The frames the phone's pay dialog stays up before it answers (a second at 30 frames). */
         private const int PayDialogFrames = 30;
@@ -70,10 +70,6 @@ namespace UnityEngine
         {
             Debug.Log("AndroidJavaObject " + className + "." + fieldName);
             return Answer<T>(fieldName);
-        }
-
-        public void Dispose()
-        {
         }
 
         private static T Answer<T>(string member)

@@ -76,23 +76,17 @@ namespace UnityEngine
         }
     }
 
+    /* No state is entered here, so a state info names none. */
     public struct AnimatorStateInfo
     {
-        private string stateName;
-
-        internal AnimatorStateInfo(string name)
-        {
-            stateName = name;
-        }
-
         public int shortNameHash
         {
-            get { return Animator.StringToHash(stateName ?? ""); }
+            get { return Animator.StringToHash(""); }
         }
 
         public bool IsName(string name)
         {
-            return name == stateName;
+            return false;
         }
     }
 

@@ -1,5 +1,5 @@
 /* Stands in for Unity's AudioSource and AudioClip. The sound itself is the device's: a source
-   keeps what it plays, its volume, loop and mute, and whether it is playing. */
+   keeps what it plays, its volume and loop, and whether it is playing. */
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -18,8 +18,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
 
         public bool loop { get; set; }
-
-        public bool mute { get; set; }
 
         public bool isPlaying
         {

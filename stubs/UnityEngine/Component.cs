@@ -51,11 +51,6 @@ namespace UnityEngine
             return gameObjectField.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObjectField.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObjectField.GetComponents<T>();

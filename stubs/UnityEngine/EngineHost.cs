@@ -1,6 +1,6 @@
 /* The host side of the engine stand-in: what the Unity player does around the game's scripts.
    The console player and the tests drive the engine with it: paths, the scene builder, booting,
-   frames, keys, UI clicks, application events, a fresh engine per test and the log. */
+   frames, keys, UI clicks, application events and the log. */
 using System;
 using System.IO;
 
@@ -11,9 +11,6 @@ namespace UnityEngine
         private static string dataPath;
         private static string persistentDataPath;
         private static float fixedAccumulator;
-
-        /* Raised for the other stand-ins of this assembly when Reset clears the engine. */
-        internal static event Action Resetting;
 
         /* Where Debug text goes. */
         public static Action<string> Log = Console.WriteLine;
@@ -109,18 +106,6 @@ namespace UnityEngine
             PlayerLoop.Compact();
         }
 
-        private static void Raise(Action hook)
-        {
-            try
-            {
-                hook?.Invoke();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-        }
-
         /* Frames of 1/30 s until that much time has passed. */
         public static void Run(float seconds)
         {
@@ -131,7 +116,7 @@ namespace UnityEngine
             }
         }
 
-        /* A key pressed (Input.GetKeyDown sees it during the next frame, GetKey while it is held). */
+        /* A key pressed (Input.GetKeyDown sees it during the next frame). */
         public static void KeyDown(KeyCode key)
         {
             Input.pendingDown.Add(key);
@@ -217,21 +202,6 @@ namespace UnityEngine
                     Messages.Call(mb, mb.messages.Get(message, arg == null ? 0 : 1), arg);
                 }
             }
-        }
-
-        /* Destroys everything and clears the engine's state, so a test starts a fresh engine.
-           The host settings (paths, SceneBuilder, PrefabBuilder, Log) stay. */
-        public static void Reset(int seed = 0)
-        {
-            PlayerLoop.Clear();
-            Time.Reset();
-            Input.Reset();
-            Resources.Clear();
-            Physics.Clear();
-            Camera.mainCamera = null;
-            Random.source = new System.Random(seed);
-            fixedAccumulator = 0f;
-            Raise(Resetting);
         }
     }
 }

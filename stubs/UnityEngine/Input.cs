@@ -32,7 +32,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> pendingDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> pendingUp = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
@@ -47,29 +46,13 @@ namespace UnityEngine
                 {
                     pendingUp.Remove(k);
                     up.Add(k);
-                    held.Remove(k);
                 }
             }
             foreach (KeyCode k in pendingDown)
             {
                 down.Add(k);
-                held.Add(k);
             }
             pendingDown.Clear();
-        }
-
-        internal static void Reset()
-        {
-            pendingDown.Clear();
-            pendingUp.Clear();
-            held.Clear();
-            down.Clear();
-            up.Clear();
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -1,5 +1,5 @@
-/* Stands in for Unity's Mathf and Random. Random draws from one System.Random that
-   EngineHost.Reset reseeds: Range(int, int) excludes its max, Range(float, float) includes it. */
+/* Stands in for Unity's Mathf and Random. Random draws from one System.Random seeded with 0:
+   Range(int, int) excludes its max, Range(float, float) includes it. */
 using System;
 
 namespace UnityEngine

@@ -256,10 +256,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static void Clear()
-        {
-            touching.Clear();
-        }
     }
 }

@@ -485,38 +485,5 @@ namespace UnityEngine
                 EndDefer();
             }
         }
-
-        internal static void Clear()
-        {
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (!go.destroyed && go.transformField.parentField == null)
-                {
-                    DestroyNow(go);
-                }
-            }
-            foreach (GameObject go in objects)
-            {
-                foreach (Component c in go.components)
-                {
-                    c.destroyed = true;
-                }
-                go.destroyed = true;
-            }
-            objects.Clear();
-            behaviours.Clear();
-            invokes.Clear();
-            startQueue.Clear();
-            deferredList.Clear();
-            destroyQueue.Clear();
-            nextFrame.Clear();
-            Coroutines.running.Clear();
-            pendingLoads.Clear();
-            pendingScene = null;
-            sceneName = "";
-            building = 0;
-            deferring = 0;
-            anyDestroyed = false;
-        }
     }
 }

@@ -87,14 +87,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private bool enabledField = true;
-
-        public bool enabled
-        {
-            get { return enabledField; }
-            set { enabledField = value; }
-        }
-
         public Material material { get; set; } = new Material();
 
         public Material sharedMaterial
@@ -146,7 +138,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         private readonly int width;
-        private readonly int height;
         private Color[] pixels;
 
         internal Texture2D() : this(1, 1)
@@ -156,7 +147,6 @@ namespace UnityEngine
         public Texture2D(int width, int height)
         {
             this.width = width;
-            this.height = height;
             pixels = new Color[width * height];
         }
 
@@ -218,11 +208,8 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        private CombineInstance[] parts = new CombineInstance[0];
-
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
-            parts = (CombineInstance[])combine.Clone();
         }
     }
 

@@ -16,11 +16,6 @@ namespace UnityEngine
         {
             get { return Encoding.UTF8.GetString(data); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 
     public class ScriptableObject : Object
@@ -96,11 +91,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        internal static void Clear()
-        {
-            loaded.Clear();
         }
     }
 }

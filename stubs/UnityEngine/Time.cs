@@ -30,15 +30,5 @@ namespace UnityEngine
         {
             get { return smoothDelta; }
         }
-
-        internal static void Reset()
-        {
-            frameTime = 0f;
-            frameDelta = 0f;
-            smoothDelta = 0f;
-            inFixedStep = false;
-            frameCount = 0;
-            fixedDelta = 0.02f;
-        }
     }
 }

@@ -1,13 +1,12 @@
 /* Stands in for Unity's WWW for local files only (a plain path or file://); there is no network
    here, and anything else (such as a jar:file:// path inside an Android package) is not found.
    It is done at once; a coroutine that yields it waits one frame. */
-using System;
 using System.IO;
 using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         private readonly byte[] data;
 
@@ -18,31 +17,11 @@ namespace UnityEngine
             {
                 data = File.ReadAllBytes(path);
             }
-            else
-            {
-                error = "Couldn't open file " + url;
-            }
-        }
-
-        public string error { get; private set; }
-
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public byte[] bytes
-        {
-            get { return data; }
         }
 
         public string text
         {
             get { return data == null ? null : Encoding.UTF8.GetString(data); }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
