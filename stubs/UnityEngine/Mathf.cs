@@ -1,5 +1,6 @@
-/* Stands in for Unity's Mathf and Random. Random draws from one System.Random seeded with 0:
-   Range(int, int) excludes its max, Range(float, float) includes it. */
+/* Stands in for Unity's Mathf and Random. Random draws from one System.Random, seeded anew at
+   each launch as the engine does (InitState sets the seed): Range(int, int) excludes its max,
+   Range(float, float) includes it. */
 using System;
 
 namespace UnityEngine
@@ -88,7 +89,12 @@ namespace UnityEngine
 
     public class Random
     {
-        internal static System.Random source = new System.Random(0);
+        private static System.Random source = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            source = new System.Random(seed);
+        }
 
         public static int Range(int min, int max)
         {

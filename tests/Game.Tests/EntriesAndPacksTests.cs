@@ -142,8 +142,9 @@ public class EntriesAndPacksTests
         }
     }
 
-    /* Three costumes go on an expedition (the first is lucky: half of its hours); once it is due
-       (the next start, its end saved in the past), collecting grants its rewards and frees them. */
+    /* Three costumes go on an expedition to the window drawn with seed 0 (the first is lucky: half
+       of its hours); once it is due (the next start, its end saved in the past), collecting grants
+       its rewards and frees them. */
     [Fact]
     public void WorldWindowExpeditionWithThreeCostumesIsCollectedWhenDue()
     {
@@ -151,6 +152,7 @@ public class EntriesAndPacksTests
         const string costume = "click Canvas/WorldWindowDress/itemContent/WorldWindowDressItem(Clone)";
         using (GameSession first = GameSession.Returning())
         {
+            first.InitRandom(0);
             for (int id = 1; id <= 3; id++)
             {
                 first.Seed("DressList", "Level", "1", id);

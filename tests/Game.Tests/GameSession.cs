@@ -106,6 +106,12 @@ public sealed class GameSession : IDisposable
         });
     }
 
+    /* Seeds the engine's Random (Random.InitState), for a test that needs the same draw each run. */
+    public void InitRandom(int seed)
+    {
+        context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Random", true).GetMethod("InitState").Invoke(null, new object[] { seed });
+    }
+
     /* A cell of the saved user database: the column of the row with that Id, or of the only row. */
     public string UserCell(string table, string column, int? id = null)
     {

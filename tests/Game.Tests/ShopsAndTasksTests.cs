@@ -358,4 +358,22 @@ public class ShopsAndTasksTests
             Assert.Equal(DateTime.Now.Date, new DateTime(long.Parse(game.UserCell("GameInfo", "LastRefreshTime"))).Date);
         }
     }
+
+    /* The engine seeds its random numbers anew at each launch: two games on a new day draw their
+       own daily tasks and glory-shop day items. */
+    [Fact]
+    public void EachLaunchDrawsItsOwnDailyTasksAndGloryShopItems()
+    {
+        string[] draws = new string[2];
+        for (int i = 0; i < draws.Length; i++)
+        {
+            using (GameSession game = GameSession.Returning())
+            {
+                game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.AddDays(-1).Ticks.ToString());
+                string output = game.Run("tap AchievementUI", "wait 2", "show EveryDayTask", "call Main.IntoWujin", "show GloryShop");
+                draws[i] = Value(output, "Items") + " " + Value(output, "DayItems");
+            }
+        }
+        Assert.NotEqual(draws[0], draws[1]);
+    }
 }
