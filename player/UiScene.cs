@@ -240,8 +240,9 @@ public static class UiScene
     }
 
     /* The settings window, opened by the main page's settings button: its holder makes the
-       GameSettingContext (exit, more games), its sliders are bound to UI.Gameyinyue/Gameyinxiao;
-       its about button opens the about window. The main page's marquee of HourseRaceLamp lines. */
+       GameSettingContext (exit, more games); its about button opens the about window (its volume
+       sliders, for UI.Gameyinyue/Gameyinxiao, are not placed). The main page's marquee of
+       HourseRaceLamp lines. */
     private static void Settings(GameObject canvas)
     {
         GameObject setting = Child(canvas, "Setting");
