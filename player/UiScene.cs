@@ -146,13 +146,15 @@ public static class UiScene
         WorldWindowMono worldWindow = Child(canvas, "WorldWindowUI/WorldWindow").AddComponent<WorldWindowMono>();
         worldWindow.contextHolder = canvas.transform.Find("WorldWindowUI").GetComponent<ContextHolder>();
         c.WorldWindowMono = Fill(worldWindow, 3);
-        // The three costume seats open the costume picker; the button starts or collects.
+        // The three costume seats open the costume picker; the button starts or collects; the
+        // refresh button draws another expedition for 3 gems.
         for (int i = 0; i < 3; i++)
         {
             int seat = i;
             OnClick(worldWindow.selectableButtons[i].gameObject, () => worldWindow.ClickSelectable(seat));
         }
         OnClick(worldWindow.btn.gameObject, worldWindow.ClickBtn);
+        OnClick(Child(worldWindow.gameObject, "RefreshBtn"), worldWindow.Refresh);
         // The buttons bound to the panels' scripts: the chests' slide button and open buttons (1-4),
         // the power shop's close button, the activity award's confirm button.
         TreasureChestsMono chests = Fill(worldWindow.TreasureChestsMono, 4);

@@ -5,6 +5,7 @@
  * guide over) plays them.
  */
 using System;
+using System.Linq;
 using Xunit;
 
 public class EntriesAndPacksTests
@@ -189,6 +190,27 @@ public class EntriesAndPacksTests
             string output = game.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "show Canvas/Win/Tip");
             Assert.Contains("沟通需3个时装作为祭品", output);
             Assert.Contains("BtnTxt = 沟通", game.Run("show Canvas/WorldWindowUI/WorldWindow"));
+        }
+    }
+
+    /* The refresh button gives up the window's expedition for another drawn at once, for 3 gems;
+       short of gems it is refused. */
+    [Fact]
+    public void WorldWindowRefreshDrawsAnotherExpeditionForThreeGems()
+    {
+        const string refresh = "click Canvas/WorldWindowUI/WorldWindow/RefreshBtn";
+        using (GameSession game = GameSession.Returning())
+        {
+            game.Seed("GameInfo", "Gem", "3");
+            game.Run("tap WorldWindowUI", "wait 2");
+            Func<int> drawn = () => Enumerable.Range(1, 4).Single(id => game.UserCell("PublicInfoList", "WorldWindowState", id) != "0");
+            string created = game.UserCell("PublicInfoList", "WorldWindowCreateTime", drawn());
+            game.Run(refresh);
+            Assert.Equal("0", game.UserCell("GameInfo", "Gem"));
+            string again = game.UserCell("PublicInfoList", "WorldWindowCreateTime", drawn());
+            Assert.True(long.Parse(again) > long.Parse(created));
+            Assert.Contains("钻石不足", game.Run(refresh, "show Canvas/Win/Tip"));
+            Assert.Equal(again, game.UserCell("PublicInfoList", "WorldWindowCreateTime", drawn()));
         }
     }
 
