@@ -4,11 +4,12 @@
  * one typed command a line, as a phone's screen and keys would give them:
  *   key K | hold K | release K      a key (Space, A, X, C, B, Escape...)
  *   tap NAME                        an EasyTouch tap on a scene object (path or name)
+ *   swipe DX                        an EasyTouch swipe across the screen, DX pixels sideways
  *   click PATH                      a click on a UI object
  *   call CONTEXT.METHOD [ARG]       a button bound to a context method (Main.rightBtn, Dress.DressItems[1].TapDressItem;
  *                                   CONTEXT may be a scene object's path: the context its holder shows)
  *   wait SECONDS                    run the loop
- *   show CONTEXT | show PATH        a context's properties, or a scene object's position, texts and bars
+ *   show CONTEXT | show PATH        a context's properties, or a scene object's position (a body's, a camera's), texts and bars
  *   pause | resume                  the app goes to the background (focus lost, paused) or comes back
  *   quit                            close the game (it saves on quit)
  * It prints the game's log and each page change ("page: MainUI").
@@ -28,7 +29,7 @@ using UnityEngine.UI;
 public class Session
 {
     private const float FrameTime = 1f / 30f;
-    private const string Usage = "usage: key K | hold K | release K | tap NAME | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | pause | resume | quit";
+    private const string Usage = "usage: key K | hold K | release K | tap NAME | swipe DX | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | pause | resume | quit";
 
     private readonly TextWriter output;
     private bool pageShown;
@@ -77,6 +78,7 @@ public class Session
         string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
         KeyCode key;
         float seconds;
+        float dx;
         switch (parts[0])
         {
             case "key":
@@ -115,6 +117,14 @@ public class Session
                 {
                     EngineHost.Click(target);
                 }
+                break;
+            case "swipe":
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+                {
+                    output.WriteLine(Usage);
+                    return true;
+                }
+                EasyTouch.RaiseSwipe(new Vector2(dx, 0f));
                 break;
             case "call":
             case "show":
@@ -270,7 +280,8 @@ public class Session
 
     /* show CONTEXT: "Name = value" per public property; show PATH: the object's state, then the
        context its holder shows (a window's or page's) or else its position if it is a body (it
-       holds a collider), the texts under it and the fill of the bars under it that are not full. */
+       holds a collider) or a camera, the texts under it and the fill of the bars under it that are
+       not full. */
     private void Show(string arg)
     {
         object context = Resolve(arg);
@@ -304,7 +315,7 @@ public class Session
             output.WriteLine("no context or object " + arg);
             return;
         }
-        if (go.GetComponents<Collider>().Length > 0)
+        if (go.GetComponents<Collider>().Length > 0 || go.GetComponents<Camera>().Length > 0)
         {
             output.WriteLine("  position = " + go.transform.position);
         }

@@ -114,6 +114,19 @@ public class AppAndMainTests
         }
     }
 
+    /* A swipe pans the main scene's camera against the finger (0.01 a pixel), no further than the
+       buildings at either end. */
+    [Fact]
+    public void ASwipePansTheMainSceneCameraBetweenTheBuildings()
+    {
+        using (GameSession game = GameSession.Returning(1))
+        {
+            Assert.Contains("position = (0.0, 1.0, -6.0)", game.Run("show MainScene/MainCamera"));
+            Assert.Contains("position = (1.9, 1.0, -6.0)", game.Run("swipe -200", "wait 1", "show MainScene/MainCamera"));
+            Assert.Contains("position = (-1.9, 1.0, -6.0)", game.Run("swipe 1000", "wait 2", "show MainScene/MainCamera"));
+        }
+    }
+
     [Fact]
     public void PagesGoBackInTurnAndGoToButtonsOpenTheirPages()
     {
