@@ -18,11 +18,13 @@ public class ShopsAndTasksTests
         return matches[matches.Count - 1].Groups[1].Value.Trim();
     }
 
+    /* The paid draw is drawn with seed 0 (no gold among its prizes). */
     [Fact]
     public void DiceFreeDrawStartsItsTimerThenTheDrawIsPaid()
     {
         using (GameSession game = GameSession.Returning())
         {
+            game.InitRandom(0);
             string free = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("page: DressDiceUI", free);
             Assert.Equal("3000", Value(free, "Gold"));
