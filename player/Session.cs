@@ -5,7 +5,7 @@
  *   key K | hold K | release K      a key (Space, A, X, C, B, Escape...)
  *   tap NAME                        an EasyTouch tap on a scene object (path or name)
  *   swipe DX                        an EasyTouch swipe across the screen, DX pixels sideways
- *   click PATH                      a click on a UI object
+ *   click PATH                      a click on a UI object (a step NAME[N]: the N-th child of that name)
  *   call CONTEXT.METHOD [ARG]       a button bound to a context method (Main.rightBtn, Dress.DressItems[1].TapDressItem;
  *                                   CONTEXT may be a scene object's path: the context its holder shows)
  *   wait SECONDS                    run the loop
@@ -104,8 +104,8 @@ public class Session
                 break;
             case "tap":
             case "click":
-                GameObject target = GameObject.Find(arg);
-                if (target == null)
+                GameObject target = FindAny(arg);
+                if (target == null || !target.activeInHierarchy)
                 {
                     output.WriteLine("no active object " + arg);
                 }
@@ -336,18 +336,26 @@ public class Session
     }
 
     /* An object by path, inactive ones included: the first part found active, the rest walked
-       down the children (Transform.Find would make missing ones). */
+       down the children (Transform.Find would make missing ones); a part after the first that ends
+       in [N] is the N-th (from 0) of the children of that name, else the first. */
     private static GameObject FindAny(string path)
     {
         string[] parts = path.Split('/');
         GameObject go = GameObject.Find(parts[0]);
         for (int i = 1; i < parts.Length && go != null; i++)
         {
+            string name = parts[i];
+            int open = name.LastIndexOf('[');
+            int index = 0;
+            if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index))
+            {
+                name = name.Substring(0, open);
+            }
             Transform parent = go.transform;
             go = null;
             for (int c = 0; c < parent.childCount; c++)
             {
-                if (parent.GetChild(c).name == parts[i])
+                if (parent.GetChild(c).name == name && index-- == 0)
                 {
                     go = parent.GetChild(c).gameObject;
                     break;

@@ -299,21 +299,22 @@ public class ShopsAndTasksTests
         }
     }
 
+    /* The third of the shop's three items: 60 power for half of 600 gems. */
     [Fact]
     public void PowerShopSellsAtHalfPriceThenOffersGems()
     {
         using (GameSession game = GameSession.Returning())
         {
-            game.Seed("GameInfo", "Gem", "15");
-            const string buy = "click Canvas/PowerShop/itemContent/PowerShopItem(Clone)/BuyBtn";
+            game.Seed("GameInfo", "Gem", "305");
+            const string buy = "click Canvas/PowerShop/itemContent/PowerShopItem(Clone)[2]/BuyBtn";
             string output = game.Run("call UI.ShowPowerShop", buy, "show UI", "show Canvas/PowerShop");
             Assert.Equal("5", Value(output, "Gem"));
-            Assert.Equal("15", Value(output, "Power"));
+            Assert.Equal("70", Value(output, "Power"));
             Assert.Equal("4", Value(output, "  leftCount"));
             Assert.Equal("4", game.UserCell("GameInfo", "PowerShopBanJiaLeftCount"));
             string shortOfGems = game.Run(buy, "show UI");
             Assert.Equal("5", Value(shortOfGems, "Gem"));
-            Assert.Equal("15", Value(shortOfGems, "Power"));
+            Assert.Equal("70", Value(shortOfGems, "Power"));
         }
     }
 
