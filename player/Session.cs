@@ -4,11 +4,12 @@
  * one typed command a line, as a phone's screen and keys would give them:
  *   key K | hold K | release K      a key (Space, A, X, C, B, Escape...)
  *   tap NAME                        an EasyTouch tap on a scene object (path or name)
- *   click PATH                      a click on a UI object
+ *   swipe DX                        an EasyTouch swipe across the screen, DX pixels sideways
+ *   click PATH                      a click on a UI object (a step NAME[N]: the N-th child of that name)
  *   call CONTEXT.METHOD [ARG]       a button bound to a context method (Main.rightBtn, Dress.DressItems[1].TapDressItem;
  *                                   CONTEXT may be a scene object's path: the context its holder shows)
  *   wait SECONDS                    run the loop
- *   show CONTEXT | show PATH        a context's properties, or a scene object's position, texts and bars
+ *   show CONTEXT | show PATH        a context's properties, or a scene object's position (a body's, a camera's), texts and bars
  *   pause | resume                  the app goes to the background (focus lost, paused) or comes back
  *   quit                            close the game (it saves on quit)
  * It prints the game's log and each page change ("page: MainUI").
@@ -28,7 +29,7 @@ using UnityEngine.UI;
 public class Session
 {
     private const float FrameTime = 1f / 30f;
-    private const string Usage = "usage: key K | hold K | release K | tap NAME | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | pause | resume | quit";
+    private const string Usage = "usage: key K | hold K | release K | tap NAME | swipe DX | click PATH | call CONTEXT.METHOD [ARG] | wait SECONDS | show CONTEXT|PATH | pause | resume | quit";
 
     private readonly TextWriter output;
     private bool pageShown;
@@ -77,6 +78,7 @@ public class Session
         string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
         KeyCode key;
         float seconds;
+        float dx;
         switch (parts[0])
         {
             case "key":
@@ -102,8 +104,8 @@ public class Session
                 break;
             case "tap":
             case "click":
-                GameObject target = GameObject.Find(arg);
-                if (target == null)
+                GameObject target = FindAny(arg);
+                if (target == null || !target.activeInHierarchy)
                 {
                     output.WriteLine("no active object " + arg);
                 }
@@ -115,6 +117,14 @@ public class Session
                 {
                     EngineHost.Click(target);
                 }
+                break;
+            case "swipe":
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+                {
+                    output.WriteLine(Usage);
+                    return true;
+                }
+                EasyTouch.RaiseSwipe(new Vector2(dx, 0f));
                 break;
             case "call":
             case "show":
@@ -270,7 +280,8 @@ public class Session
 
     /* show CONTEXT: "Name = value" per public property; show PATH: the object's state, then the
        context its holder shows (a window's or page's) or else its position if it is a body (it
-       holds a collider), the texts under it and the fill of the bars under it that are not full. */
+       holds a collider) or a camera, the texts under it and the fill of the bars under it that are
+       not full. */
     private void Show(string arg)
     {
         object context = Resolve(arg);
@@ -304,7 +315,7 @@ public class Session
             output.WriteLine("no context or object " + arg);
             return;
         }
-        if (go.GetComponents<Collider>().Length > 0)
+        if (go.GetComponents<Collider>().Length > 0 || go.GetComponents<Camera>().Length > 0)
         {
             output.WriteLine("  position = " + go.transform.position);
         }
@@ -325,18 +336,26 @@ public class Session
     }
 
     /* An object by path, inactive ones included: the first part found active, the rest walked
-       down the children (Transform.Find would make missing ones). */
+       down the children (Transform.Find would make missing ones); a part after the first that ends
+       in [N] is the N-th (from 0) of the children of that name, else the first. */
     private static GameObject FindAny(string path)
     {
         string[] parts = path.Split('/');
         GameObject go = GameObject.Find(parts[0]);
         for (int i = 1; i < parts.Length && go != null; i++)
         {
+            string name = parts[i];
+            int open = name.LastIndexOf('[');
+            int index = 0;
+            if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index))
+            {
+                name = name.Substring(0, open);
+            }
             Transform parent = go.transform;
             go = null;
             for (int c = 0; c < parent.childCount; c++)
             {
-                if (parent.GetChild(c).name == parts[i])
+                if (parent.GetChild(c).name == name && index-- == 0)
                 {
                     go = parent.GetChild(c).gameObject;
                     break;

@@ -149,13 +149,15 @@ public static class UiScene
         WorldWindowMono worldWindow = Child(canvas, "WorldWindowUI/WorldWindow").AddComponent<WorldWindowMono>();
         worldWindow.contextHolder = canvas.transform.Find("WorldWindowUI").GetComponent<ContextHolder>();
         c.WorldWindowMono = Fill(worldWindow, 3);
-        // The three costume seats open the costume picker; the button starts or collects.
+        // The three costume seats open the costume picker; the button starts or collects; the
+        // refresh button draws another expedition for 3 gems.
         for (int i = 0; i < 3; i++)
         {
             int seat = i;
             OnClick(worldWindow.selectableButtons[i].gameObject, () => worldWindow.ClickSelectable(seat));
         }
         OnClick(worldWindow.btn.gameObject, worldWindow.ClickBtn);
+        OnClick(Child(worldWindow.gameObject, "RefreshBtn"), worldWindow.Refresh);
         // The buttons bound to the panels' scripts: the chests' slide button and open buttons (1-4),
         // the power shop's close button, the activity award's confirm button.
         TreasureChestsMono chests = Fill(worldWindow.TreasureChestsMono, 4);
@@ -303,8 +305,9 @@ public static class UiScene
     }
 
     /* The settings window, opened by the main page's settings button: its holder makes the
-       GameSettingContext (exit, more games), its sliders are bound to UI.Gameyinyue/Gameyinxiao;
-       its about button opens the about window. The main page's marquee of HourseRaceLamp lines. */
+       GameSettingContext (exit, more games); its about button opens the about window (its volume
+       sliders, for UI.Gameyinyue/Gameyinxiao, are not placed). The main page's marquee of
+       HourseRaceLamp lines. */
     private static void Settings(GameObject canvas)
     {
         GameObject setting = Child(canvas, "Setting");

@@ -18,11 +18,13 @@ public class ShopsAndTasksTests
         return matches[matches.Count - 1].Groups[1].Value.Trim();
     }
 
+    /* The paid draw is drawn with seed 0 (no gold among its prizes). */
     [Fact]
     public void DiceFreeDrawStartsItsTimerThenTheDrawIsPaid()
     {
         using (GameSession game = GameSession.Returning())
         {
+            game.InitRandom(0);
             string free = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("page: DressDiceUI", free);
             Assert.Equal("3000", Value(free, "Gold"));
@@ -326,21 +328,22 @@ public class ShopsAndTasksTests
         }
     }
 
+    /* The third of the shop's three items: 60 power for half of 600 gems. */
     [Fact]
     public void PowerShopSellsAtHalfPriceThenOffersGems()
     {
         using (GameSession game = GameSession.Returning())
         {
-            game.Seed("GameInfo", "Gem", "15");
-            const string buy = "click Canvas/PowerShop/itemContent/PowerShopItem(Clone)/BuyBtn";
+            game.Seed("GameInfo", "Gem", "305");
+            const string buy = "click Canvas/PowerShop/itemContent/PowerShopItem(Clone)[2]/BuyBtn";
             string output = game.Run("call UI.ShowPowerShop", buy, "show UI", "show Canvas/PowerShop");
             Assert.Equal("5", Value(output, "Gem"));
-            Assert.Equal("15", Value(output, "Power"));
+            Assert.Equal("70", Value(output, "Power"));
             Assert.Equal("4", Value(output, "  leftCount"));
             Assert.Equal("4", game.UserCell("GameInfo", "PowerShopBanJiaLeftCount"));
             string shortOfGems = game.Run(buy, "show UI");
             Assert.Equal("5", Value(shortOfGems, "Gem"));
-            Assert.Equal("15", Value(shortOfGems, "Power"));
+            Assert.Equal("70", Value(shortOfGems, "Power"));
         }
     }
 
@@ -386,5 +389,23 @@ public class ShopsAndTasksTests
             Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 11));
             Assert.Equal(DateTime.Now.Date, new DateTime(long.Parse(game.UserCell("GameInfo", "LastRefreshTime"))).Date);
         }
+    }
+
+    /* The engine seeds its random numbers anew at each launch: two games on a new day draw their
+       own daily tasks and glory-shop day items. */
+    [Fact]
+    public void EachLaunchDrawsItsOwnDailyTasksAndGloryShopItems()
+    {
+        string[] draws = new string[2];
+        for (int i = 0; i < draws.Length; i++)
+        {
+            using (GameSession game = GameSession.Returning())
+            {
+                game.Seed("GameInfo", "LastRefreshTime", DateTime.Now.AddDays(-1).Ticks.ToString());
+                string output = game.Run("tap AchievementUI", "wait 2", "show EveryDayTask", "call Main.IntoWujin", "show GloryShop");
+                draws[i] = Value(output, "Items") + " " + Value(output, "DayItems");
+            }
+        }
+        Assert.NotEqual(draws[0], draws[1]);
     }
 }
