@@ -97,6 +97,26 @@ public static class RunPrefabs
             case "InterruptedRoad":
                 Road(prefab, true);
                 break;
+            case "RopeRoad":
+                // A rope over the road, above a running role's head: a jump reaches it and the role
+                // hangs from it (HangTriggerPoint) until it jumps off ahead or has passed it.
+                Road(prefab, false);
+                GameObject rope = Child(prefab, "Rope", new Vector3(10f, 0f, 0f));
+                Trigger(rope, "RoadTriggerPoint", new Vector3(0f, 4.5f, 0f), new Vector3(8f, 3f, 4f));
+                HangTriggerPoint hang = rope.AddComponent<HangTriggerPoint>();
+                hang.jumpDelta = new Vector3(6f, 8f, 0f);
+                break;
+            case "SlingRoad":
+                // A sling from a pivot high above the road: the role that runs into it is taken up to
+                // hang 8 below the pivot, clear of the trigger (SlingTriggerPoint), until a jump
+                // flings it ahead.
+                Road(prefab, false);
+                GameObject sling = Child(prefab, "Sling", new Vector3(10f, 0f, 0f));
+                Trigger(sling, "RoadTriggerPoint", new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 4f));
+                SlingTriggerPoint slingPoint = sling.AddComponent<SlingTriggerPoint>();
+                slingPoint.slingObj = Child(sling, "Pivot", new Vector3(2f, 9f, 0f)).transform;
+                slingPoint.jumpDelta = new Vector3(6f, 10f, 0f);
+                break;
             case "CoinProp":
             case "SmallCoinProp":
                 Coin(prefab, CoinProp.CoinPropType.SmallCoin, 1);

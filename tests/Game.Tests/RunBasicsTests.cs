@@ -1,9 +1,9 @@
 /*
  * The run itself (jobs R1-R8, R22, R24, S5): a run starts from a level, endless or find gem and
- * the role runs; the level streams in; jump, double jump and glide; attack, combos and drops;
- * treading on a monster; damage from obstacles, pits and over time, and the shield; coins, score,
- * collectables and the magnet; the HUD; the tutorial on level 1; the pause when the app loses
- * focus. Each through the player's commands, as a new or a returning player plays them.
+ * the role runs; the level streams in; jump, double jump, the rope and the sling, and glide;
+ * attack, combos and drops; treading on a monster; damage from obstacles, pits and over time, and
+ * the shield; coins, score, collectables and the magnet; the HUD; the tutorial on level 1; the
+ * pause when the app loses focus. Each through the player's commands, as a new or a returning player plays them.
  */
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -92,6 +92,28 @@ public class RunBasicsTests
             Assert.True(Role(game.Run("key Space", "wait 0.3", "show Player"))[1] < twice);
             Assert.Equal(0f, Role(game.Run("wait 1", "show Player"))[1]);
             Assert.True(Role(game.Run("click Canvas/GameUI/Game/BottomPanel/ButtonJump", "wait 0.2", "show Player"))[1] > 1f);
+        }
+    }
+
+    /* Level 13 lays a rope over the road and then a sling (SectionData 38). A jump reaches the
+       rope and the role hangs, held at its height, till a jump takes it off; the role that runs
+       into the sling is taken up and held till a jump flings it ahead onto the road. */
+    [Fact]
+    public void TheRopeHoldsTheJumpingRoleAndTheSlingFlingsIt()
+    {
+        using (GameSession game = GameSession.Returning(19))
+        {
+            game.Run(GameSession.Level(13));
+            float caught = Role(game.Run("wait 31.6", "key Space", "wait 0.4", "show Player"))[1];
+            Assert.InRange(Role(game.Run("wait 0.2", "show Player"))[1], 2f, caught + 0.1f);
+            Assert.True(Role(game.Run("key Space", "wait 0.6", "show Player"))[1] > 5f);
+            Assert.InRange(Role(game.Run("wait 2", "show Player"))[1], 0f, 0.1f);
+            float[] sling = Role(game.Run("wait 4", "show Player"));
+            Assert.Equal(1f, sling[1]);
+            Assert.Equal(sling, Role(game.Run("wait 2", "show Player")));
+            float[] landed = Role(game.Run("key Space", "wait 2.5", "show Player"));
+            Assert.Equal(0f, landed[1]);
+            Assert.True(landed[0] > sling[0] + 10f);
         }
     }
 
