@@ -17,7 +17,10 @@ using Debug = UnityEngine.Debug;
 
 public class EffectMgr : MonoSingletonBase<EffectMgr>
 {
-    public override void Init() { }
+    public override void Init()
+    {
+    }
+
     public void ShowBoxEffect(Sprite boxSprite, Transform parent,
        List<int> itmeIds, List<int> ItemCounts, Action OnFinish)
     {

@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Devdog.InventorySystem;
 using Devdog.InventorySystem.UI;
 using SolbeTro;
 using Slash.Unity.DataBind.Core.Data;

@@ -1,8 +1,7 @@
 /*
- * Model of the time-limited egg activity (砸蛋). No table or saved column of the game names the
- * egg's contents, so the model keeps only whether the egg box has popped up today, saved in
- * GameInfo's ActivityEggShowed: the daily reset (RefreshController.Refresh) clears it and
- * ActivityEggMono.CheckShow sets it.
+ * Model of the time-limited egg activity (砸蛋): whether the egg box has popped up today, saved in
+ * GameInfo's ActivityEggShowed. The daily reset (RefreshController.Refresh) clears it and
+ * ActivityEggMono.CheckShow sets it, so the box pops once a day.
  */
 namespace SolbeTro
 {

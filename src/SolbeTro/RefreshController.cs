@@ -6,7 +6,10 @@ namespace SolbeTro
 {
     public class RefreshController : MonoSingletonBase<RefreshController>
     {
-        public override void Init() { }
+        public override void Init()
+        {
+        }
+
         public void Refresh()
         {
             Singleton<EveryDayTaskModel>.Instance.RefreshEveryDayTask(true);
