@@ -1,10 +1,10 @@
 /*
  * The start point of a PathProp (its child StartPathTriggerPoint). InitPathPoints gathers the
- * path from the PathProp: its hangPath points, or else its startPos and endPos, all local to the
- * prop. When the role enters, it is sent along the path in world space over time seconds, flying
- * on a FlyPathProp, hanging from the balloon on a HangPathProp and sliding on any other. Once the
- * path time has run (paused with the game, as the role's path tween is) the role leaves the path
- * and the prop goes back to the pool.
+ * path from the PathProp: its hangPath points, local to the prop. When the role enters, it is
+ * sent along the path in world space over time seconds, flying on a FlyPathProp, hanging from
+ * the balloon on a HangPathProp and sliding on any other. Once the path time has run (paused
+ * with the game, as the role's path tween is) the role leaves the path and the prop goes back to
+ * the pool.
  */
 using System.Collections;
 using UnityEngine;
@@ -22,14 +22,7 @@ namespace SolbeTro
         public void InitPathPoints()
         {
             pathProp = GetComponentInParent<PathProp>();
-            if (pathProp.hangPath != null && pathProp.hangPath.Length > 1)
-            {
-                localPoints = pathProp.hangPath;
-            }
-            else
-            {
-                localPoints = new Vector3[] { pathProp.startPos, pathProp.endPos };
-            }
+            localPoints = pathProp.hangPath;
 
             if (pathProp is FlyPathProp)
             {

@@ -20,7 +20,7 @@ namespace SolbeTro
                 return;
             }
 
-            string[] pointStrs = string.IsNullOrEmpty(otherInfo) ? new string[0] : otherInfo.Split(';');
+            string[] pointStrs = otherInfo.Split(';');
             Vector3[] points = new Vector3[pointStrs.Length];
             for (int i = 0; i < pointStrs.Length; i++)
             {
@@ -28,8 +28,8 @@ namespace SolbeTro
                 points[i] = new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
             }
             pathProp.hangPath = points;
-            pathProp.startPos = points.Length > 0 ? points[0] : Vector3.zero;
-            pathProp.endPos = points.Length > 0 ? points[points.Length - 1] : Vector3.zero;
+            pathProp.startPos = points[0];
+            pathProp.endPos = points[points.Length - 1];
         }
     }
 }
