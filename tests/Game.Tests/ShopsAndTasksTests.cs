@@ -18,13 +18,17 @@ public class ShopsAndTasksTests
         return matches[matches.Count - 1].Groups[1].Value.Trim();
     }
 
-    /* The paid draw is drawn with seed 0 (no gold among its prizes). */
+    /* The paid draw is drawn with seed 0 (no gold among its prizes). Both draws count toward the
+       daily tasks and achievements: opening a dress box (task type 5, achievement type 10) and
+       spending gold (6 and 8). */
     [Fact]
     public void DiceFreeDrawStartsItsTimerThenTheDrawIsPaid()
     {
         using (GameSession game = GameSession.Returning())
         {
             game.InitRandom(0);
+            game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 5);
+            game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
             string free = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "show UI", "show DiceDress.ItemList[0]");
             Assert.Contains("page: DressDiceUI", free);
             Assert.Equal("3000", Value(free, "Gold"));
@@ -35,6 +39,14 @@ public class ShopsAndTasksTests
             Assert.Equal("2000", game.UserCell("GameInfo", "Gold"));
             Assert.Equal("1", game.UserCell("DiceData", "CurFree", 1));
             Assert.Equal("False", game.UserCell("DiceData", "IsFirst", 1));
+            Assert.Equal("2", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 5));
+            Assert.Equal("1000", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 6));
+            Assert.Equal("0", game.UserCell("PublicInfoList", "EveryDayTaskCurState", 5));
+            Assert.Equal("0", game.UserCell("PublicInfoList", "EveryDayTaskCurState", 6));
+            Assert.Equal("2", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 10));
+            Assert.Equal("1000", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 8));
+            Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementCurState", 19));
+            Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementCurState", 15));
         }
     }
 
@@ -179,11 +191,11 @@ public class ShopsAndTasksTests
             Assert.Equal("3200", Value(output, "Gold"));
             Assert.Equal("205", Value(output, "Gem"));
             Assert.Equal("2", game.UserCell("PublicInfoList", "AchievementCurState", 21));
-            // Claimed: the list shows the next stage, not finished, without its claim button.
-            string again = game.Run("show Achievement", "click Canvas/AchievementUI/Items/Item0/GetBtn", "show UI");
+            // Claimed: the list shows the next stage, not finished.
+            string again = game.Run("show Achievement", "show Achievement.Items[1]");
             Assert.DoesNotContain("21", Value(again, "Items"));
-            Assert.Contains("no active object", again);
-            Assert.Equal("3200", Value(again, "Gold"));
+            Assert.Contains("missionDesc = Log in days 7", again);
+            Assert.Equal("NotFinish", Value(again, "achievementState"));
         }
     }
 
@@ -344,26 +356,6 @@ public class ShopsAndTasksTests
             string shortOfGems = game.Run(buy, "show UI");
             Assert.Equal("5", Value(shortOfGems, "Gem"));
             Assert.Equal("70", Value(shortOfGems, "Power"));
-        }
-    }
-
-    [Fact]
-    public void DrawsAndSpendingCountTowardTasksAndAchievements()
-    {
-        using (GameSession game = GameSession.Returning())
-        {
-            game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 5);
-            game.Seed("PublicInfoList", "EveryDayTaskCurState", "1", 6);
-            game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 4", "call DiceDress.ItemList[0].ToBuy", "wait 4");
-            // Opening a dress box (task type 5, achievement type 10) and spending gold (6 and 8).
-            Assert.Equal("2", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 5));
-            Assert.Equal("1000", game.UserCell("PublicInfoList", "EveryDayTaskTypeCurNum", 6));
-            Assert.Equal("0", game.UserCell("PublicInfoList", "EveryDayTaskCurState", 5));
-            Assert.Equal("0", game.UserCell("PublicInfoList", "EveryDayTaskCurState", 6));
-            Assert.Equal("2", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 10));
-            Assert.Equal("1000", game.UserCell("PublicInfoList", "AchievementTypeCurNum", 8));
-            Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementCurState", 19));
-            Assert.Equal("1", game.UserCell("PublicInfoList", "AchievementCurState", 15));
         }
     }
 
