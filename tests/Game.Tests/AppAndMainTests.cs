@@ -41,6 +41,7 @@ public class AppAndMainTests
             Assert.DoesNotContain("page: MainUI", back);
             Assert.Contains("page: SelectLevelUI", back);
             Assert.Contains("CurLevel = 2", game.Run("show SelectLevel"));
+            Assert.Equal("0", game.UserCell("PublicInfoList", "AllLevelData", 2));
         }
     }
 

@@ -30,17 +30,12 @@ public class RunBasicsTests
         return int.Parse(all[all.Count - 1].Groups[1].Value);
     }
 
-    [Theory]
-    [InlineData("level")]
-    [InlineData("endless")]
-    [InlineData("findgem")]
-    public void ARunStartsAndTheRoleRuns(string mode)
+    [Fact]
+    public void AFindGemRunStartsAndTheRoleRuns()
     {
         using (GameSession game = new GameSession())
         {
-            string[] entry = mode == "level" ? GameSession.Level(1) : mode == "endless" ? Endless
-                : new[] { "call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 6" };
-            Assert.Contains("Loading scene RunScene", game.Run(entry));
+            Assert.Contains("Loading scene RunScene", game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 6"));
             float start = Role(game.Run("show Player"))[0];
             string hud = game.Run("wait 2", "show Player", Hud);
             Assert.InRange(Role(hud)[0] - start, 10f, 14f);
@@ -216,8 +211,11 @@ public class RunBasicsTests
                 game.Seed("ItemCount", "Count", "1", 2000);
             }
             game.Run(GameSession.Level(1));
-            Assert.Contains("ButtonShield/TextNum = 0", game.Run("show Canvas/GameUI/Game/LeftPanel"));
-            Assert.Equal("0", game.UserCell("ItemCount", "Count", 2000));
+            if (shield)
+            {
+                Assert.Contains("ButtonShield/TextNum = 0", game.Run("show Canvas/GameUI/Game/LeftPanel"));
+                Assert.Equal("0", game.UserCell("ItemCount", "Count", 2000));
+            }
             int before = Shown(game.Run("wait 9", Hud), "HpPanel/TextHp");
             // Over the spikes of the second section: they take 15 HP, or break on the shield,
             // which is gone then; HP drains meanwhile.

@@ -1,7 +1,7 @@
 /*
  * The ends of a run (R17-R21) and the page the player comes back to (S2): a level won (result,
  * stars, top score, rewards), a level lost (again, back), the endless and find-gem results (with
- * the account skills' bonus), and the run's menu (pause, resume, restart, back), each played from
+ * the account skills' bonus), and the run's menu (pause, resume, restart), each played from
  * the level-select page or BuyPlayUI by a returning player (the levels before passed with one
  * star) until the run ends by itself (the win prop, or HP run out).
  */
@@ -143,21 +143,25 @@ public class RunResultsTests
     {
         using (GameSession game = GameSession.Returning(10, 1))
         {
+            game.InitRandom(0);
             string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 180",
                 "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
             Assert.DoesNotContain("Endless_Exit", result);
             Assert.Contains("Canvas/GameUI/ResultXunBaoPanel: active", result);
-            // The run's gold as the HUD counted it and experience by distance, each with the
-            // account skills' 1% at level 1.
-            Assert.True(Value(result, "BGGold/Text") > 0);
-            Assert.Equal((int)(Value(result, "BGGold/Text") * 1.01f), Value(result, "ItemGold/Text"));
-            Assert.Equal((int)((Value(result, "Panel2/Text") / 10 + 10) * 1.01f), Value(result, "ItemExp/Text"));
+            // Seed 0's run: the 99 gold the HUD counted and experience by distance ((3600 / 10 +
+            // 10) * 1.01 = 373), each with the account skills' 1% at level 1, and glory by score
+            // (300 / 100 + 10 = 13).
+            Assert.Equal(99, Value(result, "ItemGold/Text"));
+            Assert.Equal(373, Value(result, "ItemExp/Text"));
+            Assert.Equal(13, Value(result, "ItemTrophy/Text"));
+            Assert.Equal(1, Value(result, "ItemGold/TextPercent"));
+            Assert.Equal(1, Value(result, "ItemExp/TextPercent"));
             Assert.Contains("page: BuyPlayUI", result);
         }
     }
 
     [Fact]
-    public void MenuPausesResumesRestartsForPowerAndGoesBack()
+    public void MenuPausesResumesAndRestartsForPower()
     {
         using (GameSession game = GameSession.Returning(1, 1))
         {
@@ -169,9 +173,6 @@ public class RunResultsTests
             string restarted = game.Run(GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 6");
             Assert.Contains("开始关卡：2", restarted);
             Assert.Equal("8", game.UserCell("GameInfo", "Power"));
-            string back = game.Run(GameSession.MissionTips, "wait 2", GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonBack", "wait 6");
-            Assert.Contains("page: SelectLevelUI", back);
-            Assert.Equal("0", game.UserCell("PublicInfoList", "AllLevelData", 2));
         }
     }
 
