@@ -3,7 +3,8 @@
  * the role runs; the level streams in; jump, double jump, the rope and the sling, and glide;
  * attack, combos and drops; treading on a monster; damage from obstacles, pits and over time, and
  * the shield; coins, score, collectables and the magnet; the HUD; the tutorial on level 1; the
- * pause when the app loses focus. Each through the player's commands, as a new or a returning player plays them.
+ * pause when the app loses focus. Each through the player's commands, as a new or a returning
+ * player plays them.
  */
 using System.Globalization;
 using System.Text.RegularExpressions;
