@@ -351,7 +351,7 @@ public static class RunPrefabs
         box.size = new Vector3(to - from, 1f, 4f);
     }
 
-    private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    internal static GameObject Child(GameObject parent, string name, Vector3 localPosition)
     {
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform, false);
@@ -359,7 +359,7 @@ public static class RunPrefabs
         return child;
     }
 
-    private static void Trigger(GameObject go, string tag, Vector3 center, Vector3 size)
+    internal static void Trigger(GameObject go, string tag, Vector3 center, Vector3 size)
     {
         go.tag = tag;
         BoxCollider box = go.AddComponent<BoxCollider>();

@@ -9,6 +9,7 @@ using Devdog.InventorySystem.UI;
 using PathologicalGames;
 using SolbeTro;
 using UnityEngine;
+using static RunPrefabs;
 
 public static class RunScene
 {
@@ -158,12 +159,12 @@ public static class RunScene
         GameObject monsterCheck = Child(role, "MonsterCheck", new Vector3(0f, 1f, 0f));
         MonsterCheck monsters = monsterCheck.AddComponent<MonsterCheck>();
         GameObject normalKill = Child(monsterCheck, "NormakKill", Vector3.zero);
-        Trigger(normalKill, new Vector3(0.65f, -0.77f, 0f), new Vector3(1.9f, 1.516f, 0.4f));
+        Trigger(normalKill, "Untagged", new Vector3(0.65f, -0.77f, 0f), new Vector3(1.9f, 1.516f, 0.4f));
         MonsterColliderCheck normal = normalKill.AddComponent<MonsterColliderCheck>();
         normal.killTypeCheck = KillType.Normal;
         normal.monsterCheck = monsters;
         GameObject perfectKill = Child(monsterCheck, "PrefectKill", Vector3.zero);
-        Trigger(perfectKill, new Vector3(0.8f, -0.77f, 0f), new Vector3(0.8f, 1.516f, 0.4f));
+        Trigger(perfectKill, "Untagged", new Vector3(0.8f, -0.77f, 0f), new Vector3(0.8f, 1.516f, 0.4f));
         MonsterColliderCheck perfect = perfectKill.AddComponent<MonsterColliderCheck>();
         perfect.killTypeCheck = KillType.Prefect;
         perfect.monsterCheck = monsters;
@@ -174,23 +175,23 @@ public static class RunScene
         magnet.AddComponent<MagnetCheck>();
 
         GameObject obstacles = Child(role, "ObsCheck", Vector3.zero);
-        Trigger(obstacles, new Vector3(2.5f, 1f, 0f), new Vector3(3f, 2f, 0.4f));
+        Trigger(obstacles, "Untagged", new Vector3(2.5f, 1f, 0f), new Vector3(3f, 2f, 0.4f));
         obstacles.AddComponent<ObsCheck>();
 
         GameObject change = Child(role, "ChangeToCheck", Vector3.zero);
-        Trigger(change, new Vector3(0f, 1f, 0f), new Vector3(1f, 4f, 4f));
+        Trigger(change, "Untagged", new Vector3(0f, 1f, 0f), new Vector3(1f, 4f, 4f));
         ChangeToCheck changeTo = change.AddComponent<ChangeToCheck>();
         changeTo.sliverCoinID = 11;
         changeTo.goldCoinID = 12;
 
         GameObject killHelper = Child(role, "KillHelperCheck", Vector3.zero);
-        Trigger(killHelper, Vector3.zero, new Vector3(0.1f, 0.1f, 0.1f));
+        Trigger(killHelper, "Untagged", Vector3.zero, new Vector3(0.1f, 0.1f, 0.1f));
         killHelper.AddComponent<KillHelperCheck>();
 
         GameObject enlarge = Child(role, "EnlargeSpaceCheck", Vector3.zero);
         EnlargeSpaceCheck enlargeCheck = enlarge.AddComponent<EnlargeSpaceCheck>();
         GameObject enlargeCol = Child(enlarge, "EnlargeSpaceColCheck", Vector3.zero);
-        Trigger(enlargeCol, new Vector3(1f, 1f, 0f), new Vector3(2f, 2f, 0.4f));
+        Trigger(enlargeCol, "Untagged", new Vector3(1f, 1f, 0f), new Vector3(2f, 2f, 0.4f));
         enlargeCol.AddComponent<EnlargeSpaceColCheck>().check = enlargeCheck;
     }
 
@@ -202,7 +203,7 @@ public static class RunScene
         GameObject partner = new GameObject("PartnerController");
         partner.AddComponent<PartnerController>();
         GameObject check = Child(partner, "PartnerSkillCheck", new Vector3(1f, 0f, 0f));
-        Trigger(check, Vector3.zero, new Vector3(0.3f, 2f, 2f));
+        Trigger(check, "Untagged", Vector3.zero, new Vector3(0.3f, 2f, 2f));
         check.AddComponent<PartnerSkillCheck>();
         string[,] props = { { "Shield", "ShieldProp" }, { "Magnet", "MagnetProp" }, { "Power", "PowerProp" },
             { "Leidian", "LeidianProp" }, { "Xieping", "StormProp" }, { "Tianshen", "ChaoShenProp" } };
@@ -249,21 +250,5 @@ public static class RunScene
         GameObject beginEnd = Child(space, "BeginEnd", Vector3.zero);
         beginEnd.SetActive(false);
         component.beginEnd = beginEnd.AddComponent<ParticleSystem>();
-    }
-
-    private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
-    private static void Trigger(GameObject go, Vector3 center, Vector3 size)
-    {
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.center = center;
-        box.size = size;
     }
 }
