@@ -9,17 +9,21 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
 public sealed class GameSession : IDisposable
 {
-    /* The run's mission tips' tap that begins a level's run, and its menu button. */
+    /* The run's mission tips' tap that begins a level's run, its menu button, and its HUD's top
+       panel shown. */
     public const string MissionTips = "click Canvas/GameUI/Game/NodeMissionTips/Mask";
     public const string Menu = "click Canvas/GameUI/Game/TopPanel/ButtonMenu";
+    public const string Hud = "show Canvas/GameUI/Game/TopPanel";
 
     private static readonly string[] Own = { "Player", "Game", "Stubs" };
 
@@ -43,12 +47,6 @@ public sealed class GameSession : IDisposable
     }
 
     public string DataPath { get; }
-
-    /* Everything the game printed so far. */
-    public string Output
-    {
-        get { return output.ToString(); }
-    }
 
     /* Boots scene Loading and runs until the first page shows (at most maxSeconds); its output. */
     public string Boot(float maxSeconds = 60f)
@@ -166,6 +164,27 @@ public sealed class GameSession : IDisposable
     public static string[] Level(int level, params string[] then)
     {
         return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6", MissionTips }.Concat(then).ToArray();
+    }
+
+    /* The role's position, x and y, at each "show Player" in the output. */
+    public static float[][] Positions(string output)
+    {
+        return Regex.Matches(output, @"Player: active\s+position = \(([-\d.]+), ([-\d.]+), [-\d.]+\)")
+            .Select(m => new[] { float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) })
+            .ToArray();
+    }
+
+    /* The role's position as the last "show Player" printed it: x, y. */
+    public static float[] Role(string output)
+    {
+        return Positions(output).Last();
+    }
+
+    /* A HUD value (the text at that path under the panel shown) as the last show printed it. */
+    public static int Shown(string output, string path)
+    {
+        MatchCollection all = Regex.Matches(output, "  " + Regex.Escape(path) + @" = (\d+)");
+        return int.Parse(all[all.Count - 1].Groups[1].Value);
     }
 
     /* A column of a table of the shipped game config database. */

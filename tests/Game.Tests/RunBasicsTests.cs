@@ -6,30 +6,12 @@
  * pause when the app loses focus. Each through the player's commands, as a new or a returning
  * player plays them.
  */
-using System.Globalization;
-using System.Text.RegularExpressions;
 using Xunit;
+using static GameSession;
 
 public class RunBasicsTests
 {
-    private const string Hud = "show Canvas/GameUI/Game/TopPanel";
-
     private static readonly string[] Endless = { "call Main.IntoWujin", "call GloryShop.ToGo", "call OpenProp.InToGame", "wait 6" };
-
-    /* The role's position as the last "show Player" printed it: x, y. */
-    private static float[] Role(string output)
-    {
-        MatchCollection all = Regex.Matches(output, @"Player: active\s+position = \(([-\d.]+), ([-\d.]+), [-\d.]+\)");
-        Match last = all[all.Count - 1];
-        return new[] { float.Parse(last.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(last.Groups[2].Value, CultureInfo.InvariantCulture) };
-    }
-
-    /* A HUD value (the text at that path under the panel shown) as the last show printed it. */
-    private static int Shown(string output, string path)
-    {
-        MatchCollection all = Regex.Matches(output, "  " + Regex.Escape(path) + @" = (\d+)");
-        return int.Parse(all[all.Count - 1].Groups[1].Value);
-    }
 
     [Fact]
     public void AFindGemRunStartsAndTheRoleRuns()

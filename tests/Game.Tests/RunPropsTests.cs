@@ -8,12 +8,11 @@
  */
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static GameSession;
 
 public class RunPropsTests
 {
-    private const string Hud = "show Canvas/GameUI/Game/TopPanel";
     private const string Bottom = "show Canvas/GameUI/Game/BottomPanel";
     private const string Left = "show Canvas/GameUI/Game/LeftPanel";
     private const string Skill = "show Canvas/GameUI/Game/BottomPanel/RoleSkill/Image";
@@ -30,27 +29,6 @@ public class RunPropsTests
         }
         game.Run("tap DressUI", "wait 3", "call UI.ReturnLastPage", "wait 2");
         game.Run(GameSession.Level(2));
-    }
-
-    /* The heights of the role each "show Player" printed. */
-    private static float[] Heights(string output)
-    {
-        return Regex.Matches(output, @"Player: active\s+position = \([-\d.]+, ([-\d.]+), [-\d.]+\)")
-            .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
-    }
-
-    /* How far the role had run at each "show Player". */
-    private static float[] Xs(string output)
-    {
-        return Regex.Matches(output, @"Player: active\s+position = \(([-\d.]+), [-\d.]+, [-\d.]+\)")
-            .Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
-    }
-
-    /* A HUD value (the text at that path under the panel shown) as the last show printed it. */
-    private static int Shown(string output, string path)
-    {
-        MatchCollection all = Regex.Matches(output, "  " + Regex.Escape(path) + @" = (\d+)");
-        return int.Parse(all[all.Count - 1].Groups[1].Value);
     }
 
     /* The magnet prop pulls for ten seconds with its time shown; the worn costume's "Prop time"
@@ -139,10 +117,10 @@ public class RunPropsTests
         {
             game.Run(GameSession.Level(15));
             // Away from the silk three presses jump only twice; at the silk the third lifts again.
-            float[] plain = Heights(game.Run("wait 10", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player"));
-            float[] silk = Heights(game.Run("wait 10.8", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player"));
-            Assert.True(plain.Max() < 3f, "without the silk " + plain.Max());
-            Assert.True(silk.Max() > 3.3f, "at the silk " + silk.Max());
+            float plain = Positions(game.Run("wait 10", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player")).Max(p => p[1]);
+            float silk = Positions(game.Run("wait 10.8", "key Space", "key Space", "key Space", "wait 0.3", "show Player", "wait 0.3", "show Player")).Max(p => p[1]);
+            Assert.True(plain < 3f, "without the silk " + plain);
+            Assert.True(silk > 3.3f, "at the silk " + silk);
         }
     }
 
@@ -152,8 +130,8 @@ public class RunPropsTests
         using (GameSession game = GameSession.Returning(19))
         {
             game.Run(GameSession.Level(16));
-            float[] heights = Heights(game.Run("wait 21.5", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player"));
-            Assert.True(heights.Max() > 2.5f, "highest " + heights.Max());
+            float highest = Positions(game.Run("wait 21.5", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player", "wait 0.3", "show Player")).Max(p => p[1]);
+            Assert.True(highest > 2.5f, "highest " + highest);
         }
     }
 
@@ -191,16 +169,16 @@ public class RunPropsTests
             Assert.Contains("RoleSkill/Image: inactive", ready);
             // The partner's blow stops the run a while and rains coins; then the skill cools down.
             string blow = game.Run("key X", "show Player", "wait 2", "show Player", "wait 2", "show Player", Skill, Hud);
-            float[] xs = Xs(blow);
-            Assert.Equal(xs[0], xs[1]);
-            Assert.True(xs[2] > xs[1]);
+            float[][] at = Positions(blow);
+            Assert.Equal(at[0][0], at[1][0]);
+            Assert.True(at[2][0] > at[1][0]);
             Assert.True(Shown(blow, "BGGold/Text") > Shown(ready, "BGGold/Text") + 20);
             // At hero level 1 no level bonus adds to the skill's score.
             Assert.Equal(0, Shown(blow, "BGScore/Text"));
             Assert.Contains("RoleSkill/Image: active", blow);
             // X again while it cools: the run goes on, nothing is thrown.
             string again = game.Run("key X", "show Player", "wait 1", "show Player", Skill);
-            Assert.True(Xs(again)[1] > Xs(again)[0]);
+            Assert.True(Positions(again)[1][0] > Positions(again)[0][0]);
             Assert.Contains("RoleSkill/Image: active", again);
         }
     }
@@ -213,7 +191,7 @@ public class RunPropsTests
             game.Run(GameSession.Level(2));
             string x = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/ButtonSkill", "key X", "show Player", "wait 1", "show Player");
             Assert.Contains("ButtonSkill: inactive", x);
-            Assert.True(Xs(x)[1] > Xs(x)[0]);
+            Assert.True(Positions(x)[1][0] > Positions(x)[0][0]);
         }
     }
 
@@ -248,7 +226,7 @@ public class RunPropsTests
         using (GameSession game = GameSession.Returning(19))
         {
             Wearing(game, worn);
-            string button = game.Run("wait 3", "show Canvas/GameUI/Game/BottomPanel/icontlcp");
+            string button = game.Run("wait 3", "show " + PropSkill);
             Assert.Contains(suit ? "icontlcp: active" : "no context or object", button);
         }
     }
@@ -313,14 +291,14 @@ public class RunPropsTests
             game.Run(GameSession.Level(2));
             string offer = game.Run("wait 3", "click Canvas/GameUI/Game/LeftPanel/ButtonShield", "show Player", "wait 1", "show Player",
                 "show Player/ATM3_HuDun(xg)", "show Canvas/PopWin/GiftPack14");
-            Assert.Equal(Xs(offer)[0], Xs(offer)[1]);
+            Assert.Equal(Positions(offer)[0][0], Positions(offer)[1][0]);
             Assert.Contains("ATM3_HuDun(xg): inactive", offer);
             Assert.Contains("Canvas/PopWin/GiftPack14: active", offer);
             Assert.Contains("title = " + GameSession.ConfigColumn("GiftPack", "Title")[13], offer);
             Assert.Equal("5", game.UserCell("GameInfo", "Gem"));
             // Closing the offer lets the run go on.
             string on = game.Run("call Canvas/PopWin/GiftPack14.ClickClose", "show Player", "wait 1", "show Player");
-            Assert.True(Xs(on)[1] > Xs(on)[0]);
+            Assert.True(Positions(on)[1][0] > Positions(on)[0][0]);
         }
     }
 

@@ -7,7 +7,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -27,12 +26,6 @@ public class RunResultsTests
     {
         return GameSession.ConfigColumn("ResultReward", column)[level - 1].Split('|').Select(r => r.Split('_'))
             .Where(r => r[0] == item.ToString()).Sum(r => int.Parse(r[1]));
-    }
-
-    private static float RoleX(string output)
-    {
-        string position = output.Substring(output.LastIndexOf("position = (", StringComparison.Ordinal) + 12);
-        return float.Parse(position.Substring(0, position.IndexOf(',')), CultureInfo.InvariantCulture);
     }
 
     [Fact]
@@ -131,7 +124,7 @@ public class RunResultsTests
         using (GameSession game = GameSession.Returning(10, 1))
         {
             string result = game.Run("tap BuyPlayUI", "wait 2", "call BuyPlayAccountSkill.AccountSkillContext.ClickUpGradeBtn", "call OpenProp.InToGame",
-                "wait 180", "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultEndlessPanel");
+                "wait 180", GameSession.Hud, CloseDeath, "show Canvas/GameUI/ResultEndlessPanel");
             Assert.Contains("ItemGold/TextPercent = 2%", result);
             Assert.Contains("ItemExp/TextPercent = 1%", result);
             Assert.Equal((int)(Value(result, "BGGold/Text") * 1.02f), Value(result, "ItemGold/Text"));
@@ -145,7 +138,7 @@ public class RunResultsTests
         {
             game.InitRandom(0);
             string result = game.Run("call Main.IntoFindGem", "call FindGem.Items[0].OnClickBtn", "call OpenProp.InToGame", "wait 180",
-                "show Canvas/GameUI/Game/TopPanel", CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
+                GameSession.Hud, CloseDeath, "show Canvas/GameUI/ResultXunBaoPanel", "click Canvas/GameUI/ResultXunBaoPanel/Panel/Button", "wait 6");
             Assert.DoesNotContain("Endless_Exit", result);
             Assert.Contains("Canvas/GameUI/ResultXunBaoPanel: active", result);
             // Seed 0's run: the 99 gold the HUD counted and experience by distance ((3600 / 10 +
@@ -167,9 +160,9 @@ public class RunResultsTests
         {
             string paused = game.Run(GameSession.Level(2, "wait 3", GameSession.Menu, "show Canvas/GameUI/MenuPanel", "show Player", "wait 3", "show Player"));
             Assert.Contains("Canvas/GameUI/MenuPanel: active", paused);
-            float at = RoleX(paused);
-            Assert.Equal(at, RoleX(paused.Substring(0, paused.LastIndexOf("position", StringComparison.Ordinal))));
-            Assert.True(RoleX(game.Run("click Canvas/GameUI/MenuPanel/BGPanel/ButtonResume", "wait 3", "show Player")) > at + 5f);
+            float[][] at = GameSession.Positions(paused);
+            Assert.Equal(at[0][0], at[1][0]);
+            Assert.True(GameSession.Role(game.Run("click Canvas/GameUI/MenuPanel/BGPanel/ButtonResume", "wait 3", "show Player"))[0] > at[1][0] + 5f);
             string restarted = game.Run(GameSession.Menu, "click Canvas/GameUI/MenuPanel/BGPanel/ButtonRestart", "wait 6");
             Assert.Contains("开始关卡：2", restarted);
             Assert.Equal("8", game.UserCell("GameInfo", "Power"));
