@@ -2,7 +2,7 @@
  * Stands in for DOTween (DG.Tweening): the static entry point, its enums and callbacks, and the
  * hidden driver. The first tween created makes a DontDestroyOnLoad GameObject "[DOTween]" whose
  * component advances every live tween by Time.deltaTime in Update (UpdateType.Fixed tweens by
- * Time.fixedDeltaTime in FixedUpdate), scaled by DOTween.timeScale and the tween's own timeScale.
+ * Time.fixedDeltaTime in FixedUpdate), scaled by the tween's own timeScale.
  * Kill/Pause/Play by id or target act on the tweens that are not nested in a Sequence.
  */
 using System;
@@ -35,8 +35,6 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        public static float timeScale = 1f;
-
         /// <summary>Root tweens (not nested in a Sequence) that are alive.</summary>
         internal static readonly List<Tween> tweens = new List<Tween>();
         private static DOTweenComponent driver;
@@ -58,7 +56,7 @@ namespace DG.Tweening
             {
                 if (!t.killed && t.fixedUpdate == fixedStep)
                 {
-                    t.Advance(deltaTime * timeScale);
+                    t.Advance(deltaTime);
                 }
             }
             tweens.RemoveAll(t => t.killed);

@@ -147,10 +147,9 @@ namespace DG.Tweening
 
         public static void ForceInit(this Tween t)
         {
-            if (!t.startupDone && !t.killed)
+            if (!t.killed)
             {
-                t.startupDone = true;
-                t.Startup();
+                t.EnsureStartup();
             }
         }
 
@@ -196,11 +195,11 @@ namespace DG.Tweening
         internal static TweenerCore<Vector3> Blend(object target, Vector3 byValue, float duration, Action<Vector3> addChange)
         {
             Vector3 applied = Vector3.zero;
-            return new TweenerCore<Vector3>(() => Vector3.zero, x =>
+            return DOTween.To(() => Vector3.zero, x =>
             {
                 addChange(x - applied);
                 applied = x;
-            }, byValue, duration, Tween.Lerp, (a, b) => (b - a).magnitude).SetTarget(target);
+            }, byValue, duration).SetTarget(target);
         }
 
         internal static TweenerCore<Color> ColorTo(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)

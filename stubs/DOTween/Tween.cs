@@ -39,10 +39,19 @@ namespace DG.Tweening
         internal int completedLoops;
         internal TweenCallback onStart, onUpdate, onStepComplete, onComplete;
 
-        /// <summary>Captures start values; false if the tween cannot run.</summary>
-        internal virtual bool Startup()
+        /// <summary>Captures start values.</summary>
+        internal virtual void Startup()
         {
-            return true;
+        }
+
+        /// <summary>Runs Startup once, before the tween's first step or when asked.</summary>
+        internal void EnsureStartup()
+        {
+            if (!startupDone)
+            {
+                startupDone = true;
+                Startup();
+            }
         }
 
         /// <summary>Applies the state at time pos (0..duration) of loop number loop.</summary>
@@ -90,15 +99,7 @@ namespace DG.Tweening
         /// <summary>Moves to time e after the delay, firing the callbacks passed on the way.</summary>
         internal void Goto(float e)
         {
-            if (!startupDone)
-            {
-                startupDone = true;
-                if (!Startup())
-                {
-                    Kill(false);
-                    return;
-                }
-            }
+            EnsureStartup();
             if (!started)
             {
                 started = true;

@@ -35,7 +35,7 @@ namespace DG.Tweening.Core
             this.distance = distance;
         }
 
-        internal override bool Startup()
+        internal override void Startup()
         {
             startValue = getter();
             if (speedBased && distance != null)
@@ -43,7 +43,6 @@ namespace DG.Tweening.Core
                 // The duration given to a speed-based tween is its speed in units per second.
                 duration = duration > 0f ? distance(startValue, endValue) / duration : 0f;
             }
-            return true;
         }
 
         internal override void ApplyAt(float pos, int loop)
@@ -73,7 +72,7 @@ namespace DG.Tweening.Core
             get { return lengths[lengths.Count - 1]; }
         }
 
-        internal override bool Startup()
+        internal override void Startup()
         {
             startValue = getter();
             points.Add(startValue);
@@ -91,7 +90,6 @@ namespace DG.Tweening.Core
             {
                 duration = duration > 0f ? Total / duration : 0f;
             }
-            return true;
         }
 
         internal override void ApplyAt(float pos, int loop)
@@ -120,11 +118,7 @@ namespace DG.Tweening.Core
         /// <summary>Jumps to waypoint index (0 is the start point) and pauses unless andPlay.</summary>
         internal void GotoWaypoint(int index, bool andPlay)
         {
-            if (!startupDone)
-            {
-                startupDone = true;
-                Startup();
-            }
+            EnsureStartup();
             index = Mathf.Clamp(index, 0, points.Count - 1);
             elapsedDelay = delay;
             Goto(Total > 0f ? duration * lengths[index] / Total : 0f);
