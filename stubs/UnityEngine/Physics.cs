@@ -118,12 +118,11 @@ namespace UnityEngine
             float startBottom = bounds.min.y;
             transform.position += motion;
             Bounds b = bounds;
-            grounded = false;
-            foreach (Collider c in Physics.Colliders())
+            List<Collider> solid = Physics.Colliders().FindAll(c => !c.isTrigger && !(c is CharacterController) && !Physics.SameBody(this, c));
+            foreach (Collider c in solid)
             {
                 Bounds cb = c.bounds;
-                if (c != this && !c.isTrigger && !(c is CharacterController) && !Physics.SameBody(this, c) && motion.y < 0f
-                    && startBottom >= cb.max.y && b.min.y < cb.max.y
+                if (motion.y < 0f && startBottom >= cb.max.y && b.min.y < cb.max.y
                     && b.min.x <= cb.max.x && b.max.x >= cb.min.x && b.min.z <= cb.max.z && b.max.z >= cb.min.z)
                 {
                     transform.position += new Vector3(0f, cb.max.y - b.min.y, 0f);
@@ -131,14 +130,7 @@ namespace UnityEngine
                 }
             }
             Bounds below = new Bounds(new Vector3(b.center.x, b.min.y - 0.05f, b.center.z), new Vector3(b.size.x, 0.1f, b.size.z));
-            foreach (Collider c in Physics.Colliders())
-            {
-                if (c != this && !c.isTrigger && !(c is CharacterController) && !Physics.SameBody(this, c) && c.bounds.Intersects(below))
-                {
-                    grounded = true;
-                    break;
-                }
-            }
+            grounded = solid.Exists(c => c.bounds.Intersects(below));
             lastVelocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
