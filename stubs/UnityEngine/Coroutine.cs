@@ -72,18 +72,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in running)
             {
-                if (c.owner == owner && !c.done && match(c))
-                {
-                    c.done = true;
-                }
-            }
-        }
-
-        internal static void StopAll(MonoBehaviour owner)
-        {
-            foreach (Coroutine c in running)
-            {
-                if (ReferenceEquals(c.owner, owner))
+                if (ReferenceEquals(c.owner, owner) && !c.done && match(c))
                 {
                     c.done = true;
                 }

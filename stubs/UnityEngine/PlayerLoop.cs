@@ -232,7 +232,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    Coroutines.StopAll(mb);
+                    mb.StopAllCoroutines();
                 }
             }
             foreach (Transform child in go.transformField.children.ToArray())
@@ -413,7 +413,7 @@ namespace UnityEngine
 
         private static void EndScript(MonoBehaviour mb)
         {
-            Coroutines.StopAll(mb);
+            mb.StopAllCoroutines();
             invokes.RemoveAll(e => e.target == mb);
             if (mb.awoken && !mb.destroyed)
             {
