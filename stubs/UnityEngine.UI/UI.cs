@@ -30,15 +30,9 @@ namespace UnityEngine.UI
         {
         }
 
-        /* The mesh of a plain graphic: one quad over its rect. */
+        /* Asked for by the renderer, which draws nothing here. */
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
-            vh.Clear();
-            Rect r = rectTransform.rect;
-            vh.AddVert(new Vector3(r.x, r.y), color);
-            vh.AddVert(new Vector3(r.x, r.y + r.height), color);
-            vh.AddVert(new Vector3(r.x + r.width, r.y + r.height), color);
-            vh.AddVert(new Vector3(r.x + r.width, r.y), color);
         }
     }
 
@@ -154,11 +148,6 @@ namespace UnityEngine.UI
         public void Clear()
         {
             vertices.Clear();
-        }
-
-        internal void AddVert(Vector3 position, Color32 color)
-        {
-            vertices.Add(new UIVertex { position = position, color = color });
         }
 
         public void PopulateUIVertex(ref UIVertex vertex, int i)

@@ -1,5 +1,5 @@
 /* Stands in for Unity's Quaternion and Matrix4x4: rotations with Unity's Euler order (Z, then X,
-   then Y, in degrees) and the transform matrices the game hands on. */
+   then Y, in degrees), and a blank matrix for the renderer. */
 using System;
 
 namespace UnityEngine
@@ -129,37 +129,9 @@ namespace UnityEngine
         }
     }
 
+    /* Only handed on to the renderer (Gizmos.matrix, CombineInstance.transform), which draws and
+       combines nothing here: it holds no values. */
     public struct Matrix4x4
     {
-        private float[] m;
-
-        internal float this[int row, int column]
-        {
-            get { return m == null ? (row == column ? 1f : 0f) : m[row * 4 + column]; }
-        }
-
-        internal static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Vector3 cx = q * new Vector3(s.x, 0f, 0f), cy = q * new Vector3(0f, s.y, 0f), cz = q * new Vector3(0f, 0f, s.z);
-            return new Matrix4x4 { m = new[] { cx.x, cy.x, cz.x, pos.x, cx.y, cy.y, cz.y, pos.y, cx.z, cy.z, cz.z, pos.z, 0f, 0f, 0f, 1f } };
-        }
-
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-        {
-            float[] r = new float[16];
-            for (int i = 0; i < 4; i++)
-            {
-                for (int j = 0; j < 4; j++)
-                {
-                    float sum = 0f;
-                    for (int k = 0; k < 4; k++)
-                    {
-                        sum += a[i, k] * b[k, j];
-                    }
-                    r[i * 4 + j] = sum;
-                }
-            }
-            return new Matrix4x4 { m = r };
-        }
     }
 }

@@ -67,11 +67,7 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix
         {
-            get
-            {
-                Matrix4x4 local = Matrix4x4.TRS(localPositionField, localRotationField, localScaleField);
-                return parentField == null ? local : parentField.localToWorldMatrix * local;
-            }
+            get { return new Matrix4x4(); }
         }
 
         public Vector3 TransformPoint(Vector3 point)
