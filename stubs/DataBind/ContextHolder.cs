@@ -13,7 +13,6 @@ namespace Slash.Unity.DataBind.Core.Presentation
     public class ContextHolder : MonoBehaviour
     {
         private object context;
-        private bool started;
         private bool shown;
 
         public object Context
@@ -36,7 +35,7 @@ namespace Slash.Unity.DataBind.Core.Presentation
 
         void Start()
         {
-            started = true;
+            // The engine has marked it started (MonoBehaviour.started) before calling Start.
             Show();
         }
 
