@@ -324,11 +324,12 @@ public static class UiScene
 
     /* The new-player guide over the pages: its mask (HighlightMask clones the mask, hand and
        placeholder target it holds) and the guide's targets, the objects of the pages it points
-       at: the costume page's open and wear buttons (for the selected costume), its tab of part 3
-       and its item list; the partner and skateboard lists; the daily tasks (a task's claim button)
-       and their first activity award; the part's gift on the level page and the award window's
-       confirm button; the world window's three costume seats, the costume picker's list and the
-       expedition button. */
+       at: the fight buttons of the main page (it opens the level page) and of the level page (it
+       starts the chosen level); the costume page's open and wear buttons (for the selected
+       costume), its tab of part 3 and its item list; the partner and skateboard lists; the daily
+       tasks (a task's claim button) and their first activity award; the part's gift on the level
+       page and the award window's confirm button; the world window's three costume seats, the
+       costume picker's list and the expedition button. */
     private static void Guide(GameObject canvas, UIControllerMono c)
     {
         GameObject guide = Child(canvas, "Guide");
@@ -336,6 +337,8 @@ public static class UiScene
         GuideControl control = guide.AddComponent<GuideControl>();
         control.scHighlightMask = mask;
         ContextMgr contexts = MonoSingletonBase<ContextMgr>.Instance;
+        Button(canvas, "MainUI/Main/RightPanel/btngo", contexts.Main.IntoGame);
+        Button(canvas, "SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo", contexts.SelectLevel.ToGo);
         control.dressBtnOpen = Button(canvas, "DressUI/OpenBtn", () => contexts.Dress.itemContext.UpLevel());
         control.dressBtnDress = Button(canvas, "DressUI/DressBtn", () => contexts.Dress.itemContext.TapDressItem());
         control.goHand = Button(canvas, "DressUI/Part3", () => contexts.Dress.TapDress(3));

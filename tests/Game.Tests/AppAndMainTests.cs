@@ -166,7 +166,8 @@ public class AppAndMainTests
     /* The guide, tapped through part by part as each opens (the levels before it passed): the
        costumes (hat 1-1 opened and worn, then level 2), the partner (the first one, for the gems
        it hands over), the skateboard and the daily task it finishes (claimed, then the first
-       activity award), the world window (three costumes seated, the expedition begun): over. */
+       activity award), part 1's award from the level page (the fight button, the gift, shoes 4-3
+       worn), the world window (three costumes seated, the expedition begun): over. */
     [Fact]
     public void TheGuideIsTappedThroughEachPartUntilItIsOver()
     {
@@ -200,6 +201,15 @@ public class AppAndMainTests
             {
                 game.Seed("DressList", "Level", "1", id);
             }
+            // Part 1's targets reached (collectables 1010-1012), its award not yet claimed.
+            game.Seed("ItemCount", "Count", "20", 1010);
+            game.Seed("ItemCount", "Count", "10", 1011);
+            game.Seed("ItemCount", "Count", "5", 1012);
+            game.Seed("PublicInfoList", "PartAwardsState", "1", 1);
+            Assert.Contains("Shoes 4-3x1", game.Run("wait 3.5", "click Canvas/MainUI/Main/RightPanel/btngo", "wait 4", "click Canvas/SelectLevelUI/SelectLevel/Gift", "wait 1", "show Canvas/AwardsSpecial"));
+            game.Run("click Canvas/AwardsSpecial/ConformBtn", "wait 1", "call Canvas/PopWin/GiftPack11.ClickClose", "wait 4", "click Canvas/DressUI/Part3", "wait 1.5",
+                "click Canvas/DressUI/Items/Item2", "wait 1", "click Canvas/DressUI/DressBtn", "call UI.ReturnLastPage", "wait 1", "call UI.ReturnLastPage");
+            Assert.Equal("0|0|11|0", game.UserCell("PublicInfoList", "RoleDress", 1));
             game.Run("wait 3.5", hand, "wait 1", seat + "0", "wait 1", costume, "wait 1", seat + "1", "wait 1", costume, "wait 1", seat + "2", "wait 1", costume,
                 "wait 1", "click Canvas/WorldWindowUI/WorldWindow/btn");
             Assert.Equal("1", game.UserCell("GameInfo", "IsGuideOver"));

@@ -159,11 +159,12 @@ public sealed class GameSession : IDisposable
         return game;
     }
 
-    /* The commands into a level from the level-select page, its run begun on the mission tips'
-       tap, then the given ones. */
+    /* The commands into a level through the main page's and the level page's fight buttons, its
+       run begun on the mission tips' tap, then the given ones. */
     public static string[] Level(int level, params string[] then)
     {
-        return new[] { "call Main.IntoGame", "call SelectLevel.ClickLevel " + level, "call SelectLevel.ToGo", "wait 6", MissionTips }.Concat(then).ToArray();
+        return new[] { "click Canvas/MainUI/Main/RightPanel/btngo", "call SelectLevel.ClickLevel " + level, "click Canvas/SelectLevelUI/SelectLevel/RightPanel/Bottom/ToGo", "wait 6", MissionTips }
+            .Concat(then).ToArray();
     }
 
     /* The role's position, x and y, at each "show Player" in the output. */
