@@ -13,7 +13,7 @@ public class CombineMeshes : MonoBehaviour {
         for (int i = 0; i < meshArray.Length; i++)
         {
             CombineInstance combineInstance = new CombineInstance();
-            combineInstance.mesh = meshArray[i].mesh;
+            combineInstance.mesh = meshArray[i].sharedMesh;
             combineInstance.transform = meshArray[i].transform.localToWorldMatrix;
             MeshRenderer renderer = meshArray[i].GetComponent<MeshRenderer>();
             Material mat = renderer.sharedMaterial;
@@ -33,7 +33,15 @@ public class CombineMeshes : MonoBehaviour {
                 combineInstanceArray[mat.name] = listCombineInstance;
             }
 
-            Destroy(meshArray[i].gameObject);
+            if (meshArray[i].gameObject != gameObject)
+            {
+                Destroy(meshArray[i].gameObject);
+            }
+            else
+            {
+                Destroy(renderer);
+                Destroy(meshArray[i]);
+            }
 
         }
 

@@ -216,6 +216,13 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
+
+        /* No copy is made on read here, so the shared mesh is the same one. */
+        public Mesh sharedMesh
+        {
+            get { return mesh; }
+            set { mesh = value; }
+        }
     }
 
     public struct CombineInstance
