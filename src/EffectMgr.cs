@@ -32,7 +32,7 @@ public class EffectMgr : MonoSingletonBase<EffectMgr>
     IEnumerator ShowBoxEffectIE(Sprite boxSprite, Transform parent, List<int> itmeIds, List<int> ItemCounts, Action OnFinish)
     {
         GameObject prefab1 = Resources.Load("Prefabs/Animations/BoxEffect") as GameObject;
-        boxEffect = Instantiate(prefab1).GetComponent<BoxEffect>();
+        BoxEffect box = boxEffect = Instantiate(prefab1).GetComponent<BoxEffect>();
         boxEffect.transform.SetParent(parent, false);
         boxEffect.target.sprite = boxSprite;
         boxEffect.target.SetNativeSize();
@@ -43,7 +43,7 @@ public class EffectMgr : MonoSingletonBase<EffectMgr>
         //消失显示动画
         ShowAwards(itmeIds, ItemCounts, parent, () =>
         {
-            Destroy(boxEffect.gameObject);
+            Destroy(box.gameObject);
             if(OnFinish!=null)
                 OnFinish();
         },0.25f,false);
@@ -84,7 +84,8 @@ public class EffectMgr : MonoSingletonBase<EffectMgr>
         var Item = DBMgr.Instance.GetConfigDic("Item");
         GameObject prefab2 = Resources.Load("Prefabs/Animations/BoxEffect02") as GameObject;
         // Holds only the current run's entries, which CancelShowAwards destroys.
-        boxEffect2List.Clear();
+        boxEffect2List = new List<BoxEffect2>();
+        List<BoxEffect2> runList = boxEffect2List;
         for (int i = 0; i < itmeIds.Count; i++)
         {
             int itemId = itmeIds[i];
@@ -99,21 +100,21 @@ public class EffectMgr : MonoSingletonBase<EffectMgr>
             boxEffect2.target.sprite = SolbeTro.ImageLoad.Instance.NewSprite(icon);
             boxEffect2.Desc.text = desc;
             boxEffect2.transform.gameObject.SetActive(false);
-            boxEffect2List.Add(boxEffect2);
+            runList.Add(boxEffect2);
         }
  
         Sequence sq = DOTween.Sequence();
         sq.SetId(ShowAwardsDoTweenId);
-        for (int i = 0; i < boxEffect2List.Count; i++)
+        for (int i = 0; i < runList.Count; i++)
         {
-            boxEffect2List[i].gameObject.SetActive(true);
+            runList[i].gameObject.SetActive(true);
             // Entries appear left to right, about every 0.167 seconds.
             yield return new WaitForSeconds(0.3f/ 1.8F);
         }
         yield return new WaitForSeconds(0.5f); ;
         //其他奖励播放消失动画
 
-        foreach (var boxEffect2 in boxEffect2List)
+        foreach (var boxEffect2 in runList)
         {
             boxEffect2.GetComponent<Animator>().SetTrigger("Disappear");//消失
         }
@@ -123,7 +124,11 @@ public class EffectMgr : MonoSingletonBase<EffectMgr>
         OnFinish();
         // This runs after OnFinish, so the entries are destroyed only once the caller's callback
         // has returned.
-        CancelShowAwards();
+        if (runList == boxEffect2List)
+            CancelShowAwards();
+        else
+            foreach (var item in runList)
+                Destroy(item.gameObject);
     }
     public void CancelShowAwards()
     {

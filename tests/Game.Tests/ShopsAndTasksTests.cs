@@ -50,6 +50,19 @@ public class ShopsAndTasksTests
         }
     }
 
+    /* A second draw while the first box still opens: each box goes once its own awards are shown. */
+    [Fact]
+    public void TwoQuickDrawsLeaveNoBoxBehind()
+    {
+        using (GameSession game = GameSession.Returning())
+        {
+            string opening = game.Run("tap DressDiceUI", "wait 2", "call DiceDress.ItemList[0].ToBuy", "wait 1",
+                "call DiceDress.ItemList[0].ToBuy", "show Canvas/BoxEffect(Clone)");
+            Assert.Contains("Canvas/BoxEffect(Clone): active", opening);
+            Assert.Contains("no context or object Canvas/BoxEffect(Clone)", game.Run("wait 6", "show Canvas/BoxEffect(Clone)"));
+        }
+    }
+
     [Fact]
     public void DiceFreeDrawComesBackWhenItsTimerHasRun()
     {
