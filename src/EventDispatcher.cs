@@ -61,9 +61,10 @@ public class EventDispatcher : Singleton<EventDispatcher>, IEventDispatcher
         List<EventDispatcherDelegate> listeners = null;
         if (m_listeners.TryGetValue(evtName, out listeners))
         {
-            for (int i = 0; i < listeners.Count; i++)
+            EventDispatcherDelegate[] snapshot = listeners.ToArray();
+            for (int i = 0; i < snapshot.Length; i++)
             {
-                listeners[i](evt);
+                snapshot[i](evt);
             }
         }
     }
