@@ -50,7 +50,7 @@ public class GrayControl : MonoBehaviour
                 }
 
                 // The color is saved before it is overwritten, and only Text colors are saved.
-                // OnDisable looks up each Text here, so the children must be the same ones.
+                // OnDisable looks up each Text here; a Text not found keeps its current color.
                 dict[texts[i]] = texts[i].color;
                 texts[i].color = Color.gray;
             }
@@ -92,7 +92,11 @@ public class GrayControl : MonoBehaviour
                     }
                 }
 
-                texts[i].color = dict[texts[i]];
+                Color saved;
+                if (dict.TryGetValue(texts[i], out saved))
+                {
+                    texts[i].color = saved;
+                }
             }
         }
     }
