@@ -159,6 +159,9 @@ public class ItemUtil
         if (itemId == 2) return MonoSingletonBase<ContextMgr>.Instance.UI.Gem;
         if (itemId == 3) return MonoSingletonBase<ContextMgr>.Instance.UI.Power;
         if (itemId == 5) return MonoSingletonBase<ContextMgr>.Instance.UI.Luck;
+        if (itemId == 4) return MonoSingletonBase<ContextMgr>.Instance.UI.Glory;
+        if (itemId == 110000) return MonoSingletonBase<ContextMgr>.Instance.UI.DressPieceCount;
+        if (itemId == 120000) return MonoSingletonBase<ContextMgr>.Instance.UI.PartnerPieceCount;
         if (type == 12)
             return Singleton<DressModel>.Instance.GetDressLevel(itemId);
         return ExtensionTool.ToInt(ItemCount[itemId]);
