@@ -40,7 +40,7 @@ public class LoadingUIControl : MonoBehaviour
         Dictionary<int, Dictionary<string, string>> infoDic = Singleton<SolbeTro.DBMgr>.Instance.GetConfigDic("LoadingTips");
         if (infoDic.Count > 0)
         {
-            int index = Random.Range(1, infoDic.Count);
+            int index = Random.Range(1, infoDic.Count + 1);
             text.text = infoDic[index]["Text"];
         }
     }
@@ -99,6 +99,7 @@ public class LoadingUIControl : MonoBehaviour
                 textProgress.text = string.Empty + displayProgress + "%";
                 yield return new WaitForEndOfFrame();
             }
+            yield return null;
         }
 
         toProgress = 100;
