@@ -46,11 +46,13 @@ public class PowerMono : MonoBehaviour {
 					// Only the room left is added: with power 18, limit 20 and diffPower 5, this
 					// adds 2.
 					ItemUtil.Add (powerItemId, PowerLimit - curPower);
+					curPower = PowerLimit;
 				}
 			} 
 			else 
 			{
 				ItemUtil.Add(powerItemId, diffPower);
+				curPower += diffPower;
 			}
 
 			DBMgr.Instance.SaveGameInfo ("PowerLastAddTime", System.DateTime.Now.AddSeconds(-remainSecond).Ticks.ToString());

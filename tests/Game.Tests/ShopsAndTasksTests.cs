@@ -323,7 +323,7 @@ public class ShopsAndTasksTests
 
     /* Power comes back one every five minutes since the last one came (12 minutes ago: two, the
        next in three minutes, saved once it has come, the next start counting on from the same
-       point), but only up to its limit. */
+       point), but only up to its limit, where no countdown shows. */
     [Theory]
     [InlineData("5", 12, "7", 180, "8")]
     [InlineData("9", 60, "10", 0, "10")]
@@ -348,6 +348,7 @@ public class ShopsAndTasksTests
             }
             else
             {
+                Assert.DoesNotContain("TimeRemain", output);
                 Assert.Equal(saved, game.UserCell("GameInfo", "Power"));
             }
         }
