@@ -91,7 +91,7 @@ public class PowerShopItem : MonoBehaviour
         string strCost = dict["yuanjia"];
         costCount = strCost.Split(new char[] { '|' })[1].ToInt()/2;
         banjia_yuanjia_costTypeIcon.sprite = ImageLoad.Instance.NewSprite(Item[costTypeId]["Icon"]);
-        banjia_yuanjia_costCount.text = (costCount*2).ToString();
+        banjia_yuanjia_costCount.text = strCost.Split(new char[] { '|' })[1].ToInt().ToString();
         banjia_banjia_costTypeIcon.sprite = ImageLoad.Instance.NewSprite(Item[costTypeId]["Icon"]);
         banjia_banjia_costCount.text = (costCount).ToString();
     }
