@@ -73,6 +73,7 @@ public class ScrollPage : MonoBehaviour {
         {
 			Debug.LogError ("2");
             endTime = Time.time;
+            StopAllCoroutines();
             endX = gridRect.transform.localPosition;
             endValue = scrollBar.value;
             distance = Vector3.Distance(beginX, endX);
@@ -80,11 +81,11 @@ public class ScrollPage : MonoBehaviour {
             // gives 133) counts as a page turn, whatever its distance.
             if (distance >= PageWidth / 3 || endTime - beginTime < 0.3f)
             {
-                // A rising scrollbar value moves forward a page. A falling or unchanged value
-                // moves back a page.
+                // A rising scrollbar value moves forward a page, a falling one moves back a page;
+                // an unchanged value leaves the page as it is.
                 if (endValue - beginValue > 0)
                 {
-                    childID += 1;
+                    childID = Mathf.Min(childID + 1, count - 1);
                     if (dicMove.ContainsKey(childID))
                     {
                         int target;
@@ -93,9 +94,9 @@ public class ScrollPage : MonoBehaviour {
 						StartCoroutine(ProcessScroll(endX.x, target));
                     }
                 }
-                else
+                else if (endValue - beginValue < 0)
                 {
-                    childID -= 1;
+                    childID = Mathf.Max(childID - 1, 0);
                     if (dicMove.ContainsKey(childID))
                     {
                         int target;

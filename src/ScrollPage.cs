@@ -77,6 +77,7 @@ public class ScrollPage : MonoBehaviour {
         {
 			Debug.LogError ("2");
             endTime = Time.time;
+            StopAllCoroutines();
             endX = gridRect.transform.localPosition;
             endValue = scrollBar.value;
             distance = Vector3.Distance(beginX, endX);
@@ -85,11 +86,11 @@ public class ScrollPage : MonoBehaviour {
             // the current page.
             if (distance >= PageWidth / 3 || endTime - beginTime < 0.3f)
             {
-                // Direction comes from the scrollbar value, not the position. A value that did not
-                // rise, including no change at all, steps back one page.
+                // Direction comes from the scrollbar value, not the position. A value that fell
+                // steps back one page; no change at all leaves the page as it is.
                 if (endValue - beginValue > 0)
                 {
-                    childID += 1;
+                    childID = Mathf.Min(childID + 1, count - 1);
                     if (dicMove.ContainsKey(childID))
                     {
                         int target;
@@ -98,9 +99,9 @@ public class ScrollPage : MonoBehaviour {
 						StartCoroutine(ProcessScroll(endX.x, target));
                     }
                 }
-                else
+                else if (endValue - beginValue < 0)
                 {
-                    childID -= 1;
+                    childID = Mathf.Max(childID - 1, 0);
                     if (dicMove.ContainsKey(childID))
                     {
                         int target;

@@ -51,6 +51,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
+
         public static float Sin(float f)
         {
             return (float)Math.Sin(f);
