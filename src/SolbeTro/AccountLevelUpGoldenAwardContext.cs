@@ -56,16 +56,19 @@ namespace SolbeTro
         /// </summary>
         public void ClickGetBtn()
         {
-            //奖励金币。
-            GiftPackContext.AddAward(this.award);
+            if (this.award != null)
+            {
+                //奖励金币。
+                GiftPackContext.AddAward(this.award);
 
-            // The display takes parallel lists, and here each holds exactly one entry.
-            List<int> itemIds = new List<int>();
-            List<int> itemCounts = new List<int>();
-            itemIds.Add(this.award.itemId);
-            itemCounts.Add(this.award.itemCount);
+                // The display takes parallel lists, and here each holds exactly one entry.
+                List<int> itemIds = new List<int>();
+                List<int> itemCounts = new List<int>();
+                itemIds.Add(this.award.itemId);
+                itemCounts.Add(this.award.itemCount);
 
-            UIControllerMono.Instance.AwardsMono.Show(itemIds, itemCounts, isShowLock: true);
+                UIControllerMono.Instance.AwardsMono.Show(itemIds, itemCounts, isShowLock: true);
+            }
 
             //隐藏该界面。
             PopWinManager.Instance.AccountLevelUpGoldenAward.Hide();

@@ -61,8 +61,11 @@ namespace SolbeTro
 
             List<int> itemIds = new List<int>();
             List<int> itemCounts = new List<int>();
-            itemIds.Add(this.award.itemId);
-            itemCounts.Add(this.award.itemCount);
+            if (this.award != null)
+            {
+                itemIds.Add(this.award.itemId);
+                itemCounts.Add(this.award.itemCount);
+            }
 
             //关闭该界面。
             PopWinManager.Instance.AccountLevelUpPowerAward.Hide();
@@ -97,7 +100,10 @@ namespace SolbeTro
             }
             // The item popup's context is already built and registered by the time the reward
             // display appears.
-            UIControllerMono.Instance.AwardsMono.Show(itemIds, itemCounts, isShowLock: true);
+            if (this.award != null)
+            {
+                UIControllerMono.Instance.AwardsMono.Show(itemIds, itemCounts, isShowLock: true);
+            }
         }
     }
 }
