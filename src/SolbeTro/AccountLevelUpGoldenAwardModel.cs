@@ -32,7 +32,7 @@ namespace SolbeTro
 
             // Builds the next popup's context inside the Show call, which also registers that
             // context on ContextMgr.
-            context.nextAwardDesc = "下级可获得" + nextItemAward.itemDesc;
+            context.nextAwardDesc = nextItemAward == null ? string.Empty : "下级可获得" + nextItemAward.itemDesc;
 
             return context;
         }
