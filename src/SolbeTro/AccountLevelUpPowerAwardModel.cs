@@ -28,9 +28,8 @@ namespace SolbeTro
             AwardsContext[] tmpAward2 = GiftPackModel.GetAwardsContexts(levelConfigs[ContextMgr.Instance.UI.Level + 1]["Awards2"]);
             AwardsContext nextItemAward = (tmpAward2 == null || tmpAward2.Length < 1) ? null : tmpAward2[0];
 
-            // The next level's Awards2 must yield at least one award, because its itemDesc is
-            // read.
-            context.nextAwardDesc = "下级可获得" + nextItemAward.itemDesc;
+            // When the next level's Awards2 yields no award, the preview is left empty.
+            context.nextAwardDesc = nextItemAward == null ? string.Empty : "下级可获得" + nextItemAward.itemDesc;
 
             return context;
         }
