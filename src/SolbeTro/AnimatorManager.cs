@@ -72,6 +72,7 @@ namespace SolbeTro
                 {
                     // 向前移动循环待机动画
                     count = 0;
+                    CancelInvoke("StayLittleActionLoop");
                     InvokeRepeating("StayLittleActionLoop", 0.5f, 6.0f);
                 }
             }
