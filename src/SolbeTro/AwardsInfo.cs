@@ -40,7 +40,7 @@ namespace SolbeTro
         public AwardsContext ToAwardsContext() 
         {
             AwardsContext awardsContext = new AwardsContext();
-            awardsContext.itemId = itemIconId;
+            awardsContext.itemId = itemId;
             awardsContext.itemCount = itemCount;
             awardsContext.itemIconId = itemIconId;
             awardsContext.itemIcon = ImageLoad.Instance.NewSprite(Singleton<ConfigData>.Instance.ItemConfig[itemIconId]["Icon"]);
