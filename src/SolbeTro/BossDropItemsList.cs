@@ -99,7 +99,7 @@ namespace SolbeTro
                 {
                     Sequence mySequence = DOTween.Sequence().SetId("BossDropItemSequence");
                     mySequence.Append(item.DOLocalMove(CalculateAngleToPoint(Vector3.zero, Random.Range(radius * 0.8f, radius * 1.6f), 2 * Mathf.PI / itemIdArray.Length * i), Random.Range(0.6f, 1.4f)));
-                    mySequence.Append(item.DOLocalMoveY(item.position.y - 5f, 1f).SetEase(Ease.InCubic));
+                    mySequence.Append(item.DOLocalMoveY(item.localPosition.y - 5f, 1f).SetEase(Ease.InCubic));
                 }
                 yield return null;
             }
@@ -131,15 +131,13 @@ namespace SolbeTro
                 float w = Random.Range(left, right);
                 float delay = Random.Range(0.3f, 1.2f);
                 // After a random 0.3 to 1.2 s delay the icon rises to h in 0.2 s, and when that
-                // rise completes a fall to y of -5 is appended.
+                // rise completes a fall to y of -5 follows.
                 mySequence.Append(
-                        item.DOLocalMoveY(h, 0.2f).SetDelay(delay).SetEase(Ease.OutCubic).OnComplete(() => 
-                        {
-                            mySequence.Append(item.DOLocalMoveY(-5f, 1f).SetEase(Ease.InCubic));
-                        })
+                        item.DOLocalMoveY(h, 0.2f).SetDelay(delay).SetEase(Ease.OutCubic)
                 ); // 移动到位置
                 // Join runs the sideways move to w alongside the rise instead of after it.
                 mySequence.Join(item.DOLocalMoveX(w, 0.8f));
+                mySequence.Insert(delay + 0.2f, item.DOLocalMoveY(-5f, 1f).SetEase(Ease.InCubic));
                 yield return null;
             }
         }

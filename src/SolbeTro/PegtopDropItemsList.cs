@@ -115,9 +115,8 @@ namespace SolbeTro
                     // Full-circle spread with a random reach: for 5 items the angles step by 72°,
                     // and with radius 1.6 each item travels 1.28 to 2.56 out over 0.35 to 0.9 s.
                     mySequence.Append(itemList[i].DOLocalMove(CalculateAngleToPoint(Vector3.zero, UnityEngine.Random.Range(radius*0.8f, radius*1.6f), (Mathf.PI*2 / itemIdArray.Length) * i), UnityEngine.Random.Range(0.35f, 0.9f)));
-                    // The fall target takes the item's world y as read while the sequence is
-                    // built, sets a local y 5 below it, and uses an accelerating ease.
-                    mySequence.Append(itemList[i].DOLocalMoveY(itemList[i].position.y - 5, 0.6f).SetEase(Ease.InCubic));
+                    // The fall goes to a local y 5 below the centre, with an accelerating ease.
+                    mySequence.Append(itemList[i].DOLocalMoveY(itemList[i].localPosition.y - 5, 0.6f).SetEase(Ease.InCubic));
                 }
                 yield return null;
             }
@@ -152,16 +151,15 @@ namespace SolbeTro
                 sprite.sprite = ImageLoad.Instance.NewSprite(DropItemManager.GetItemSprite(imageId));
 
                 Sequence mySequence = DOTween.Sequence().SetId("PegtopDropItemSequence");
-                // Captured per iteration so the completion callback refers to this coin rather
-                // than the last one.
                 Transform coin = itemList[i + itemIdArray.Length];
                 float top = UnityEngine.Random.Range(minPopupHight, maxPopupHight);
                 float width = UnityEngine.Random.Range(left, right);
                 // A random 0.02 to 0.2 s delay staggers the coins so they do not rise in unison.
                 float delay = UnityEngine.Random.Range(0.02f, 0.2f);
-                mySequence.Append(itemList[i + itemIdArray.Length].DOLocalMoveY(top, 0.2f).SetEase(Ease.OutCubic).SetDelay(delay).OnComplete(() => { mySequence.Append(coin.DOLocalMoveY(coin.position.y - 5, 0.2f).SetEase(Ease.InCubic)); }));
+                mySequence.Append(itemList[i + itemIdArray.Length].DOLocalMoveY(top, 0.2f).SetEase(Ease.OutCubic).SetDelay(delay));
                 // Joined so the sideways drift over 0.3 s runs alongside the 0.2 s rise.
                 mySequence.Join(itemList[i + itemIdArray.Length].DOLocalMoveX(width, 0.3f));
+                mySequence.Insert(delay + 0.2f, coin.DOLocalMoveY(top - 5, 0.2f).SetEase(Ease.InCubic));
                 
                 yield return null;
             }

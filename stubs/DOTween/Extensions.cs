@@ -110,6 +110,12 @@ namespace DG.Tweening
             return s.Join(t);
         }
 
+        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
+        {
+            // As in DOTween, a Join that follows joins the inserted tween.
+            return s.Insert(atPosition, t, true);
+        }
+
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
             return s.AppendInterval(interval);
