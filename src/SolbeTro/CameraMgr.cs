@@ -155,7 +155,6 @@ namespace SolbeTro
 
         void Initialize(int startAt = 0)
         {
-            startAt = 0;
             wpPos = new Vector3[waypoints.Length - startAt];
             for (int i = 0; i < wpPos.Length; i++)
             {
