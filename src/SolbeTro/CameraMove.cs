@@ -31,15 +31,22 @@ namespace SolbeTro
         }
         IEnumerator OnMouseDowns()
         {
-            Vector3 screenSpace = Camera.main.WorldToScreenPoint(transform.position);
-            Vector3 offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z));
-            while (Input.GetMouseButton(0))
+            while (true)
             {
-                Debug.LogError(2);
-                Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-                Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
-                transform.position = curPosition;
-                yield return new WaitForFixedUpdate();
+                while (!Input.GetMouseButton(0))
+                {
+                    yield return null;
+                }
+                Vector3 screenSpace = Camera.main.WorldToScreenPoint(transform.position);
+                Vector3 offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z));
+                while (Input.GetMouseButton(0))
+                {
+                    Debug.LogError(2);
+                    Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
+                    Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
+                    transform.position = curPosition;
+                    yield return new WaitForFixedUpdate();
+                }
             }
         }
     }
