@@ -29,6 +29,10 @@ namespace SolbeTro
             rawImage = GetComponent<RawImage>();
             // Size comes from sizeDelta cast to int, which matches the rect's size only when its
             // anchors meet.
+            if (renderTexture != null)
+            {
+                Destroy(renderTexture);
+            }
             renderTexture = new RenderTexture((int)rawImage.rectTransform.sizeDelta.x, (int)rawImage.rectTransform.sizeDelta.y, 24);
             renderTexture.antiAliasing = 2;
             RenCamera.targetTexture = renderTexture;
