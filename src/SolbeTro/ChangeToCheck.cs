@@ -102,6 +102,7 @@ namespace SolbeTro
         {
 
 
+            ToDealItems.Clear();
             gameObject.SetActive(false);
             transform.parent = RoleController.Instance.transform;
         }
@@ -126,7 +127,7 @@ namespace SolbeTro
 
         void Update()
         {
-            if (ToDealItems.Count > 0)
+            while (ToDealItems.Count > 0)
             {
                 DealItem(ToDealItems.Dequeue());
             }
