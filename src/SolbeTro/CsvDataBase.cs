@@ -59,8 +59,7 @@ namespace SolbeTro
                 // rows.
                 if (map[i][0] == "\n" || map[i][0] == string.Empty)
                 {
-                    --row;
-                    DataRow = row - 1;
+                    --DataRow;
                 }
                 else
                 {
