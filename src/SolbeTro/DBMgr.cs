@@ -90,6 +90,7 @@ namespace SolbeTro
                 }
                 rs.Add(rsTemp);
             }
+            reader.Close();
             return rs;
         }
 
@@ -122,6 +123,7 @@ namespace SolbeTro
                 }
                 all.Add(reader.GetString(0).ToInt(), rs);
             }
+            reader.Close();
             return all;
         }
 
@@ -143,6 +145,7 @@ namespace SolbeTro
                     dict[reader.GetString(0).ToInt()] = reader.GetString(1);
                 }
             }
+            reader.Close();
             return dict;
         }
 
@@ -162,6 +165,7 @@ namespace SolbeTro
                     dict[reader.GetString(0).ToInt()] = reader.GetString(1);
                 }
             }
+            reader.Close();
             return dict;
         }
 
@@ -230,6 +234,7 @@ namespace SolbeTro
                     dict[reader.GetString(0).ToInt()] = reader.GetString(1);
                 }
             }
+            reader.Close();
             return dict;
         }
 
@@ -249,6 +254,7 @@ namespace SolbeTro
                     rs.Add(reader.GetString(0));
                 }
             }
+            reader.Close();
             return rs;
         }
         public void SavePublicInfo(string colName, int id, string value)

@@ -116,5 +116,10 @@ namespace Mono.Data.Sqlite
         {
             return inner.GetString(i);
         }
+
+        public void Close()
+        {
+            inner.Close();
+        }
     }
 }
