@@ -73,7 +73,7 @@ namespace SolbeTro
                 getcounts.RemoveAt(0);
                 getitemids.Add(firstitems[0].ToInt());
                 getcounts.Add(firstitems[1].ToInt());
-                Singleton<DBMgr>.Instance.SaveValue("DiceData", "IsFirst", dic["Id"].ToInt(), false.ToString());
+                Singleton<DBMgr>.Instance.SaveValue("DiceData", "IsFirst", dic["Id"].ToInt() - (type == 2 ? 3 : 0), false.ToString());
             }
             else if (times == 10)
             {

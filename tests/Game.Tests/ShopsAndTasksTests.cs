@@ -116,6 +116,7 @@ public class ShopsAndTasksTests
             Assert.Equal("3000", Value(output, "Gold"));
             Assert.InRange(int.Parse(Value(output, "CountTime")), 1700, 1800);
             Assert.Equal("1", game.UserCell("DiceData", "CurFree", 1));
+            Assert.Equal("False", game.UserCell("DiceData", "IsFirst", 1));
             string tip = game.Run("call DiceDress.ToCheck", "show Canvas/Win/Tip", "show DiceDress");
             Assert.Contains("Text = 需要100幸运值！", tip);
             Assert.Equal("False", Value(tip, "IsLuck"));
