@@ -92,6 +92,7 @@ namespace SolbeTro
                 SpriteRenderer sprite = item.GetComponent<SpriteRenderer>();
                 SpriteRenderer flagSprite = ChipFlag.GetComponent<SpriteRenderer>();
                 // Alpha is reset because the previous use faded both renderers to transparent.
+                DOTween.Kill(item);
                 sprite.color = new Color(1, 1, 1, 1);
                 flagSprite.color = new Color(1, 1, 1, 1);
                 sprite.sprite = ImageLoad.Instance.NewSprite(DropItemManager.GetItemSprite(itemIdArray[i]));
@@ -99,7 +100,7 @@ namespace SolbeTro
                 // A single item gets no spread tween and simply rides along with the container.
                 if (itemIdArray.Length != 1)
                 {
-                    Sequence mySequence = DOTween.Sequence().SetId("DropItemSequence");
+                    Sequence mySequence = DOTween.Sequence().SetId("DropItemSequence").SetTarget(item);
                     // Angles split a quarter circle evenly: with 4 items they are pi/16, 3pi/16,
                     // 5pi/16 and 7pi/16, about 11°, 34°, 56° and 79°. Each sequence runs out 0.4
                     // s, holds 0.2 s, returns 0.4 s and fades 0.2 s.
