@@ -64,7 +64,7 @@ namespace SolbeTro
             {
                 string itemContentStr = CsvDataBase<ItemGroupData>.Instance.GetContent(itemID);
                 itemInfoList = RunScenEelementInfoMgr.ExplainContentStr(itemContentStr);
-                Section.itemCacheTable.Add(itemID, itemInfoList);
+                Section.itemCacheTable[itemID] = itemInfoList;
             }
             for (int i = 0; i < itemInfoList.Count; i++)
             {
