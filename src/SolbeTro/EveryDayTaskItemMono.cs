@@ -69,7 +69,8 @@ namespace SolbeTro
             xingxing.gameObject.SetActive(true);
 
             Sequence sq = DOTween.Sequence();
-            sq.Append(xingxing.DOMove(xingxingTargetMoveTo.position, 0.4f)).OnStepComplete(() =>
+            sq.Append(xingxing.DOMove(xingxingTargetMoveTo.position, 0.4f));
+            sq.AppendCallback(() =>
             {
                 xingxing.gameObject.SetActive(false);
             });

@@ -121,6 +121,11 @@ namespace DG.Tweening
             return s.AppendInterval(interval);
         }
 
+        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
+        {
+            return s.Append(new CallbackTween(callback));
+        }
+
         public static TweenerCore<Vector3> SetOptions(this TweenerCore<Vector3> t, bool closePath,
             AxisConstraint lockPosition = AxisConstraint.None, AxisConstraint lockRotation = AxisConstraint.None)
         {

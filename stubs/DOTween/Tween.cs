@@ -308,6 +308,19 @@ namespace DG.Tweening
         }
     }
 
+    /* What AppendCallback puts in a Sequence: no value, only its callback at its place in time. */
+    internal sealed class CallbackTween : Tween
+    {
+        internal CallbackTween(TweenCallback callback)
+        {
+            onComplete = callback;
+        }
+
+        internal override void ApplyAt(float pos, int loop)
+        {
+        }
+    }
+
     public class TweenParams
     {
         internal bool speedBased;
