@@ -16,6 +16,7 @@ namespace SolbeTro {
 
         private void OnDisable () {
             MonoSingletonBase<GameInfo>.Instance.IsPauseChangeEvent -= PauseEvent;
+            SpecialSpaceBase<BossSpace>.Instance.BossBeKilledEvent -= PauseEvent;
         }
 
         public override void Init () {

@@ -24,6 +24,12 @@ namespace SolbeTro
             }
         }
 
+        private void OnDisable()
+        {
+            MonoSingletonBase<GameInfo>.Instance.IsPauseChangeEvent -= PauseEvent;
+            SpecialSpaceBase<BossSpace>.Instance.BossBeKilledEvent -= PauseEvent;
+        }
+
         public override void FindCollider()
         {
             base.FindCollider();
