@@ -45,12 +45,14 @@ namespace SolbeTro {
                 return;
             }
             if (RoleController.Instance.isOneceShield) {
-                firePs.Stop();
+                if (firePs != null)
+                    firePs.Stop();
                 AttackAway();
                 RoleController.Instance.EndOneceShield();                
             }
             else if(RoleController.Instance.isShield) {
-                firePs.Stop();
+                if (firePs != null)
+                    firePs.Stop();
                 AttackAway();
             }
         }
