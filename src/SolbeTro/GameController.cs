@@ -107,7 +107,7 @@ namespace SolbeTro
         /// <param name="focusStatus"></param>
         private void OnApplicationFocus(bool focusStatus)
         {
-            if(RoleController.Instance.isStartRun&&GameInfo.Instance.IsPause
+            if(!RoleController.Instance.isStartRun||GameInfo.Instance.IsPause
                 || GameInfo.Instance.IsWin)//只有游戏开始后才会有暂停
             {
                 return;

@@ -332,6 +332,22 @@ public class RunBasicsTests
         }
     }
 
+    /* Before the mission tips' tap the run has not begun: losing focus then shows no menu, and
+       the run starts on the tap. */
+    [Fact]
+    public void LosingFocusBeforeTheRunStartsShowsNoMenu()
+    {
+        using (GameSession game = GameSession.Returning(1))
+        {
+            string tips = game.Run("call Main.IntoGame", "call SelectLevel.ClickLevel 1", "call SelectLevel.ToGo", "wait 6",
+                "pause", "resume", "show Canvas/GameUI/MenuPanel");
+            Assert.Contains("MenuPanel: inactive", tips);
+            string run = game.Run(MissionTips, "wait 2", "show Canvas/GameUI/MenuPanel", "show Player");
+            Assert.Contains("MenuPanel: inactive", run);
+            Assert.True(Role(run)[0] > 10f);
+        }
+    }
+
     [Fact]
     public void LosingFocusAtATutorialStopShowsNoMenu()
     {
