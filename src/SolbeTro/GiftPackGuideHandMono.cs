@@ -30,6 +30,7 @@ namespace SolbeTro
         /// <param name="type"></param>
         public void ShowGuideHand(int type)
         {
+            if (t != null) t.Kill();
             GameObjectExtendUtil.RemoveAllChildren(gameObject);
             GameObject guideHandObj = new GameObject();
             guideHandObj.name = "hand";
