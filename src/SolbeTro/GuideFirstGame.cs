@@ -24,7 +24,7 @@ namespace SolbeTro
 
         public override void Show(bool isShow)
         {
-            if (this.isShow)
+            if (this.isShow && isShow)
             {
                 return;
             }
