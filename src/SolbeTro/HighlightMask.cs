@@ -140,9 +140,9 @@ namespace SolbeTro
             gameObject = go;
             // Without a mask the current page is remembered, so Update can remove the hand when
             // the player leaves that page.
+            justHand = !haveMask;
             if (!haveMask)
             {
-                justHand = !haveMask;
                 nowPage = MonoSingletonBase<ContextMgr>.Instance.UI.Page;
             }
             SetM(go, haveMask);
@@ -391,6 +391,10 @@ namespace SolbeTro
             {
                 gameObjectSelect.transform.localPosition = new Vector2(2000,2000);
                 EventTriggerListener.Get(gameObjectSelect).onClick -= TouchButton;
+                if (gameObject != null)
+                {
+                    EventTriggerListener.Get(gameObject).onClick -= TouchButton;
+                }
                 lastPos = startPos;
                 ShowMask(false);
                 ShowHand(false);
@@ -459,6 +463,7 @@ namespace SolbeTro
             {
                 Destroy(listMask[i]);
             }
+            listMask.Clear();
         }
         /// <summary>
         /// Destroys only the hand and effect that the fields currently point to.
