@@ -47,7 +47,10 @@ namespace SolbeTro
             {
                 Apply = false;
 
-                ResetLayer();
+                if (render != null)
+                {
+                    ResetLayer();
+                }
             }
         }
     }
