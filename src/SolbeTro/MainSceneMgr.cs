@@ -61,6 +61,7 @@ namespace SolbeTro
             if (Partner)
             {
                 Pool.Despawn(Partner);
+                Partner = null;
             }
             Transform parent = transform.Find("MainSceneObj/PartnerUI");
             int curId = SolbeTro.MonoSingletonBase<ContextMgr>.Instance.UI.RoleId;
@@ -182,6 +183,15 @@ namespace SolbeTro
             EasyTouch.On_SwipeEnd += On_SwipeEnd;
             EasyTouch.On_Drag += On_Swipe;
             EasyTouch.On_SimpleTap += On_SimpleTap;
+        }
+
+        private void OnDisable()
+        {
+            EasyTouch.On_Swipe -= On_Swipe;
+            EasyTouch.On_SwipeStart -= On_SwipeStart;
+            EasyTouch.On_SwipeEnd -= On_SwipeEnd;
+            EasyTouch.On_Drag -= On_Swipe;
+            EasyTouch.On_SimpleTap -= On_SimpleTap;
         }
 
         private void OnDestroy()
