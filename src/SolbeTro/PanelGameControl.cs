@@ -58,6 +58,7 @@ namespace SolbeTro
         private long timeFindGem;
 
         private GameObject countDown;
+        private Coroutine countDownCoroutine;
         private GameObject bossHp;
         private GameObject durationPanel;
         private GameObject giftMask;
@@ -292,7 +293,9 @@ namespace SolbeTro
             {
                 if (info.listCollect[i].Need != 0)
                 {
-                    GameObject item = GameObjectExtendUtil.AddChildToParent(layoutCollect, GameObject.Instantiate(gameUIPool.Spawn("ItemCollect").gameObject), null);
+                    Transform spawnedCollect = gameUIPool.Spawn("ItemCollect");
+                    GameObject item = GameObjectExtendUtil.AddChildToParent(layoutCollect, GameObject.Instantiate(spawnedCollect.gameObject), null);
+                    gameUIPool.Despawn(spawnedCollect);
                     item.name = info.listCollect[i].Id.ToString();
                     item.GetComponent<Image>().sprite = info.listCollect[i].IconBg;
                     Image icon = item.transform.Find("Image").GetComponent<Image>();
@@ -363,6 +366,16 @@ namespace SolbeTro
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillBossEvent -= setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.MissionCheck.PerfectDefeatEvent -= setCommonMission;
             MonoSingletonBase<GameInfo>.Instance.CollectionCheck.CollectionChangeEvent -= setCommonCollect;
+        }
+
+        void OnDestroy()
+        {
+            if (MonoSingletonBase<GameInfo>.Instance.DropItemCheck == null)
+            {
+                return;
+            }
+
+            MonoSingletonBase<GameInfo>.Instance.DropItemCheck.DropItemChangeEvent -= setCommonCollect;
         }
 
         public IEnumerator GiftAnimation()
@@ -639,7 +652,11 @@ namespace SolbeTro
             {
                 if(go != null)
                 {
-                    StopCoroutine("DoCountDown");
+                    if (countDownCoroutine != null)
+                    {
+                        StopCoroutine(countDownCoroutine);
+                        countDownCoroutine = null;
+                    }
                     GameObject.Destroy(go);
                 }
                 return;
@@ -653,7 +670,7 @@ namespace SolbeTro
             Text goText = go.GetComponent<Text>();
             goText.text = countTime.ToString();
 
-            StartCoroutine(DoCountDown(countTime, waitTime, goText, action));
+            countDownCoroutine = StartCoroutine(DoCountDown(countTime, waitTime, goText, action));
         }
 
         private IEnumerator DoCountDown(float countTime, float waitTime, Text text, System.Action action)
@@ -1251,7 +1268,9 @@ namespace SolbeTro
             GameObject im = new GameObject();
             Image m = im.AddComponent<Image>();
             m.sprite = ImageLoad.Instance.NewSprite("GameUI/shouzhi");
-            GameObjectExtendUtil.AddChildToParent(node, GameObject.Instantiate(gameUIPool.Spawn("XinShouZhiYing").gameObject), null);
+            Transform spawnedHand = gameUIPool.Spawn("XinShouZhiYing");
+            GameObjectExtendUtil.AddChildToParent(node, GameObject.Instantiate(spawnedHand.gameObject), null);
+            gameUIPool.Despawn(spawnedHand);
             GameObjectExtendUtil.AddChildToParent(node, im, null);
             m.raycastTarget = false;
 
