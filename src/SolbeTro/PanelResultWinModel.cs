@@ -241,11 +241,13 @@ namespace SolbeTro
 					if (bestScore >= listSource [i].score && bestRanking == listSource.Count) {
 						bestRanking = i;
 						listSortNew.Add (resultInfoPlayer);
+						listSortNew.Add (listSource [i]);
 					} else {
 						listSortNew.Add (listSource [i]);
 					}
 				}
 
+				listSortNew.RemoveAt (listSortNew.Count - 1);
 				listPlayer.Clear ();
 				listPlayer = listSortNew;
 			} else {

@@ -63,9 +63,10 @@ public class RunResultsTests
             string result = game.Run(GameSession.Level(2, "wait 70", "show Canvas/GameUI/ResultWinPanel",
                 "show Canvas/GameUI/ResultWinPanel/Panel/LayoutStar/Star3", "click Canvas/GameUI/ResultWinPanel/Panel/Button",
                 "click Canvas/GameUI/RewardPanel/Panel/ButtonBack", "wait 6"));
-            // The board ranks the saved best, above every NPC of the level.
+            // The board ranks the saved best, above every NPC of the level, who move down a place.
             Assert.Contains("Item1/TextName = <color=#12FF00>我</color>", result);
             Assert.Contains("Item1/TextScore = 5000", result);
+            Assert.Contains("Item2/TextName = Mia", result);
             Assert.Contains("page: SelectLevelUI", result);
             Assert.Equal("3", game.UserCell("PublicInfoList", "AllLevelData", 2));
             Assert.Equal("5000", game.UserCell("PublicInfoList", "LevelTopScore", 2));
