@@ -198,6 +198,8 @@ namespace SolbeTro
                 return;
             RoleController.Instance.WithPartner = true;
             this.transform.position = RoleController.Instance.transform.position + this.posDelta + this.OffsetToRole;
+            this.StopFlyAni();
+            this.StartFlyAni();
             this.partnerIsHide = false;
             this.CheckAutoSkill();
         }
