@@ -174,7 +174,7 @@ namespace SolbeTro
             {
                 AchievementCheckManager.Instance.Check(EveryDayTaskType.ShengJiTuoLuo, 1);
             }
-            InfoCollectEvent.PartnerInfo(this.GetLevelDic(context.Index));
+            InfoCollectEvent.PartnerInfo(new Dictionary<string, int> { { string.Format("PartnerLevel{0}", context.Index), ItemUtil.Get(context.Id) } });
         }
 
         public void SaveSkillLevel(SkillItemContext context)
