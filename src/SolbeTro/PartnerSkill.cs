@@ -83,7 +83,14 @@ namespace SolbeTro
         Transform moveEffect;
         IEnumeratorUtil PegtopSkillIE;
         Transform pegtopEffect;
+        Texture2D pegtopIconTex;
         Vector3 rolePosOffest = new Vector3(0f, 0.3f, 0f);
+
+        private void OnDestroy()
+        {
+            if (pegtopIconTex != null)
+                Destroy(pegtopIconTex);
+        }
 
         public void PlayPegtopSkill()
         {
@@ -105,7 +112,10 @@ namespace SolbeTro
                 name.SetText(Singleton<PartnerModel>.Instance.GetCurPartner().SkillCur.Name);
 
                 Sprite src = Singleton<PartnerModel>.Instance.GetCurPartner().IconImg;
+                if (pegtopIconTex != null)
+                    Destroy(pegtopIconTex);
                 Texture2D desc = new Texture2D((int)src.rect.width, (int)src.rect.height);
+                pegtopIconTex = desc;
                 Color[] colors = src.texture.GetPixels((int)src.rect.x, (int)src.rect.y, (int)src.rect.width, (int)src.rect.height);
                 desc.SetPixels(colors);
                 desc.Apply();
