@@ -31,7 +31,7 @@ namespace SolbeTro
 
             for (int i = 0; i < text.Length; i++)
             {
-                if (i < wordList.Count - 1)
+                if (i < wordList.Count)
                 {
                     wordList[i].gameObject.SetActive(true);
                     wordList[i].Text = text[i].ToString();
