@@ -45,6 +45,8 @@ namespace SolbeTro
         /// </summary>
         SpawnPool itemSp;
 
+        Dictionary<Transform, Coroutine> modelRecycleRoutines = new Dictionary<Transform, Coroutine>();
+
         // Use this for initialization
         void Awake()
         {
@@ -203,6 +205,12 @@ namespace SolbeTro
                 }
                 targetCoinModel.DOKill(false);
                 PickupCoinModelList.Remove(targetCoinModel);
+                Coroutine oldRecycle;
+                if (modelRecycleRoutines.TryGetValue(targetCoinModel, out oldRecycle))
+                {
+                    StopCoroutine(oldRecycle);
+                    modelRecycleRoutines.Remove(targetCoinModel);
+                }
             }
 
             Transform model = null;
@@ -232,10 +240,10 @@ namespace SolbeTro
 
             Vector3 curOffet = model.position - CameraFollow.instace.transform.position;
 
-            StartCoroutine(RecycleModelItem(model, moveTime));
+            modelRecycleRoutines[model] = StartCoroutine(RecycleModelItem(model, moveTime * 1.3f));
 
             //飞到目标附近
-            Sequence mySequence = DOTween.Sequence();
+            Sequence mySequence = DOTween.Sequence().SetTarget(model).SetId("PickupItem");
             // The first phase takes 30% of moveTime and nudges the offset right by 0.5 to 1.2 and
             // up by 0.1 to 0.3.
             mySequence.Append(DOTween.To(() => { return curOffet; }, (x) => { curOffet = x; }, curOffet + new Vector3(UnityEngine.Random.Range(0.5f, 1.2f), UnityEngine.Random.Range(0.1f, 0.3f)), moveTime * 0.3f)
@@ -258,8 +266,8 @@ namespace SolbeTro
         }
 
         /// <summary>
-        /// Also ends early once the coin goes inactive, such as after the cap in PickupItem_model
-        /// despawns it; the checks that follow keep it from being removed or despawned twice.
+        /// Also ends early once the coin goes inactive; the checks that follow keep it from being
+        /// removed or despawned twice.
         /// </summary>
         IEnumerator RecycleModelItem(Transform item, float dur)
         {
@@ -338,7 +346,7 @@ namespace SolbeTro
                     .OnComplete(() =>
                     {
                         item.DOLocalMoveY(PopupHight - 3, 0.6f)
-                        .SetEase(Ease.InCubic);
+                        .SetEase(Ease.InCubic).SetId("PickupItem");
                     }));
 
                 mySequence.Join(item.DOLocalMoveX(MoveRange, 0.8f));
@@ -358,6 +366,7 @@ namespace SolbeTro
             DOTween.To(() => { return curOffet; }, (x) => { curOffet = x; }, CameraOffset, 0.4f)
                         .SetDelay(0.8f)
                         .SetEase(Ease.Linear)
+                        .SetId("PickupItem")
                         .OnUpdate(() =>
                         {
                             ItemsListContainer.position = CameraFollow.instace.transform.position + curOffet;
