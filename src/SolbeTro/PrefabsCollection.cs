@@ -24,11 +24,12 @@ namespace SolbeTro
             for ( int i = 0; i < itemPrefabs.Length; i++ )
             {
                 //name这个参数就是在可修改信息中存储的prefabName,返回名称对应的transfrom
+                Transform item = null;
                 try
                 {
                     if ( itemPrefabs[i].name == name )
                     {
-                        Transform item = Instantiate( itemPrefabs[i] );
+                        item = Instantiate( itemPrefabs[i] );
                         //在这里如果可以在itembase组件上获得Id,则可以用
                         ItemBase itemBase;
                         if ( (itemBase = item.GetComponent<ItemBase>()) != null )
@@ -94,6 +95,10 @@ namespace SolbeTro
                 catch
                 {
                     Debug.LogError( "error in  " + name );
+                    if ( item != null )
+                    {
+                        ReleaseInstance( item.gameObject );
+                    }
                 }
             }
 
@@ -149,6 +154,7 @@ namespace SolbeTro
                     render.sortingOrder = 10;
                     return model;//得到的obj没有添加进来数组，不为transform，也没有添加在父物体上
                 }
+                ReleaseInstance( ImgeModel );
             }
             return null;
         }
@@ -169,6 +175,18 @@ namespace SolbeTro
             }
 
             return null;
+        }
+
+        private static void ReleaseInstance( GameObject obj )
+        {
+            if ( Application.isPlaying )
+            {
+                Destroy( obj );
+            }
+            else
+            {
+                DestroyImmediate( obj );
+            }
         }
     }
 }

@@ -19,6 +19,12 @@ namespace UnityEngine
             get { return EngineHost.PersistentDataPath; }
         }
 
+        /* The scripts run only in the player here, never in an editor. */
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
         public static string loadedLevelName
         {
             get { return PlayerLoop.sceneName; }
