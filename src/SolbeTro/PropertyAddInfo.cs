@@ -28,6 +28,10 @@ namespace SolbeTro
                 {
                     PropertyDic.Add(kv.Key, kv.Value);
                 }
+                else
+                {
+                    PropertyDic[kv.Key] += kv.Value;
+                }
             }
         }
 
