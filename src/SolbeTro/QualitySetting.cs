@@ -14,7 +14,7 @@ public static class QualitySetting
 
     public static void Init()
     {
-        if (SystemInfo.graphicsDeviceVersion.ToLower().Contains("opengl es 2") || SystemInfo.graphicsDeviceType != UnityEngine.Rendering.GraphicsDeviceType.OpenGLES3)
+        if (SystemInfo.graphicsDeviceVersion.ToLower().Contains("opengl es 2") || SystemInfo.graphicsDeviceType == UnityEngine.Rendering.GraphicsDeviceType.OpenGLES2)
         {
             QualityLevel = 4; //最低档
         }
