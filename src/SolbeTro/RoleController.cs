@@ -938,6 +938,7 @@ namespace SolbeTro
             centerDelta = new Vector3(0, cruveValue, 0);
             journeyTime = useTime;
             isGotoTarget = true;
+            isTreadMonsTarget = false;
             isNotAtLand = true;
             isGotoTargetEnd = false;
             isTouchJump = false;
@@ -1374,7 +1375,7 @@ namespace SolbeTro
             if (time < timeMagnet)
                 return;
 
-            Magnet(true, true, MagnetCheck.MagnetColliderType.Large);
+            Magnet(true, true, type);
             timeMagnet = time;
             if (isShowUI)
             {
