@@ -142,6 +142,7 @@ namespace SolbeTro
         {
             if (testRoleId > 0)
             {
+                id = testRoleId;
                 initRoleList();
                 testRoleId = 0;
             }
@@ -271,7 +272,7 @@ namespace SolbeTro
         public bool IsCurRoleLvlMax()
         {
             var info = GetCurRoleInfo();
-            return info.Level == 5;
+            return info.Level >= 30;
         }
 
         public bool IsHasCurRole()

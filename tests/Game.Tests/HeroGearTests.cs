@@ -68,6 +68,21 @@ public class HeroGearTests
         }
     }
 
+    /* The level-up pack pops up on the first visit to the hero page unless the hero is at the top
+       level (30). */
+    [Theory]
+    [InlineData("5", "active")]
+    [InlineData("30", "inactive")]
+    public void TheHeroPagePopsTheLevelUpPackBelowTheTopLevel(string level, string shown)
+    {
+        using (GameSession game = GameSession.Returning(3))
+        {
+            game.Seed("PublicInfoList", "RoleLevel", level, 1);
+            string output = game.Run("call Canvas/PopWin/GiftPack3.ClickClose", "call UI.SetPage RoleUI", "show Canvas/PopWin/GiftPack8");
+            Assert.Contains("Canvas/PopWin/GiftPack8: " + shown, output);
+        }
+    }
+
     /* The free level-up (a watched ad) costs nothing; short of gold, the gold pack is offered. */
     [Theory]
     [InlineData("3000", "UpOneFree", "2", null)]
