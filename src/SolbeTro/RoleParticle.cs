@@ -72,6 +72,9 @@ namespace SolbeTro
 
         private Dictionary< ParticleSystem, Coroutine> playingPs = new Dictionary<ParticleSystem, Coroutine>();
 
+        private Coroutine restorePowerHideCoroutine;
+        private Coroutine honghuangHideCoroutine;
+
         public RoleParticle InitParticle()
         {
             particlePool = PoolManager.Pools["ParticlePool"];
@@ -116,6 +119,9 @@ namespace SolbeTro
         public void SetRoleParticle(int roleId)
         {
             // 攻击特效
+            if (attack1Particle != null) particlePool.Despawn(attack1Particle.transform);
+            if (attack2Particle != null) particlePool.Despawn(attack2Particle.transform);
+            if (attack3Particle != null) particlePool.Despawn(attack3Particle.transform);
             attack1Particle = InitPS(Singleton<RoleModel>.Instance.RoleList[roleId - 1].AttackEffectName + "1");
             attack2Particle = InitPS(Singleton<RoleModel>.Instance.RoleList[roleId - 1].AttackEffectName + "2");
             attack3Particle = InitPS(Singleton<RoleModel>.Instance.RoleList[roleId - 1].AttackEffectName + "3");
@@ -171,13 +177,16 @@ namespace SolbeTro
         public void PlayRestorePowerParticle()
         {
             PlayParticle(restorePowerParticle);
-            StartCoroutine(HideParticle(restorePowerParticle, 1.5f));
+            if (restorePowerHideCoroutine != null)
+                StopCoroutine(restorePowerHideCoroutine);
+            restorePowerHideCoroutine = StartCoroutine(HideParticle(restorePowerParticle, 1.5f));
         }
 
         public void PlaySpeedUpSlideParticle(bool isPlay)
         {
             PlayParticle(speedUpSlideParticle,isPlay);
-            speedUpSlideParticle.gameObject.SetActive(isPlay);
+            if (!isPlay && speedUpSlideParticle != null)
+                speedUpSlideParticle.gameObject.SetActive(false);
         }
         /// <summary>
         /// 播放一段跳特效
@@ -191,7 +200,7 @@ namespace SolbeTro
         /* 播二段跳*/
         public void PlayTwiceJumpParticle(bool isPlay)
         {
-            PlayParticle(twiceJumpParticle);
+            PlayParticle(twiceJumpParticle, isPlay);
         }
         /* 播银币获取 */
         public void PlayGetSilverParticle()
@@ -280,7 +289,9 @@ namespace SolbeTro
         {
             PlayParticle(honghuangParticle);
 
-            StartCoroutine(HideParticle(honghuangParticle, 1f));
+            if (honghuangHideCoroutine != null)
+                StopCoroutine(honghuangHideCoroutine);
+            honghuangHideCoroutine = StartCoroutine(HideParticle(honghuangParticle, 1f));
         }
 
         /* 播放特效 */

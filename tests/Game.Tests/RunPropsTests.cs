@@ -157,6 +157,22 @@ public class RunPropsTests
         }
     }
 
+    /* Level 13's change-role prop turns the first hero into hero 2, whose attack effects take
+       the place of the first hero's under the role: those go back to their pool. */
+    [Fact]
+    public void TheChangedHeroTakesItsOwnAttackEffects()
+    {
+        using (GameSession game = GameSession.Returning(19))
+        {
+            game.Run(GameSession.Level(13));
+            Assert.Contains("Player/Hero1_Attack1: inactive", game.Run("wait 15", "show Player/Hero1_Attack1"));
+            string changed = game.Run("wait 8.5", "show Player/Hero2", "show Player/Hero2_Attack1", "show Player/Hero1_Attack1");
+            Assert.Contains("Player/Hero2: active", changed);
+            Assert.Contains("Player/Hero2_Attack1: inactive", changed);
+            Assert.Contains("no context or object Player/Hero1_Attack1", changed);
+        }
+    }
+
     [Fact]
     public void XPlaysThePartnerSkillThenItCoolsDown()
     {
