@@ -78,6 +78,7 @@ namespace SolbeTro
 		{
 			curSkillTime = 0f;
 			skillEnabled = false;
+			StopCoroutine("FirstCoolingTimeIE");
 			StopCoroutine("SkillCoolingTimeIE");
 			StartCoroutine("SkillCoolingTimeIE");
 		}
@@ -593,6 +594,7 @@ namespace SolbeTro
 
 			Debug.Log("踩怪加血  概率：" + recoverHpPos + " flag : " + flag);
 
+			recoverHpEnabled = false;
 			ResetRecoverHpCool();
 		}
 
