@@ -6,6 +6,7 @@
  * Example: "0*0*0;4*3*0;8*0*0" starts the path at the prop, rises to (4,3,0) and ends at (8,0,0).
  */
 using UnityEngine;
+using System.Globalization;
 
 namespace SolbeTro
 {
@@ -25,7 +26,7 @@ namespace SolbeTro
             for (int i = 0; i < pointStrs.Length; i++)
             {
                 string[] xyz = pointStrs[i].Split('*');
-                points[i] = new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
+                points[i] = new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
             }
             pathProp.hangPath = points;
             pathProp.startPos = points[0];

@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 //定义元素的详细参数。
@@ -88,7 +89,7 @@ namespace SolbeTro
                 itemInfo.prefabName = items[0];//预设名称
 
                 string[] posXYZStr = items[1].Split('*');
-                Vector3 tempPos = new Vector3(float.Parse(posXYZStr[0]), float.Parse(posXYZStr[1]), float.Parse(posXYZStr[2]));
+                Vector3 tempPos = new Vector3(float.Parse(posXYZStr[0], CultureInfo.InvariantCulture), float.Parse(posXYZStr[1], CultureInfo.InvariantCulture), float.Parse(posXYZStr[2], CultureInfo.InvariantCulture));
                 itemInfo.pos = tempPos;
 
                 Quaternion qua;
@@ -99,7 +100,7 @@ namespace SolbeTro
                 else
                 {
                     string[] quaternion = items[2].Split('*');
-                    qua = new Quaternion(float.Parse(quaternion[0]), float.Parse(quaternion[1]), float.Parse(quaternion[2]), float.Parse(quaternion[3]));
+                    qua = new Quaternion(float.Parse(quaternion[0], CultureInfo.InvariantCulture), float.Parse(quaternion[1], CultureInfo.InvariantCulture), float.Parse(quaternion[2], CultureInfo.InvariantCulture), float.Parse(quaternion[3], CultureInfo.InvariantCulture));
                 }
                 itemInfo.rotate = qua;
 
@@ -113,7 +114,7 @@ namespace SolbeTro
                     else
                     {
                         string[] scale = items[3].Split('*');
-                        tempScale = new Vector3(float.Parse(scale[0]), float.Parse(scale[1]), float.Parse(scale[2]));
+                        tempScale = new Vector3(float.Parse(scale[0], CultureInfo.InvariantCulture), float.Parse(scale[1], CultureInfo.InvariantCulture), float.Parse(scale[2], CultureInfo.InvariantCulture));
                     }
                     itemInfo.scale = tempScale;
                 }
