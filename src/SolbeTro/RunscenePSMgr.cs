@@ -49,6 +49,7 @@ namespace SolbeTro
 			//关闭低画质无法开启的粒子
 			if (psLv != null && QualitySetting.QualityLevel < psLv.QualityLevel)
 			{
+				pool.Despawn(tran);
 				return;
 			}
 			tran.position = pos;
