@@ -95,7 +95,7 @@ namespace SolbeTro
 				return;
 			}
 			else {
-				v.x = GetPosX(v.x);
+				CurPos = v.x = GetPosX(v.x);
 				ScrollPosSet = v;
 			}
 		}
