@@ -118,7 +118,7 @@ namespace SolbeTro
 			List<Vector3> secRoadSafeRebornPointPosList = new List<Vector3>();
 			for (int i = 0; i < sectionList.Count; i++)
 			{
-				if (sectionList[i].transform.position.x < playerPos.x)
+				if (sectionList[i].transform.position.x < playerPos.x || secRoadSafeRebornPointPosList.Count == 0)
 				{
 					for (int j = 0; j < sectionList[i].roadSafeRebornPointList.Count; j++)
 					{
@@ -141,6 +141,10 @@ namespace SolbeTro
 					minIndex = i;
 					minDis = dis;
 				}
+			}
+			if (secRoadSafeRebornPointPosList.Count == 0)
+			{
+				return playerPos;
 			}
 			return secRoadSafeRebornPointPosList[minIndex];
 		}
