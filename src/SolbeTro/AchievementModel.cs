@@ -44,7 +44,7 @@ public class AchievementModel:Singleton<AchievementModel>
                 }
                 else
                 {
-                    return 1;
+                    return dic2["Id"].ToInt() < dic1["Id"].ToInt() ? 1 : 0;
                 }
             }));
         }

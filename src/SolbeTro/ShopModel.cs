@@ -51,7 +51,7 @@ namespace SolbeTro
                 {
                     return -1;
                 }
-                return 1;
+                return o1.displayIndex > o2.displayIndex ? 1 : 0;
             });
             // The collection is cleared and refilled in place, so bound views keep the same
             // collection between tab switches.

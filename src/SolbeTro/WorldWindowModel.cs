@@ -65,7 +65,7 @@ namespace SolbeTro {
                 itemList.Add(context);
             }
             itemList.Sort((WorldWindowItemContext o1,WorldWindowItemContext o2)=>{
-                return o2.createTime>o1.createTime?-1:1;
+                return o2.createTime>o1.createTime?-1:(o2.createTime<o1.createTime?1:0);
             });
 
             CollectionUtil.CopyTo(itemList, MonoSingletonBase<ContextMgr>.Instance.WorldWindow.Items);
