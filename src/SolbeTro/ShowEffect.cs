@@ -41,6 +41,7 @@ namespace SolbeTro
             if(EffectObj.activeSelf) EffectObj.SetActive(false);
 
             EffectObj.SetActive(true);
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1);
         }
 
@@ -68,6 +69,7 @@ namespace SolbeTro
 
             if (EffectObj.activeSelf) EffectObj.SetActive(false);
             EffectObj.SetActive(true);
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1);
         }
 

@@ -282,4 +282,16 @@ public class HeroGearTests
             Assert.Contains("Item1To2DCamera/Partner2: active", partner);
         }
     }
+
+    /* A second level-up within the second flashes the hero page's effect for a full second again. */
+    [Fact]
+    public void ASecondLevelUpFlashesTheEffectForAFullSecond()
+    {
+        using (GameSession game = GameSession.Returning(3))
+        {
+            string hero = game.Run("call UI.SetPage RoleUI", "call Role.UpOne", "wait 0.5", "call Role.UpOne", "wait 0.7", "show Canvas/RoleUI/EffectObj");
+            Assert.Contains("Canvas/RoleUI/EffectObj: active", hero);
+            Assert.Contains("Canvas/RoleUI/EffectObj: inactive", game.Run("wait 0.5", "show Canvas/RoleUI/EffectObj"));
+        }
+    }
 }
