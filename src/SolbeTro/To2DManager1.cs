@@ -20,6 +20,8 @@ namespace SolbeTro
 
         public Transform RoleModelTran;
         private SpawnPool Pool;
+        private Transform silkTran;
+        private Transform silkTran1;
 
         public bool IsInit;
 
@@ -58,6 +60,10 @@ namespace SolbeTro
 
 		public void SetRoleModel(int index)
 		{
+			if (silkTran != null) {
+				Pool.Despawn(silkTran);
+				silkTran = null;
+			}
 			if (RoleModelTran != null) {
 				Pool.Despawn(RoleModelTran);
 			}
@@ -70,6 +76,7 @@ namespace SolbeTro
 			{
 				Transform st = Pool.Spawn("zzx_enter_silk");
 			    st.SetParent(RoleModelTran);
+			    silkTran = st;
                 st.localPosition = Vector3.zero;
             }
 
@@ -129,6 +136,11 @@ namespace SolbeTro
 	        // Awake normally sets Pool; fetching it here covers a call made before Awake has run.
 	        if (Pool == null)
                 Pool = PoolManager.Pools["CharactersPool"];
+	        if (silkTran1 != null)
+	        {
+                Pool.Despawn(silkTran1);
+                silkTran1 = null;
+            }
 	        if (RoleModelTran1 != null)
 	        {
                 Pool.Despawn(RoleModelTran1);
@@ -141,6 +153,7 @@ namespace SolbeTro
 	        {
 	            Transform st = Pool.Spawn("zzx_enter_silk");
 	            st.SetParent(RoleModelTran1);
+	            silkTran1 = st;
 	            st.localPosition = Vector3.zero;
             }
 
