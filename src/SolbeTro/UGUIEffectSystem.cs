@@ -134,6 +134,7 @@ namespace SolbeTro
             foreach (UGUIEffectSystem item in childrenSystem)
             {
                 item.IsPlaying = this.IsPlaying;
+                item.SetVerticesDirty();
             }
         }
 
@@ -144,11 +145,13 @@ namespace SolbeTro
         {
             IsPlaying = true;
             StartPlayTime = Time.time;
+            SetVerticesDirty();
         }
 
         public void PlayReverse()
         {
             IsPlaying = true;
+            SetVerticesDirty();
         }
 
         void Update()
@@ -170,6 +173,7 @@ namespace SolbeTro
         {
             //Pause Animation
             IsPlaying = false;
+            SetVerticesDirty();
         }
 
         //Pause 之后播放，IsPlaying 为false 且不会重置时间
@@ -180,6 +184,7 @@ namespace SolbeTro
             if (!IsPlaying)
             {
                 IsPlaying = true;
+                SetVerticesDirty();
                 //Continue Animation Time
             }
         }
@@ -191,6 +196,7 @@ namespace SolbeTro
             this.mCurFrame = 0;
             SetSprite(mCurFrame);
             IsPlaying = false;
+            SetVerticesDirty();
         }
 
         public void Rewind()

@@ -30,6 +30,11 @@ namespace UnityEngine.UI
         {
         }
 
+        /* Asks the renderer, which draws nothing here, to build the mesh again. */
+        public virtual void SetVerticesDirty()
+        {
+        }
+
         /* Asked for by the renderer, which draws nothing here. */
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
