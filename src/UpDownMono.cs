@@ -20,5 +20,10 @@ public class UpDownMono : MonoBehaviour {
     void OnDisable()
     {
         transform.DOKill(false);
+        foreach (var childgraphoic in transform.GetComponentsInChildren<MaskableGraphic>(true))
+        {
+            childgraphoic.DORewind();
+            childgraphoic.DOKill(false);
+        }
     }
 }

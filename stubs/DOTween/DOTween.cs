@@ -117,6 +117,17 @@ namespace DG.Tweening
             return n;
         }
 
+        public static int Rewind(object targetOrId)
+        {
+            int n = 0;
+            foreach (Tween t in Matching(targetOrId))
+            {
+                t.Rewind();
+                n++;
+            }
+            return n;
+        }
+
         public static int Play(object targetOrId)
         {
             int n = 0;

@@ -331,6 +331,11 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
 
+        public static int DORewind(this Component target)
+        {
+            return DOTween.Rewind(target);
+        }
+
         public static int DOPause(this Component target)
         {
             return DOTween.Pause(target);

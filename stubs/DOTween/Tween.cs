@@ -171,6 +171,19 @@ namespace DG.Tweening
             Goto(duration * loops);
         }
 
+        /// <summary>Goes back to the start values, before the delay, and pauses there.</summary>
+        internal void Rewind()
+        {
+            if (startupDone)
+            {
+                ApplyAt(0f, 0);
+            }
+            elapsed = elapsedDelay = 0f;
+            completedLoops = 0;
+            complete = false;
+            playing = false;
+        }
+
         internal void Kill(bool andComplete)
         {
             if (killed)
