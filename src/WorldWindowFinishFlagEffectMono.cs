@@ -10,9 +10,11 @@ public class WorldWindowFinishFlagEffectMono : MonoBehaviour {
 
     private string tweenId = "WorldWindowFinishFlagEffectMono";
 
+    private Sequence seq;
+
     void OnEnable()
     {
-        var seq = DOTween.Sequence();
+        seq = DOTween.Sequence();
         transform.localScale = Vector3.one;
         seq.Append(transform.DOScale(new Vector3(1.2f, 1.5f, 1), 0.3f/1.8f).SetEase(Ease.Linear));
         seq.Append(transform.DOScale(new Vector3(1.22f, 1.16f, 1), 0.05f).SetEase(Ease.Linear));
@@ -23,5 +25,14 @@ public class WorldWindowFinishFlagEffectMono : MonoBehaviour {
         seq.SetLoops(-1);
 
         seq.SetId(tweenId);
+    }
+
+    void OnDisable()
+    {
+        if (seq != null)
+        {
+            seq.Kill();
+            seq = null;
+        }
     }
 }
