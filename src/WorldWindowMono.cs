@@ -318,7 +318,6 @@ public class WorldWindowMono : UIBoxMono
             isSuccess = true;
         }
         var isLucky = false;
-        isSuccess = true;
         if (isSuccess)
         {
             var isHasGetLuck = DBMgr.Instance.GetPublicInfoDict("WorldWindowLucky2")[currentItemContext.id].ToInt();

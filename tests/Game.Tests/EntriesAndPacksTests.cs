@@ -152,8 +152,8 @@ public class EntriesAndPacksTests
     }
 
     /* Three costumes go on an expedition to the window drawn with seed 0 (the first is lucky: half
-       of its hours); once it is due (the next start, its end saved in the past), collecting grants
-       its rewards and frees them. */
+       of its hours); once it is due (the next start, its end saved in the past), collecting with a
+       won draw (seed 4; the costumes give 9.5%) grants its rewards and frees them. */
     [Fact]
     public void WorldWindowExpeditionWithThreeCostumesIsCollectedWhenDue()
     {
@@ -181,12 +181,37 @@ public class EntriesAndPacksTests
             Assert.InRange(new DateTime(end) - DateTime.Now, TimeSpan.FromHours(1), TimeSpan.FromHours(5));
             using (GameSession next = first.Restart())
             {
+                next.InitRandom(4);
                 next.Seed("PublicInfoList", "WorldWindowState", DateTime.Now.AddMinutes(-1).Ticks.ToString(), window);
                 output = next.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "wait 8");
                 Assert.Equal("1", next.UserCell("ItemCount", "Count", 900002));
                 Assert.Equal("0", next.UserCell("PublicInfoList", "WorldWindowState", window));
                 Assert.Equal("0", next.UserCell("DressList", "WorldWindowIdAndIndex", 1));
             }
+        }
+    }
+
+    /* A due expedition whose draw is lost (seed 0 against 9.5%) pays the window's fail reward,
+       200 gold, and no chest, and frees the costumes. */
+    [Fact]
+    public void WorldWindowExpeditionThatLosesItsDrawPaysTheFailReward()
+    {
+        using (GameSession game = GameSession.Returning())
+        {
+            game.InitRandom(0);
+            game.Seed("GameInfo", "WorldWindowInited", "True");
+            game.Seed("PublicInfoList", "WorldWindowState", DateTime.Now.AddMinutes(-1).Ticks.ToString(), 1);
+            game.Seed("PublicInfoList", "WorldWindowCreateTime", DateTime.Now.AddHours(-3).Ticks.ToString(), 1);
+            for (int id = 1; id <= 3; id++)
+            {
+                game.Seed("DressList", "Level", "1", id);
+                game.Seed("DressList", "WorldWindowIdAndIndex", (9 + id).ToString(), id);
+            }
+            game.Run("tap WorldWindowUI", "wait 2", "click Canvas/WorldWindowUI/WorldWindow/btn", "wait 8");
+            Assert.Equal("3200", game.UserCell("GameInfo", "Gold"));
+            Assert.Equal("0", game.UserCell("ItemCount", "Count", 900002));
+            Assert.Equal("0", game.UserCell("PublicInfoList", "WorldWindowState", 1));
+            Assert.Equal("0", game.UserCell("DressList", "WorldWindowIdAndIndex", 1));
         }
     }
 
