@@ -1,5 +1,5 @@
 /*
- * The app's life and the main scene's shared UI (S1-S4, U1-U3, U28-U30, U32): the loading screen
+ * The app's life and the main scene's shared UI: the loading screen
  * between scenes, the page a run returns to, saving on pause, the back key, the main page, its
  * buildings, page navigation, settings, the new-player guide, tips and item info, the marquee.
  * Most start from a returning player's save (level 1 passed, the guide over), as a first launch

@@ -1,5 +1,5 @@
 /*
- * The run itself (jobs R1-R8, R22, R24, S5): a run starts from a level, endless or find gem and
+ * The run itself: a run starts from a level, endless or find gem and
  * the role runs; the level streams in; jump, double jump, the rope and the sling, and glide;
  * attack, combos and drops; treading on a monster; damage from obstacles, pits and over time, and
  * the shield; coins, score, collectables and the magnet; the HUD; the tutorial on level 1; the

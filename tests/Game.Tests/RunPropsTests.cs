@@ -1,5 +1,5 @@
 /*
- * The run's power-ups and skills (jobs R9-R12, X3): the props picked up on the way (magnet,
+ * The run's power-ups and skills: the props picked up on the way (magnet,
  * shield, power, blood and drug, double attack, chaoshen, spiral, leidian, honghuang and storm,
  * change role, change, silk, spring, and the fly, hang and vine paths), each on the level that
  * holds it; the partner's skill on X and the one it plays by itself; the costume suit's prop

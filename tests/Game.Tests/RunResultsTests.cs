@@ -1,5 +1,5 @@
 /*
- * The ends of a run (R17-R21) and the page the player comes back to (S2): a level won (result,
+ * The ends of a run and the page the player comes back to: a level won (result,
  * stars, top score, rewards), a level lost (again, back), the endless and find-gem results (with
  * the account skills' bonus), and the run's menu (pause, resume, restart), each played from
  * the level-select page or BuyPlayUI by a returning player (the levels before passed with one

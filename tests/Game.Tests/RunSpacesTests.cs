@@ -1,5 +1,5 @@
 /*
- * The run's special spaces, death and in-run gift packs (R13-R16, R23), each from the level-select
+ * The run's special spaces, death and in-run gift packs, each from the level-select
  * page as a returning player (the guide over, levels passed) plays it: the boss space entered by
  * its prop or B, its boss knocked down by perfectly killed monsters or its time running out; the
  * enlarge space's ice broken by attacks; the reward space opened by three seeds with a flying
@@ -41,7 +41,7 @@ public class RunSpacesTests
         return output;
     }
 
-    /* R13: level 4's boss space prop opens the boss space: the boss, its health bar and the
+    /* Level 4's boss space prop opens the boss space: the boss, its health bar and the
        space's timer come. Each monster attacked in the perfect zone flies into the boss; ten
        knock it down, it drops its coins and the space closes. */
     [Fact]
@@ -64,7 +64,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R13: B opens the boss space at once. A role that jumps over every monster hurts no one;
+    /* B opens the boss space at once. A role that jumps over every monster hurts no one;
        when the space's time is up it closes with the boss unhurt. */
     [Fact]
     public void BossSpaceByBClosesWhenItsTimeIsUp()
@@ -83,7 +83,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R14: level 7's enlarge prop opens the enlarge space: the role, grown, runs through ice
+    /* Level 7's enlarge prop opens the enlarge space: the role, grown, runs through ice
        blocks. Running into one only cracks it (a coin); attacks break it and its coins spill.
        When the space's time is up it closes and the run goes on. */
     [Fact]
@@ -109,7 +109,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R15: with a flying board (Fly II: three seeds), level 9's three reward seeds bring the
+    /* With a flying board (Fly II: three seeds), level 9's three reward seeds bring the
        reward space's trigger, which takes the role into the reward space. Holding jump flies it
        over the road, its magnet pulling the coins in. */
     [Fact]
@@ -128,7 +128,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R15: C opens the reward space at once; when its time is up it closes and the run goes on.
+    /* C opens the reward space at once; when its time is up it closes and the run goes on.
        Without a flying board, the level's seeds bring nothing. */
     [Fact]
     public void COpensTheRewardSpaceUntilItsTimeIsUpAndSeedsAloneOpenNothing()
@@ -146,7 +146,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R16: on level 19 the role dies; the death panel offers the first revive free: the role
+    /* On level 19 the role dies; the death panel offers the first revive free: the role
        comes back with full health, the free revive is counted, and so are the day's revive task
        and the revive achievement. Dying again, the revive costs 40 gems. B does nothing while the
        role is dead. */
@@ -176,7 +176,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R16: short of gems, the revive offers the gem pack and the role stays dead; unpaid, the pack
+    /* Short of gems, the revive offers the gem pack and the role stays dead; unpaid, the pack
        grants nothing. Closing the death panel ends the run with the lose result. */
     [Fact]
     public void ShortOfGemsTheReviveOffersTheGemPackAndClosingEndsTheRun()
@@ -198,7 +198,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R16: where the operator's pay settings (sent by the phone) make the revive a purchase, it
+    /* Where the operator's pay settings (sent by the phone) make the revive a purchase, it
        goes through the billing SDK: unpaid, the role stays dead; paid (only a test answers so),
        it comes back with full health. */
     [Fact]
@@ -223,7 +223,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R23: level 3's gift bag offers the free LeiShen pack: the run waits while it shows; taking
+    /* Level 3's gift bag offers the free LeiShen pack: the run waits while it shows; taking
        it shows and grants its magnet and shield, saves that the level's free pack was taken, and
        the run goes on. */
     [Fact]
@@ -246,7 +246,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R23: a level's free pack once taken is not offered again. */
+    /* A level's free pack once taken is not offered again. */
     [Fact]
     public void AFreePackTakenIsNotOfferedAgain()
     {
@@ -258,7 +258,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R23: level 5's gift bag offers the LeiShen pack for money: unpaid, nothing is granted and
+    /* Level 5's gift bag offers the LeiShen pack for money: unpaid, nothing is granted and
        the offer stays; paid (only a test answers so), its magnets and shields are granted and the
        purchase is counted, and the run goes on. */
     [Fact]
@@ -281,7 +281,7 @@ public class RunSpacesTests
         }
     }
 
-    /* R23: halfway through the boss space's time on level 4 the HongHuang pack is offered: the
+    /* Halfway through the boss space's time on level 4 the HongHuang pack is offered: the
        space's timer waits while it shows and goes on once it is closed. */
     [Fact]
     public void TheBossSpacesHalfTimePackHoldsItsTimer()

@@ -1,5 +1,5 @@
 /*
- * The start (PLAN "The start"): the player boots scene Loading, which shows the logos on a first
+ * The start: the player boots scene Loading, which shows the logos on a first
  * launch and a tip, then the UI scene's main page; a main-page button and show work; quit saves
  * and the next start shows what was saved.
  */
