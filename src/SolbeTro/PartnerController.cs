@@ -66,8 +66,8 @@ namespace SolbeTro
         {
             this.roleCtrl = RoleController.Instance;
             SpawnPool spawnPool = PoolManager.Pools["CharactersPool"];
-            string prefabName = (string)null;
-            if ((object)Singleton<PartnerModel>.Instance.GetCurPartner() != null)
+            string prefabName = null;
+            if (Singleton<PartnerModel>.Instance.GetCurPartner() != null)
                 prefabName = Singleton<PartnerModel>.Instance.GetCurPartner().Model;
             this.OffsetToRole = Vector3.zero;
             if (string.IsNullOrEmpty(prefabName))
@@ -77,8 +77,8 @@ namespace SolbeTro
             else
             {
                 this.roleCtrl.WithPartner = true;
-                if ((object)Singleton<PartnerModel>.Instance.GetCurPartner() != null)
-                    this.skillCoolTime = (float)Singleton<PartnerModel>.Instance.GetCurPartner().SkillCur.Time;
+                if (Singleton<PartnerModel>.Instance.GetCurPartner() != null)
+                    this.skillCoolTime = Singleton<PartnerModel>.Instance.GetCurPartner().SkillCur.Time;
                 this.autoSkillCD = 0.0f;
                 this.autoSkillLevel = 0;
                 this.InitAutoSkillInfo();
@@ -111,21 +111,21 @@ namespace SolbeTro
         private void InitAutoSkillInfo()
         {
             this.autoSkillCD = MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(new PropertyAddType[] { PropertyAddType.Partner_spear1, PropertyAddType.Partner_firebird1, PropertyAddType.Partner_prop_sm1, PropertyAddType.Partner_prop_lx1, PropertyAddType.Partner_gold_wave1 });
-            if ((double)this.autoSkillCD > 0.0)
+            if (this.autoSkillCD > 0.0f)
             {
                 this.autoSkillLevel = 1;
             }
             else
             {
                 this.autoSkillCD = MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(new PropertyAddType[] { PropertyAddType.Partner_spear2, PropertyAddType.Partner_firebird2, PropertyAddType.Partner_prop_sm2, PropertyAddType.Partner_prop_lx2, PropertyAddType.Partner_gold_wave2 });
-                if ((double)this.autoSkillCD > 0.0)
+                if (this.autoSkillCD > 0.0f)
                 {
                     this.autoSkillLevel = 2;
                 }
                 else
                 {
                     this.autoSkillCD = MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(new PropertyAddType[] { PropertyAddType.Partner_spear3, PropertyAddType.Partner_firebird3, PropertyAddType.Partner_prop_sm3, PropertyAddType.Partner_prop_lx3, PropertyAddType.Partner_gold_wave3 });
-                    if ((double)this.autoSkillCD > 0.0)
+                    if (this.autoSkillCD > 0.0f)
                         this.autoSkillLevel = 3;
                 }
             }
@@ -135,15 +135,15 @@ namespace SolbeTro
         {
             if (!this.roleCtrl.WithPartner)
                 return;
-            this.RepeatFlyAni(360f / this.PegtopRotSpeed, (float)UnityEngine.Random.Range(3, 5));
+            this.RepeatFlyAni(360f / this.PegtopRotSpeed, UnityEngine.Random.Range(3, 5));
         }
 
         public void StopFlyAni()
         {
-            if (!((UnityEngine.Object)this.pegtopRotIE != (UnityEngine.Object)null))
+            if (!(this.pegtopRotIE != null))
                 return;
             this.pegtopRotIE.StopUtilCoroutine();
-            this.transform.SetParent((Transform)null);
+            this.transform.SetParent(null);
             this.partner.localPosition = new Vector3(0.0f, 0.9f, 0.0f);
             this.partner.localRotation = Quaternion.Euler(new Vector3(0.0f, 90f, 0.0f));
             this.isPartnerFlying = false;
@@ -152,34 +152,34 @@ namespace SolbeTro
 
         public void RepeatFlyAni(float dur, float delay)
         {
-            if ((UnityEngine.Object)this.pegtopRotIE == (UnityEngine.Object)null)
+            if (this.pegtopRotIE == null)
                 this.pegtopRotIE = this.gameObject.AddComponent<IEnumeratorUtil>();
             Vector3 axis = new Vector3(1f, 1f, 0.0f);
             Vector3 normalized = (this.partner.position - this.roleCtrl.transform.position).normalized;
-            if ((double)normalized.x == 0.0)
+            if (normalized.x == 0.0f)
                 normalized += new Vector3(1f / 10000f, 0.0f, 0.0f);
             float z = UnityEngine.Random.Range(-0.5f, 0.5f);
             float y = UnityEngine.Random.Range(-1f, 1f);
             axis = new Vector3((normalized.y * z + normalized.z * y) / -normalized.x, z, y);
-            this.pegtopRotIE.StartUtilCoroutine(dur, delay, (System.Action)(() =>
+            this.pegtopRotIE.StartUtilCoroutine(dur, delay, () =>
             {
                 this.partner.localRotation = Quaternion.Euler(new Vector3(0.0f, 90f, 0.0f));
                 this.transform.SetParent(this.roleCtrl.transform);
                 this.isPartnerFlying = true;
                 this.animatorManager.Fly();
-            }), (System.Action)(() =>
+            }, () =>
             {
                 this.partner.RotateAround(this.roleCtrl.transform.position, axis, Time.fixedDeltaTime * this.PegtopRotSpeed);
                 this.partner.localRotation = Quaternion.Euler(new Vector3(0.0f, 90f, 0.0f));
-            }), (System.Action)(() =>
+            }, () =>
             {
-                this.transform.SetParent((Transform)null);
+                this.transform.SetParent(null);
                 this.partner.localPosition = new Vector3(0.0f, 0.9f, 0.0f);
                 this.partner.localRotation = Quaternion.Euler(new Vector3(0.0f, 90f, 0.0f));
                 this.isPartnerFlying = false;
                 this.animatorManager.Run();
                 this.StartFlyAni();
-            }), false, false);
+            }, false, false);
         }
 
         public void HidePartner()
@@ -241,12 +241,12 @@ namespace SolbeTro
         private IEnumerator PlayAutoSkillIE()
         {
             float curCoolTime = 0.0f;
-            while ((double)curCoolTime < (double)this.autoSkillCD)
+            while (curCoolTime < this.autoSkillCD)
             {
                 curCoolTime += Time.deltaTime;
-                yield return (object)new WaitForEndOfFrame();
+                yield return new WaitForEndOfFrame();
                 while (MonoSingletonBase<GameInfo>.Instance.IsPause || this.partnerIsHide)
-                    yield return (object)new WaitForEndOfFrame();
+                    yield return new WaitForEndOfFrame();
             }
             this.StopFlyAni();
             this.partnerSkill.PlaySkill(this.autoSkillLevel);
@@ -257,13 +257,13 @@ namespace SolbeTro
             float curCoolTime = 0.0f;
             float temCooling = this.firstCheckSkill ? 1f : this.skillCoolTime;
             this.firstCheckSkill = false;
-            while ((double)curCoolTime < (double)temCooling)
+            while (curCoolTime < temCooling)
             {
                 GameUIControl.Instance.UpdateRoleSkillCD(1f - curCoolTime / temCooling);
                 curCoolTime += Time.deltaTime;
-                yield return (object)new WaitForEndOfFrame();
+                yield return new WaitForEndOfFrame();
                 while (MonoSingletonBase<GameInfo>.Instance.IsPause || this.partnerIsHide)
-                    yield return (object)new WaitForEndOfFrame();
+                    yield return new WaitForEndOfFrame();
             }
             this.pegtopSkillEnabled = true;
             GameUIControl.Instance.UpdateRoleSkillCD(0.0f);
