@@ -22,24 +22,24 @@ namespace SolbeTro
             Dictionary<int, Dictionary<string, string>> configDic = Singleton<DBMgr>.Instance.GetConfigDic("OpenProp");
             List<OpenPropItemContext> collection = new List<OpenPropItemContext>();
             Dictionary<int, string> publicInfoDict = Singleton<DBMgr>.Instance.GetPublicInfoDict("OpenPropUISelectedState");
-            Dictionary<int, string> dictionary3 = Singleton<DBMgr>.Instance.GetPublicInfoDict("OpenPropCount");
-            foreach (Dictionary<string, string> dictionary4 in configDic.Values)
+            Dictionary<int, string> countDict = Singleton<DBMgr>.Instance.GetPublicInfoDict("OpenPropCount");
+            foreach (Dictionary<string, string> config in configDic.Values)
             {
                 OpenPropItemContext item = new OpenPropItemContext();
-                int key = ExtensionTool.ToInt(dictionary4["Id"]);
-                int num2 = ExtensionTool.ToInt(configDic[key]["IconItemId"]);
+                int key = ExtensionTool.ToInt(config["Id"]);
+                int iconItemId = ExtensionTool.ToInt(configDic[key]["IconItemId"]);
                 int propItemPayType = ExtensionTool.ToInt(configDic[key]["CostType"]);
-                item.icon = ImageLoad.Instance.NewSprite(Singleton<ConfigData>.Instance.ItemConfig[num2]["Icon"]);
+                item.icon = ImageLoad.Instance.NewSprite(Singleton<ConfigData>.Instance.ItemConfig[iconItemId]["Icon"]);
                 item.costIcon = ImageLoad.Instance.NewSprite(Singleton<ConfigData>.Instance.ItemConfig[propItemPayType]["Icon"]);
                 item.costCount = ExtensionTool.ToInt(configDic[key]["CostCount"]);
                 item.isSelected = ExtensionTool.ToBool(publicInfoDict[key]);
                 item.desc = configDic[key]["Desc"];
-                item.ownCount = ExtensionTool.ToInt(dictionary3[key]);
+                item.ownCount = ExtensionTool.ToInt(countDict[key]);
                 item.id = key;
                 item.costType = propItemPayType;
                 item.isShowToggle = (item.ownCount == 0) ? false : true;
-                int num3 = ExtensionTool.ToInt(Singleton<ConfigData>.Instance.ItemConfig[num2]["Trait"]);
-                item.backGround = ImageLoad.Instance.NewSprite("Dress/box0" + num3);
+                int trait = ExtensionTool.ToInt(Singleton<ConfigData>.Instance.ItemConfig[iconItemId]["Trait"]);
+                item.backGround = ImageLoad.Instance.NewSprite("Dress/box0" + trait);
                 if (key == 1 && item.ownCount > 0)
                 {
                     int id = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetGameInfo("MysteryToneUpUseId"));
@@ -50,7 +50,7 @@ namespace SolbeTro
                 }
                 collection.Add(item);
             }
-            collection.Sort((Comparison<OpenPropItemContext>) ((o1, o2) =>
+            collection.Sort((o1, o2) =>
             {
                 if (o2.id > o1.id)
                 {
@@ -61,7 +61,7 @@ namespace SolbeTro
                     return 1;
                 }
                 return 0;
-            }));
+            });
             CollectionUtil.CopyTo<OpenPropItemContext>(collection, MonoSingletonBase<ContextMgr>.Instance.OpenProp.Items);
         }
         //个人总加成
@@ -72,18 +72,17 @@ namespace SolbeTro
             Dictionary<int, Dictionary<string, string>> configDic = Singleton<DBMgr>.Instance.GetConfigDic("OpenProp");
             foreach (int key in publicInfoDict.Keys)
             {
-                bool flag = ExtensionTool.ToBool(publicInfoDict[key]);
-                if (flag)
+                if (ExtensionTool.ToBool(publicInfoDict[key]))
                 {
-                    int num2 = ExtensionTool.ToInt(configDic[key]["PropId"]);
-                    if (num2 == 34)
+                    int propId = ExtensionTool.ToInt(configDic[key]["PropId"]);
+                    if (propId == 34)
                     {
                         DealWithMysteryToneUpPropertyAdd(result);
                     }
                     else
                     {
-                        float num3 = StringExt.ToFloat(configDic[key]["PropValue"]);
-                        result[num2] = num3;
+                        float propValue = StringExt.ToFloat(configDic[key]["PropValue"]);
+                        result[propId] = propValue;
                     }
                 }
             }
@@ -99,23 +98,23 @@ namespace SolbeTro
                 return;
             }
             Debug.LogWarning(id);
-            Dictionary<string, string> dictionary2 = configDic[id];
-            int num2 = ExtensionTool.ToInt(dictionary2["PropId"]);
-            float num3 = StringExt.ToFloat(dictionary2["PropValue"]);
-            result[num2] = num3;
+            Dictionary<string, string> config = configDic[id];
+            int propId = ExtensionTool.ToInt(config["PropId"]);
+            float propValue = StringExt.ToFloat(config["PropValue"]);
+            result[propId] = propValue;
         }
 
         public void AddItem(int ItemId, int count)
         {
             Dictionary<int, Dictionary<string, string>> configDic = Singleton<DBMgr>.Instance.GetConfigDic("OpenProp");
-            foreach (Dictionary<string, string> dictionary2 in configDic.Values)
+            foreach (Dictionary<string, string> config in configDic.Values)
             {
-                if (ExtensionTool.ToInt(dictionary2["ItemId"]) == ItemId)
+                if (ExtensionTool.ToInt(config["ItemId"]) == ItemId)
                 {
-                    int iD = ExtensionTool.ToInt(dictionary2["Id"]);
-                    int num2 = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetPublicInfoDict("OpenPropCount")[iD]);
-                    num2 += count;
-                    Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropCount", iD, num2.ToString());
+                    int id = ExtensionTool.ToInt(config["Id"]);
+                    int ownCount = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetPublicInfoDict("OpenPropCount")[id]);
+                    ownCount += count;
+                    Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropCount", id, ownCount.ToString());
                     return;
                 }
             }
