@@ -155,7 +155,7 @@ public class ItemUtil
     {
         if (ItemCount == null) Init();
         var type = ExtensionTool.ToInt(Singleton<ConfigData>.Instance.ItemConfig[itemId]["Type"]);
-        if (itemId == 1) return MonoSingletonBase<ContextMgr>.Instance.UI.Gold;
+        if (itemId == Item.Gold) return MonoSingletonBase<ContextMgr>.Instance.UI.Gold;
         if (itemId == 2) return MonoSingletonBase<ContextMgr>.Instance.UI.Gem;
         if (itemId == 3) return MonoSingletonBase<ContextMgr>.Instance.UI.Power;
         if (itemId == 5) return MonoSingletonBase<ContextMgr>.Instance.UI.Luck;

@@ -303,7 +303,7 @@ namespace SolbeTro
         }
 
         public void SaveDressLevel(DressItemContext context, int payPiece){
-            ItemUtil.Add(1, -context.payGold);
+            ItemUtil.Add(Item.Gold, -context.payGold);
             context.pieceCount -= payPiece;
             DBMgr.Instance.SaveValue("DressList", "PieceCount", context.Id, context.pieceCount.ToString());
             DBMgr.Instance.SaveValue("DressList", "Level", context.Id, (++context.Level).ToString());

@@ -235,7 +235,7 @@ namespace SolbeTro
             {
                 if (curInfo.GoldCost <= MonoSingletonBase<ContextMgr>.Instance.UI.Gold)
                 {
-                    ItemUtil.Add(1, -curInfo.GoldCost);
+                    ItemUtil.Add(Item.Gold, -curInfo.GoldCost);
                     Singleton<RoleModel>.Instance.SaveRoleBug(curInfo);
                     Singleton<EventDispatcher>.Instance.Dispatch("ShowEffect", 2);
                 }

@@ -162,7 +162,7 @@ namespace SolbeTro
             }
             else
             {
-                ItemUtil.Add(1, -context.GoldCount);
+                ItemUtil.Add(Item.Gold, -context.GoldCount);
             }
 
             ItemUtil.Add(context.Id, 1);

@@ -13,7 +13,7 @@ namespace SolbeTro
         public PropInfo Init()
         {
             _shield = ItemUtil.Get(2000);
-            _magnet = ItemUtil.Get(2001);
+            _magnet = ItemUtil.Get(ItemType.Magnet);
             return this;
         }
 
@@ -32,7 +32,7 @@ namespace SolbeTro
         {
             get { return _magnet; }
             set { _magnet = value;
-                ItemUtil.Set(2001, value);
+                ItemUtil.Set(ItemType.Magnet, value);
                 if (MagnetChangeEvent != null)
                 {
                     MagnetChangeEvent(_magnet);
