@@ -102,12 +102,12 @@ namespace SolbeTro
             {
                 int id = cardInfo["Id"].ToInt();
                 int eveyDayTaskState = everyDayTaskCurStateDict[id].ToInt();
-                if (eveyDayTaskState == 1)
+                if (eveyDayTaskState == (int)EveryDayTaskState.NotFinish)
                 {
                     int targetNum = configDic[id]["targetNum"].ToInt();
                     if (curNum >= targetNum)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", id, 0.ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("EveryDayTaskCurState", id, ((int)EveryDayTaskState.FinishNotGeted).ToString());
                     }
                 }
             }
@@ -170,12 +170,12 @@ namespace SolbeTro
             {
                 int id = cardInfo["Id"].ToInt();
                 int achievementState = achievementCurStateDict[id].ToInt();
-                if (achievementState == 1)
+                if (achievementState == (int)AchievementState.NotFinish)
                 {
                     int targetNum = configDic[id]["targetNum"].ToInt();
                     if (curNum >= targetNum)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState", id, 0.ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState", id, ((int)AchievementState.FinishNotGeted).ToString());
                     }
                 }
             }

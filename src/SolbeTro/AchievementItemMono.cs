@@ -16,7 +16,7 @@ public class AchievementItemMono:MonoBehaviour
     public void ClickGetBtn()
     {
         itemContext = contextHolder.Context as AchievementItemContext;
-        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState" , itemContext.id , 2.ToString());
+        Singleton<DBMgr>.Instance.SavePublicInfo("AchievementCurState" , itemContext.id , ((int)AchievementState.FinishAndGeted).ToString());
         StartCoroutine(StartEffectIE());
         Dictionary<int, Dictionary<string, string>> itemConfig = Singleton<ConfigData>.Instance.ItemConfig;
         List<int> awardIds = new List<int>();
