@@ -65,7 +65,7 @@ namespace SolbeTro
         {
             scGameUIGiftControl.Show(giftId, pauseGame);
         }
-        IEnumerator AA()
+        IEnumerator RepeatShowPerfect()
         {
             int i = 0;
             while (true)

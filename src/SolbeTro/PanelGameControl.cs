@@ -780,22 +780,22 @@ namespace SolbeTro
 
         private void TouchPropSkill(GameObject go)
         {
-            var auf = MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPercentAdd(PropertyAddType.Addition_prop_time);
+            var propTimeAdd = MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPercentAdd(PropertyAddType.Addition_prop_time);
             if (go.name == GetPropSkillIconString(1) && propSkillCanTouch[0])
             {
-                RoleController.Instance.roleSkill.PlayFullPower(10 * (1 + auf));
+                RoleController.Instance.roleSkill.PlayFullPower(10 * (1 + propTimeAdd));
                 SkillCD(0, go.transform.Find("Image/Image").GetComponent<Image>(), propSkill[0], 10);
                 propSkillCanTouch[0] = false;
             }
             else if (go.name == GetPropSkillIconString(2) && propSkillCanTouch[1])
             {
-                RoleController.Instance.roleSkill.PlayPegtopKill(10 * (1f + auf));
+                RoleController.Instance.roleSkill.PlayPegtopKill(10 * (1f + propTimeAdd));
                 SkillCD(1, go.transform.Find("Image/Image").GetComponent<Image>(), propSkill[1], 10);
                 propSkillCanTouch[1] = false;
             }
             else if (go.name == GetPropSkillIconString(3) && propSkillCanTouch[2])
             {
-                RoleController.Instance.roleSkill.PlayTianshen(10 * (1f + auf));
+                RoleController.Instance.roleSkill.PlayTianshen(10 * (1f + propTimeAdd));
                 SkillCD(2, go.transform.Find("Image/Image").GetComponent<Image>(), propSkill[2], 10);
                 propSkillCanTouch[2] = false;
             }
