@@ -35,10 +35,10 @@ namespace SolbeTro
                 Winss[page].Hide();
             }
             Winss[page].Show();
-            var win0 = Winss[page].GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>();
-            if (win0 != null)
+            var contextHolder = Winss[page].GetComponent<Slash.Unity.DataBind.Core.Presentation.ContextHolder>();
+            if (contextHolder != null)
             {
-                var context = win0.Context as Slash.Unity.DataBind.Core.Data.Context;
+                var context = contextHolder.Context as Slash.Unity.DataBind.Core.Data.Context;
                 if (context != null) 
                 {
                     context.Update(obj,act);
