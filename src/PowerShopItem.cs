@@ -89,9 +89,10 @@ public class PowerShopItem : MonoBehaviour
     void DealWithBanJia()
     {
         string strCost = dict["yuanjia"];
-        costCount = strCost.Split(new char[] { '|' })[1].ToInt()/2;
+        int originalCost = strCost.Split(new char[] { '|' })[1].ToInt();
+        costCount = originalCost/2;
         banjia_yuanjia_costTypeIcon.sprite = ImageLoad.Instance.NewSprite(Item[costTypeId]["Icon"]);
-        banjia_yuanjia_costCount.text = strCost.Split(new char[] { '|' })[1].ToInt().ToString();
+        banjia_yuanjia_costCount.text = originalCost.ToString();
         banjia_banjia_costTypeIcon.sprite = ImageLoad.Instance.NewSprite(Item[costTypeId]["Icon"]);
         banjia_banjia_costCount.text = (costCount).ToString();
     }
