@@ -56,11 +56,11 @@ namespace SolbeTro
         /// </summary>
         public void ClickGetBtn()
         {
+            //奖励金币。
+            GiftPackContext.AddAward(this.award);
+
             if (this.award != null)
             {
-                //奖励金币。
-                GiftPackContext.AddAward(this.award);
-
                 // The display takes parallel lists, and here each holds exactly one entry.
                 List<int> itemIds = new List<int>();
                 List<int> itemCounts = new List<int>();
