@@ -107,6 +107,8 @@ namespace SolbeTro
             //重置大小
             transform.localScale = Vector3.one;
             isActive = true;
+            isHelperKilled = false;
+            killType = KillType.Normal;
             //查找搜索动画组件
             if (monsterAnimator == null)
             {

@@ -83,6 +83,22 @@ public class RunSpacesTests
         }
     }
 
+    /* Level 12's storm sweeps its bear away perfectly, and the pool brings that bear back as
+       the boss space's first monster. Felled in the normal zone (two blows: the level's bears
+       have 120 HP), it is a plain kill: it flies aside, scores nothing and leaves the boss
+       unhurt. */
+    [Fact]
+    public void ABearTheStormSweptComesBackToTheBossSpaceAsAPlainMonster()
+    {
+        using (GameSession game = GameSession.Returning(19))
+        {
+            game.Run(GameSession.Level(12));
+            string felled = game.Run("wait 35", "key A", "wait 0.2", "key A", "wait 1", "show " + BossHp, "show " + Hud + "TopPanel/BGScore");
+            Assert.Equal(18, Number(felled, BossHp));
+            Assert.Equal(50, Number(felled, Hud + "TopPanel/BGScore"));
+        }
+    }
+
     /* Level 7's enlarge prop opens the enlarge space: the role, grown, runs through ice
        blocks. Running into one only cracks it (a coin); attacks break it and its coins spill.
        When the space's time is up it closes and the run goes on. */
