@@ -187,11 +187,7 @@ namespace SolbeTro
 
         private void OnDisable()
         {
-            EasyTouch.On_Swipe -= On_Swipe;
-            EasyTouch.On_SwipeStart -= On_SwipeStart;
-            EasyTouch.On_SwipeEnd -= On_SwipeEnd;
-            EasyTouch.On_Drag -= On_Swipe;
-            EasyTouch.On_SimpleTap -= On_SimpleTap;
+            OnDestroy();
         }
 
         private void OnDestroy()
